@@ -1,0 +1,75 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EndlessScore : MonoBehaviour
+{
+    [SerializeField]
+    private Text text;
+
+    public Vector3 tagetPosition;
+    public bool use;
+    private int score;
+
+    public void SetScore(Vector3 pt, int value)
+    {
+        transform.position = pt;
+        score = value;
+        text.text = "+ " + value.ToString() + " p";
+        gameObject.SetActive(true);
+        StartCoroutine(EffectScore());
+    }
+
+    IEnumerator EffectScore()
+    {
+        // Font grows with score toward 40. For example score 100 gives 25/5+15=20 and score 400
+        // gives 27. A score of 0 divides by zero here.
+        int size = (int)(25f / ((400f + (float)score) / (float)score) + 15); //Size
+
+        text.fontSize = size;
+        Color c; 
+        ColorUtility.TryParseHtmlString("#ffd400", out c);
+        float delay = 0;
+
+        //Effect process
+        Vector3 currentPosition = transform.position;
+        Vector3 movePosition = currentPosition + Vector3.up * 0.1f;
+        text.color = Color.clear;
+
+        while (delay <= 0.2f) //fade
+        {
+            delay += Time.deltaTime;
+            // Lerp uses the elapsed seconds directly, so the fade stops at 0.2 of full colour
+            // before the colour is set below.
+            text.color = Color.Lerp(Color.clear, c, delay);
+            transform.position = Vector3.Slerp(currentPosition, movePosition, delay);
+            yield return null;
+        }
+
+        delay = 0;
+        text.color = c;
+        currentPosition = transform.position;
+
+        while (delay <= 1f) //wait
+        {
+            delay += Time.deltaTime;
+            yield return null;
+        }
+        delay = 0f;
+
+        while (delay <= 1f) //slerp
+        {
+            delay += Time.deltaTime;
+            transform.position = Vector3.Slerp(currentPosition, tagetPosition, delay);
+            yield return null;
+        }
+        delay = 0;
+
+        // Points are credited only when the pop-up arrives, so a pop-up disabled mid-flight never
+        // adds its score and stays marked as used.
+        SingletonObj<InGameData>.instence.itemScore += score;
+        use = false;
+        gameObject.SetActive(false);
+    }
+}
