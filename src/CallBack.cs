@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CallBack
+namespace CallBack
 {
     public delegate void CallBackVoid();
     public delegate bool CallBackBool();

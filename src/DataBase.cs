@@ -201,6 +201,7 @@ public class Quest // 둘러보기 이동하다 발견할 수 있는 스토리 �
     public int questPositionArr; // 퀘스트를 시작할 수 있는 위치번호
     public int questLifeCount; // 퀘스트 가능 시간일까
     public bool questDel; // 퀘스트 진행 가능 여부
+    public enum QuestGroundState { VILEAGE = 6, DUNGEON, BLOCKSMITH, ABLE_ALL } // groundType values above the FiledIndex values 0..5
 
     public Quest(int _questNumber, int _questPositionArr, int _questLifeCount)
     {

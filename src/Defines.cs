@@ -228,12 +228,13 @@ public enum ShieldType
 public enum QuestState
 {
     /// <summary>
-    /// QuestUnlock is 0, so it is what an unset field reads as. The other states are 1 to 3.
+    /// QuestUnlock is 0, so it is what an unset field reads as. The other states are 1 to 4.
     /// </summary>
     QuestUnlock = 0,               //퀘스트가 열려있지만 아직 조건 만족을 못한 상태
     BeforAcceptance,                //퀘스트가 열려 있는데 수락을 안한 상태
     Accept,                         //퀘스트 수락한 상태
     Clear,                          //퀘스트를 완료한 상태
+    Fail,                           //퀘스트를 실패한 상태
 }
 
 // 퀘스트의 종류
@@ -252,6 +253,7 @@ internal enum ClearKind
     Npc_rescue,             //npc구출
     Princess_rescue,        //공주구출
     escort,                 //상단을 호송
+    village_defense = 12,   //마을 방어 (same slot as escort: clearConditions has 13 slots)
 }
 
 //主观任务的排列(Quest.xml)

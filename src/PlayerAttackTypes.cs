@@ -70,7 +70,7 @@ public class PlayerAttackTypes : AttackTypes
         // SetAttack runs after SetAttackInfo, so its overrides of dir, speed and position are not
         // replaced by the generic setup.
         SetAttack(playerBase, attack);
-        attack.SetAttackType(playerBase.myAttackPoint, playerBase.playerStat.attackType, playerBase.playerStat.myTier);
+        attack.SetAttackType(playerBase.myAttackPoint, playerBase.playerStat.attackType, playerBase.playerStat.myTier, 0);
         attack.SetSoundName(playerBase.soundName[(int)SoundSet.Effect], playerBase.soundName[(int)SoundSet.Damaged]);
         attack.SetPiercing(piercingOn);
         attack.SetStatus(status);

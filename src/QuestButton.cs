@@ -5,6 +5,7 @@ using UnityEngine;
 /// clicked.
 /// </summary>
 public class QuestButton : baseui {
+	public enum WorldTargetButtonType { Move, Inn, Dungeon, Main, Sub, Event } // WorldPiece child index
 	
 	public WorldPiece worldPiece;
 	private RectTransform rectTransform;

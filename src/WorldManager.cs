@@ -369,7 +369,7 @@ public class WorldManager : baseui
         // switched to its user-smith mode.
         if(userSmith + blackSmith == 0)
         {
-            Singleton<GlobalData>.instence.FindObjectScript<ComposePopup>("Compose").SetUserSmithOn();
+            Singleton<GlobalData>.instence.FindObjectScript<ComposePopup>("Compose").SetUserSmithOn(0);
             toggles[2].transform.GetChild(0).GetComponent<Image>().sprite = pics[2];
             toggles[2].enabled = false;
         }
