@@ -36,7 +36,13 @@ namespace Host
             Settle();
         }
 
-        static void OnScene(string name) => s_Out.WriteLine("scene: " + name);
+        static int s_Loads, s_Settled;
+
+        static void OnScene(string name)
+        {
+            s_Loads++;
+            s_Out.WriteLine("scene: " + name);
+        }
 
         /// <summary>Every Singleton&lt;T&gt; of the game gets a new instance, as at a start of the program.</summary>
         static void ResetGameStatics()
@@ -53,7 +59,7 @@ namespace Host
             }
         }
 
-        /// <summary>Runs frames while the game is between scenes.</summary>
+        /// <summary>Runs frames while the game is between scenes, then the first frame of the scene it arrived in.</summary>
         public static void Settle()
         {
             float waited = 0;
@@ -62,6 +68,8 @@ namespace Host
                 UnityEngine.Engine.Step();
                 waited += UnityEngine.Engine.FrameTime;
             }
+            if (s_Settled != s_Loads && !Quit) UnityEngine.Engine.Step();
+            s_Settled = s_Loads;
         }
 
         public static void Execute(string line)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    public abstract class Run : IDisposable
+    public abstract partial class Run : IDisposable
     {
         protected readonly string Saves;
         protected readonly StringWriter Out = new StringWriter();
@@ -40,5 +40,22 @@ namespace Tests
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
             try { Directory.Delete(Saves, true); } catch (IOException) { }
         }
+    }
+}
+
+namespace Tests
+{
+    public abstract partial class Run
+    {
+        /// <summary>Writes a common setting file, as an earlier run of the game would have left it.</summary>
+        protected static void SaveCommon<T>(string name, T value)
+        {
+            BaseSave.CheckFileList();
+            BaseSave.CommonSaveBinary(name, value);
+        }
+
+        protected static GlobalData Words => Singleton<GlobalData>.instence;
+        protected static DataManager Data => Singleton<DataManager>.instence;
+        protected static GameData Game => Singleton<GameData>.instence;
     }
 }
