@@ -1,5 +1,6 @@
 // The host's command shell: boots the player and runs the typed commands
-//   click NAME | toggle NAME [on|off] | type NAME TEXT | key KEY [SECONDS] | wait SECONDS | show | quit
+//   click NAME | toggle NAME [on|off] | type NAME TEXT | key KEY [SECONDS] | drag DX DY [SECONDS]
+//   | wait SECONDS | show | quit
 // After each command it runs the frames the command takes and, while the game is between scenes
 // (IntroScene, LoadingScene), the frames until it arrives; scene changes are printed. Debug.Log
 // goes to standard error as the game writes it.
@@ -83,6 +84,7 @@ namespace Host
                 case "toggle": ToggleCmd(w); break;
                 case "type": TypeCmd(w, line); break;
                 case "key": KeyCmd(w); break;
+                case "drag": DragCmd(w); break;
                 case "wait": Run(w.Length > 1 ? Num(w[1]) : 1f); break;
                 case "show": Show(); break;
                 case "quit": Application.Quit(); break;
@@ -158,6 +160,20 @@ namespace Host
             int frames = w.Length > 2 ? Math.Max(1, (int)Math.Round(Num(w[2]) / UnityEngine.Engine.FrameTime)) : 1;
             Input.HoldKey(k, frames);
             UnityEngine.Engine.RunFrames(frames);
+            Frame();
+        }
+
+        /// <summary>Presses the left mouse button at the screen's centre and holds it moved by (DX, DY) pixels.</summary>
+        static void DragCmd(string[] w)
+        {
+            if (w.Length < 3) { s_Out.WriteLine("drag DX DY [SECONDS]"); return; }
+            int frames = w.Length > 3 ? Math.Max(2, (int)Math.Round(Num(w[3]) / UnityEngine.Engine.FrameTime)) : 30;
+            Vector3 start = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
+            Input.mousePosition = start;
+            Input.HoldKey(KeyCode.Mouse0, frames);
+            UnityEngine.Engine.Step();
+            Input.mousePosition = start + new Vector3(Num(w[1]), Num(w[2]), 0);
+            UnityEngine.Engine.RunFrames(frames - 1);
             Frame();
         }
 
