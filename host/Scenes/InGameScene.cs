@@ -1,0 +1,115 @@
+// InGameScene: the shared battle field (Battle.cs) plus the campaign's own parts: the run's manager
+// (MainGameManager with the win/lose picture), the HUD on "Canvas" (InGameUI: distance, gold, goal,
+// level, progress and boss bars), the roster (InGameUnitPopup), the stranded soldiers and captives
+// (RescueManager), the control lesson (Tutorial) and the cheat panel (SpeedMult, key C).
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void RegisterBattle()
+        {
+            UnityEngine.Engine.RegisterScene("InGameScene", InGameScene);
+        }
+
+        static void InGameScene()
+        {
+            Transform canvas = Canvas();
+            InGameUI ui = canvas.gameObject.AddComponent<InGameUI>();
+            BattleParts p = BattleObjects(canvas);
+
+            // HUD: 0 distance, 1 gold, 3 goal (in the quest panel), 4 level, 5 the goal again (pause menu).
+            GameObject achievement = Hidden("InGameAchievement", canvas);
+            ui.InGameAchievement = achievement;
+            Text[] texts = B.Texts(canvas, "HudText", 6);
+            texts[3].transform.SetParent(achievement.transform, false);
+            texts[5].transform.SetParent(Body(p.option), false);
+            ui.texts = texts;
+            ui.images = B.Images(canvas, "HudImage", 4);
+            ui.images[2].transform.SetParent(achievement.transform, false);
+            ui.bossShow = Hidden("BossShow", achievement.transform);
+            ui.images[1].transform.SetParent(ui.bossShow.transform, false);
+            ui.pics = B.Sprites("boss", 28);
+
+            MainGameManager game = B.Add<MainGameManager>("MainGameManager");
+            game.inGameUI = ui;
+            game.map = p.map;
+            game.createEnemy = p.createEnemy;
+            game.fade = p.fade;
+            game.resultImage = B.Image("Result", canvas);
+            game.resultImage.gameObject.SetActive(false);
+            game.gameResultSprite = new[] { B.Sprite("win"), B.Sprite("lose") };
+
+            InGameUnitPopup roster = Screen<InGameUnitPopup>("InGameUnitPopup", canvas);
+            InGameUnitInfoSlot[] slots = new InGameUnitInfoSlot[10];
+            for (int i = 0; i < 10; i++)
+            {
+                slots[i] = Screen<InGameUnitInfoSlot>("Slot" + i, roster.transform);
+                slots[i].images = B.Images(slots[i].transform, "Image", 3);
+                slots[i].images[2].gameObject.SetActive(false);
+                slots[i].texts = new[] { B.Text("Skill", slots[i].transform) };
+                B.Set(slots[i], "_grayScale", slots[i].gameObject.AddComponent<_2dxFX_GrayScale>());
+                slots[i].gameObject.SetActive(false);
+            }
+            B.Set(roster, "slots", slots);
+            B.Set(roster, "bgImages", B.Sprites("tierFrame", 6));
+            roster.pics = B.Sprites("unitPicture", UnitCount);
+            B.Set(p.characters, "unitPopup", roster);
+
+            RescueManager rescue = RescueObject(p);
+
+            Tutorial lesson = Screen<Tutorial>("Tutorial", canvas);
+            lesson.texts = new[] { B.Text("Prompt", lesson.transform) };
+            lesson.images = new[] { B.Image("RescueMark", lesson.transform) };
+            lesson.images[0].gameObject.SetActive(false);
+            lesson.tutorialBg = B.UI("TutorialBg", lesson.transform, typeof(Image));
+            lesson.tutorialKeyImage = B.UI("TutorialKey", lesson.transform, typeof(Image), typeof(Animator));
+            lesson.rescueManager = rescue;
+            lesson.gameUI = ui;
+            lesson.joyStick = p.joyStick;
+            lesson.createEnemy = p.createEnemy;
+
+            SpeedMult cheats = Screen<SpeedMult>("SpeedMult", canvas);
+            cheats.cheat = Hidden("Cheat", cheats.transform);
+            cheats.texts = new[] { B.Text("Ratio", cheats.cheat.transform) };
+            cheats.inputs = new[] { B.Input("EnemyCode", cheats.cheat.transform), B.Input("UnitCode", cheats.cheat.transform), B.Input("UnitTier", cheats.cheat.transform) };
+            B.Toggle("2xSpeedMode", cheats.cheat.transform);
+            Buttons(cheats.cheat.transform, "SetEnemyUnit", "SetUnitCol", "Exe");
+            cheats.createEnemy = p.createEnemy;
+            cheats.characterManager = p.characters;
+        }
+
+        /// <summary>Stranded soldiers and mission captives: RescueManager with its RescuePool as child 0.</summary>
+        static RescueManager RescueObject(BattleParts p)
+        {
+            RescueManager rescue = B.Add<RescueManager>("RescueManager");
+            rescue.characterManager = p.characters;
+            rescue.animatorOverrideControllers = B.Animators("captive", 8);
+            B.Set(rescue, "tierSprites", B.Sprites("rescueTier", 6));
+            RescuePool pool = B.Add<RescuePool>("RescuePool", rescue.transform);
+
+            GameObject soldier = B.Obj("Soldier");
+            CircleCollider2D c = soldier.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.4f;
+            B.Obj("Body", soldier.transform, typeof(Animator), typeof(SpriteRenderer));
+            RescuePlayer rp = soldier.AddComponent<RescuePlayer>();
+            B.Set(rp, "spriteRenderer", B.Add<SpriteRenderer>("Tier", soldier.transform));
+            pool.obj_Rescue = B.Prefab(rp);
+
+            GameObject captive = B.Obj("Captive");
+            CircleCollider2D cc = captive.AddComponent<CircleCollider2D>();
+            cc.isTrigger = true;
+            cc.radius = 0.4f;
+            B.Obj("Body", captive.transform, typeof(Animator), typeof(SpriteRenderer));
+            B.Obj("Rope", captive.transform, typeof(SpriteRenderer));
+            B.Obj("Cage", captive.transform, typeof(SpriteRenderer));
+            RescueNPC npc = captive.AddComponent<RescueNPC>();
+            B.Set(npc, "help", B.Obj("Help", captive.transform, typeof(SpriteRenderer)));
+            pool.obj_Npc = B.Prefab(npc);
+            return rescue;
+        }
+    }
+}
