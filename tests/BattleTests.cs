@@ -103,25 +103,39 @@ namespace Tests
         static string Art(ScrollMap tile) => tile.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name;
 
         [Fact]
-        public void WavesSpendTheBudgetOnTheWorldsEnemiesThatMoveShootAndBossesJump()
+        public void WavesSpendTheBudgetOnTheWorldsEnemiesThatMoveAndShootAndTheBossJumps()
         {
             UnityEngine.Random.InitState(2);
             Slot();
-            Depart(new[] { 356 }, 13, 0);
-            int[] list = Data.questData.questWarInfos[6].enterMonsterNumber;
+            Depart(new[] { 356 }, 14, 0);
+            int[] list = Data.questData.questWarInfos[7].enterMonsterNumber;
             HashSet<int> seen = new HashSet<int>();
-            bool shot = false, jumped = false, penalty = false;
-            for (int t = 0; t < 120; t++)
+            bool shot = false, moved = false, jumped = false;
+            for (int t = 0; t < 60 && !jumped; t++)
             {
+                Dictionary<EnemyBase, float> before = Enemies.ToDictionary(e => e, e => e.transform.position.y);
                 Do("wait 1");
                 foreach (EnemyBase e in Enemies) seen.Add(e.enemyStat.enemyIndex);
                 shot |= UnityEngine.Object.FindObjectsOfType<GeneralAttack>().Any(a => a.gameObject.layer == (int)LayerName.Enemy);
-                jumped |= Enemies.Any(e => e.enemyStat.enemyIndex == 21 && e.jumpOn);
-                penalty |= Enemies.Any(e => e.enemyStat.enemyIndex == 3 && e.transform.position.y > 5);
+                moved |= Enemies.Any(e => before.ContainsKey(e) && e.transform.position.y < before[e] - 2);
+                jumped |= Enemies.Any(e => e.enemyStat.enemyIndex == 12 && before.ContainsKey(e) && e.transform.position.y > before[e]);
             }
-            Assert.Subset(new HashSet<int>(list.Concat(new[] { 3, 17, 18 })), seen);
-            Assert.Contains(21, seen);
-            Assert.True(shot && jumped && penalty);
+            Assert.Subset(new HashSet<int>(list.Concat(new[] { 3 })), seen);
+            Assert.True(shot && moved && jumped);
+        }
+
+        [Fact]
+        public void APenaltyBomberComesWhenThePenaltyTimeRunsOut()
+        {
+            UnityEngine.Random.InitState(2);
+            Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
+            Depart(new[] { 356 }, 55, 0, 1);
+            for (int h = 2; h < 10; h++) SpawnUnit(h, 5);
+            Func<bool> bomber = () => Enemies.Any(e => e.enemyStat.enemyIndex == 3);
+            Do("wait 80");
+            float at = 0;
+            for (float t = 80; t < 95 && at == 0; t += 0.1f) if (Do("wait 0.1") != null && bomber()) at = t;
+            Assert.InRange(at, 88.5f, 90.5f);
         }
 
         /// <summary>Opens the cheat panel (key C), runs the commands, closes it.</summary>
