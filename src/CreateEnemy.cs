@@ -563,7 +563,7 @@ public class CreateEnemy : MonoBehaviour
         return attackType;
     }
 
-    private int enemyNumber;
+    private int enemyNumber = -1;
     private float delay;
     private Vector3 pt;
     public List<EnemyBase> enemyZip;

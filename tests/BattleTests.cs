@@ -27,8 +27,9 @@ namespace Tests
         }
 
         /// <summary>Temporary departure: what MyUnitPopup's GamePlayButton sets, then its scene change.</summary>
-        void Depart(int[] route, int quest = -1, params int[] party)
+        void Depart(int seed, int[] route, int quest = -1, params int[] party)
         {
+            UnityEngine.Random.InitState(seed);
             Game.difficultNum = 2;
             Game.InitGameData();
             foreach (int w in route) Game.worldInfo.Add(Data.worldData.worldInfo[w]);
@@ -54,9 +55,8 @@ namespace Tests
         [Fact]
         public void DepartureSpawnsThePartyInFormationWithStatsFromLevelTierAndItemsTheGoalAndMusic()
         {
-            UnityEngine.Random.InitState(3);
             Slot(edit: u => { u.unitInfos[0].lv = 10; u.unitInfos[0].tier = 1; });
-            Depart(new[] { 356 }, 0, 0, 1);
+            Depart(3, new[] { 356 }, 0, 0, 1);
             string shown = Do("show");
             Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[48] + " 0/15", shown);
             Assert.Contains("Canvas/HudText4: " + Words.uiWord[14] + " : 1", shown);
@@ -81,9 +81,8 @@ namespace Tests
         [Fact]
         public void TheRouteScrollsByWithItsDistanceBarWorldsMapArtAndGate()
         {
-            UnityEngine.Random.InitState(1);
             Slot();
-            Depart(new[] { 337, 317, 297 }, -1, 0);
+            Depart(1, new[] { 337, 317, 297 }, -1, 0);
             MapManager map = Find<MapManager>("MapManager");
             Assert.All(map.GetComponentsInChildren<ScrollMap>(), t => Assert.Equal("map20", Art(t)));
             Do("wait 10");
@@ -105,9 +104,8 @@ namespace Tests
         [Fact]
         public void WavesSpendTheBudgetOnTheWorldsEnemiesThatMoveAndShootAndTheBossJumps()
         {
-            UnityEngine.Random.InitState(2);
             Slot();
-            Depart(new[] { 356 }, 14, 0);
+            Depart(2, new[] { 356 }, 14, 0);
             int[] list = Data.questData.questWarInfos[7].enterMonsterNumber;
             HashSet<int> seen = new HashSet<int>();
             bool shot = false, moved = false, jumped = false;
@@ -125,11 +123,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AFirstWaveWithNoLuckyRollSpawnsNothingOutsideTheWorldsList()
+        {
+            Slot();
+            foreach (int seed in new[] { 35, 73, 378, 661 })
+            {
+                Depart(seed, new[] { 356 }, 55, 0);
+                Do("wait 2.6");
+                Assert.DoesNotContain(Enemies, e => e.enemyStat.enemyIndex == 0);
+            }
+        }
+
+        [Fact]
         public void APenaltyBomberComesWhenThePenaltyTimeRunsOut()
         {
-            UnityEngine.Random.InitState(2);
             Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(new[] { 356 }, 55, 0, 1);
+            Depart(2, new[] { 356 }, 55, 0, 1);
             for (int h = 2; h < 10; h++) SpawnUnit(h, 5);
             Func<bool> bomber = () => Enemies.Any(e => e.enemyStat.enemyIndex == 3);
             Do("wait 80");
@@ -152,9 +161,8 @@ namespace Tests
         [Fact]
         public void HeroesShootAndCastSkillsKillForExpAndPickUpTheDrops()
         {
-            UnityEngine.Random.InitState(4);
             Slot(edit: u => u.unitInfos[0].tier = 1);
-            Depart(new[] { 356 }, -1, 0);
+            Depart(4, new[] { 356 }, -1, 0);
             Image gauge = Party[0].gauge.transform.GetChild(0).GetComponent<Image>();
             Do("wait 1.5");
             Assert.InRange(gauge.fillAmount, 0.4f, 0.7f);
@@ -171,9 +179,8 @@ namespace Tests
         [Fact]
         public void EnemyShotsAndContactKillHeroesAndAWipeLosesTheRun()
         {
-            UnityEngine.Random.InitState(5);
             Slot();
-            Depart(new[] { 356 }, -1, 0, 1);
+            Depart(5, new[] { 356 }, -1, 0, 1);
             SpawnEnemy(14);
             for (int t = 0; t < 30 && Party.Count > 0; t++) Do("wait 1");
             Assert.Empty(Party);
@@ -185,9 +192,8 @@ namespace Tests
         [Fact]
         public void EqualUnitsMergeAndBuffUnitsRaiseThePartysSpeedRangeAndDamage()
         {
-            UnityEngine.Random.InitState(6);
             Slot();
-            Depart(new[] { 356 }, -1, 0);
+            Depart(6, new[] { 356 }, -1, 0);
             SpawnUnit(1003, 0);
             SpawnUnit(1003, 0);
             Assert.Equal(2, Party.Count(h => h.playerStat.playerIndex == 1003));
@@ -221,9 +227,8 @@ namespace Tests
         [Fact]
         public void StrandedSoldiersJoinThePartyAndCaptivesCountForTheMission()
         {
-            UnityEngine.Random.InitState(17);
             Slot();
-            Depart(new[] { 356 }, 47, 0);
+            Depart(17, new[] { 356 }, 47, 0);
             RescuePlayer soldier = WaitFor(() => UnityEngine.Object.FindObjectOfType<RescuePlayer>(), 10);
             int number = soldier.GetNumber();
             Steer(soldier.transform.position.x);
@@ -240,9 +245,8 @@ namespace Tests
         [Fact]
         public void EscapePausesUntilResumeAndTheKeysStrafeAndDash()
         {
-            UnityEngine.Random.InitState(8);
             Slot();
-            Depart(new[] { 356 }, -1, 0);
+            Depart(8, new[] { 356 }, -1, 0);
             Do("key Escape");
             string shown = Do("show");
             Assert.Contains("Canvas/OptionPopup/Panel/Text0: " + Words.uiWord[15], shown);
@@ -271,9 +275,8 @@ namespace Tests
         [Fact]
         public void CheatPanelShowsTheBudgetDoublesTheSpeedAndSpawnsEnemiesAndUnits()
         {
-            UnityEngine.Random.InitState(9);
             Slot();
-            Depart(new[] { 356 }, -1, 0);
+            Depart(9, new[] { 356 }, -1, 0);
             Do("key C");
             Assert.Contains("Canvas/SpeedMult/Cheat/Ratio: Total Ratio Value\\n10", Do("show"));
             Do("toggle 2xSpeedMode");
@@ -295,9 +298,8 @@ namespace Tests
         [Fact]
         public void ANewSlotPlaysTheControlLessonFirst()
         {
-            UnityEngine.Random.InitState(10);
             Slot(lessonDone: false);
-            Depart(new[] { 356 }, 13, 0);
+            Depart(10, new[] { 356 }, 13, 0);
             string[] keys = { "LeftArrow", "RightArrow", "Space", "LeftArrow" };
             for (int step = 0; step < 4; step++)
             {
@@ -318,9 +320,8 @@ namespace Tests
         [Fact]
         public void ReachingTheEndWinsAndPlayOverSavesTheLootExpAndCollection()
         {
-            UnityEngine.Random.InitState(11);
             Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(new[] { 356 }, -1, 0, 1);
+            Depart(11, new[] { 356 }, -1, 0, 1);
             SpawnEnemy(12);
             Do("wait 20");
             Assert.Equal(4, Field.clearConditions[4]);
@@ -340,9 +341,8 @@ namespace Tests
         [Fact]
         public void KillingTheQuestBossClearsTheQuest()
         {
-            UnityEngine.Random.InitState(12);
             Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(new[] { 356 }, 13, 0, 1);
+            Depart(12, new[] { 356 }, 13, 0, 1);
             Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[47] + " " + Words.monsterWord[21], Do("show"));
             SpawnEnemy(21);
             Assert.True(Find<InGameUI>("Canvas").bossShow.activeInHierarchy);
@@ -355,9 +355,8 @@ namespace Tests
         [Fact]
         public void RetreatLosesTheRun()
         {
-            UnityEngine.Random.InitState(13);
             Slot();
-            Depart(new[] { 356 }, -1, 0);
+            Depart(13, new[] { 356 }, -1, 0);
             Do("wait 3");
             Do("key Escape");
             Do("click Retreat");
