@@ -65,6 +65,8 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(m_Transform is RectTransform)) ReplaceTransform(new RectTransform());
                 return m_Transform;
             }
+            // UI components require a RectTransform, as in Unity.
+            if ((typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) || type == typeof(Canvas)) && !(m_Transform is RectTransform)) ReplaceTransform(new RectTransform());
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             Cloner.FillDefaults(c);
