@@ -91,7 +91,7 @@ namespace UnityEngine
             s_Time += FrameTime * s_TimeScale;
             Input.BeginFrame();
             RunStarts();
-            Physics2D.Simulate();
+            if (s_TimeScale > 0) Physics2D.Simulate();
             RunStarts();
             foreach (MonoBehaviour b in s_Behaviours.ToArray())
             {
