@@ -194,7 +194,7 @@ public class UserData : SingletonObj<UserData>
             LoadData(SaveType.EnemyCollection);
         }
 
-        savePath = "playDay";
+        savePath = "playday";
         if (BaseSave.FileExist(savePath) == false)
         {
             BaseSave.SaveBinary<int>(savePath, playDay);
@@ -1000,7 +1000,9 @@ public class UserData : SingletonObj<UserData>
         {
             myItems[i].myIndex = i;
         }
+        CheckItemIndex();
 
+        SaveData(SaveType.Unit);
         SaveData(SaveType.Item);
     }
 

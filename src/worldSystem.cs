@@ -515,12 +515,10 @@ public class WorldSystem : SingletonObj<WorldSystem>
 
         for (int i = 0; i < 4; i++)
         {
-            // The y term is already multiplied by 20, so the < 380 test allows rows 0..18 only and
-            // excludes the bottom row.
             int calUserPt_Y = (userPt.y + worldMovePoint[randCheck].y * (moveAbleDis - 1)) * 20;
             int calUserPt_X = userPt.x + worldMovePoint[randCheck].x * (moveAbleDis - 1);
 
-            if (calUserPt_X >= 0 && calUserPt_X < 20 && calUserPt_Y >= 0 && calUserPt_Y < 380)
+            if (calUserPt_X >= 0 && calUserPt_X < 20 && calUserPt_Y >= 0 && calUserPt_Y < 400)
             {
                 int calTargetPos = calUserPt_X + calUserPt_Y;
 

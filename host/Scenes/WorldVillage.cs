@@ -1,8 +1,9 @@
 // WorldScene's village popups: the inn (rest, talk, equipment with its MyItemSlot rows), the pub
 // (drink, meal), the blacksmith (talk, the Compose/Production/Buy/Sell tabs with their rows and the
 // merge-all result) and the training ground (talk, the combat and survival lists of TrainingKind
-// rows). Each popup's talk page is contents[0], its menu contents[1]. The smith's tab popups and the
-// training lists sit outside their parent's panel: the code finds them by name while it is closed.
+// rows). Each popup's talk page is contents[0], its menu contents[1]. The code finds the smith's tab
+// popups and the training lists by name while their parent is closed, so their objects sit outside
+// the parent's panel; what they show (the tab popups' panels, the lists' rows) sits inside it.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -172,6 +173,11 @@ namespace Host
             GameObject talk = B.UI("Talk", body);
             GameObject menu = Hidden("Menu", body);
             s.contents = new[] { talk, menu };
+            // Created before the tab toggles of the same names, so that the name finds the popup.
+            ComposeObject(s.transform, menu.transform);
+            ProductionObject(s.transform, menu.transform);
+            BuyObject(s.transform, menu.transform);
+            SellObject(s.transform, menu.transform);
             ToggleGroup tabs = B.AddUI<ToggleGroup>("Tabs", menu.transform);
             string[] names = { "Compose", "Production", "Buy", "Sell" };
             Toggle[] toggles = new Toggle[5];
@@ -203,18 +209,26 @@ namespace Host
             s.resultObj = result;
             s.aniImage = AniObject("Forge", body, 3f);
 
-            ComposeObject(s.transform);
-            ProductionObject(s.transform);
-            BuyObject(s.transform);
-            SellObject(s.transform);
             ComposeAllResultObject(w.canvas);
             return s;
         }
 
-        /// <summary>Merge: the bag list of ComposeItemSlot rows, the three chosen slots, the price and the two buttons.</summary>
-        static void ComposeObject(Transform parent)
+        /// <summary>
+        /// A smith tab popup: its object under the smith (found by name), its panel on the smith's
+        /// menu page. Every button on the panel is in the popup's btns, which wires them to it.
+        /// </summary>
+        static T Tab<T>(string name, Transform parent, Transform shown) where T : baseui
         {
-            ComposePopup c = Screen<ComposePopup>("Compose", parent, true);
+            T tab = Screen<T>(name, parent, true);
+            tab.popuppanel.name = name + "Panel";
+            tab.popuppanel.transform.SetParent(shown, false);
+            return tab;
+        }
+
+        /// <summary>Merge: the bag list of ComposeItemSlot rows, the three chosen slots, the price and the two buttons.</summary>
+        static void ComposeObject(Transform parent, Transform shown)
+        {
+            ComposePopup c = Tab<ComposePopup>("Compose", parent, shown);
             Transform body = Body(c);
             c.texts = new[] { B.Text("Price", body) };
             c.btns = Buttons(body, "ComposeButton", "ComposeAllButton");
@@ -231,9 +245,9 @@ namespace Host
         }
 
         /// <summary>Crafting: the five material counts and one MaterialSlot row per recipe.</summary>
-        static void ProductionObject(Transform parent)
+        static void ProductionObject(Transform parent, Transform shown)
         {
-            ProductPopup p = Screen<ProductPopup>("Production", parent, true);
+            ProductPopup p = Tab<ProductPopup>("Production", parent, shown);
             Transform body = Body(p);
             Text[] texts = new Text[6];
             for (int i = 0; i < 5; i++) texts[i] = B.Text("Material" + i, body);
@@ -260,9 +274,9 @@ namespace Host
         }
 
         /// <summary>The shop: ItemSlotBuy rows, the detail panel with BuyButton, and AllBuyButton with the total.</summary>
-        static void BuyObject(Transform parent)
+        static void BuyObject(Transform parent, Transform shown)
         {
-            BuyPopup b = Screen<BuyPopup>("Buy", parent, true);
+            BuyPopup b = Tab<BuyPopup>("Buy", parent, shown);
             Transform body = Body(b);
             Button bg = B.Button("BlacksmithBG", body);
             GameObject detail = Hidden("Detail", body);
@@ -284,15 +298,15 @@ namespace Host
         }
 
         /// <summary>Selling: ItemSlotSell rows of the unworn items and the detail panel with SellButton.</summary>
-        static void SellObject(Transform parent)
+        static void SellObject(Transform parent, Transform shown)
         {
-            SellPopup s = Screen<SellPopup>("Sell", parent, true);
+            SellPopup s = Tab<SellPopup>("Sell", parent, shown);
             Transform body = Body(s);
-            B.Button("BlacksmithBG", body);
+            Button bg = B.Button("BlacksmithBG", body);
             GameObject detail = Hidden("Detail", body);
             Button sell = B.Button("SellButton", detail.transform);
             s.texts = new[] { B.Text("Text0", body), B.Text("Price", detail.transform), B.Text("Item", detail.transform), B.Text("Bonus", detail.transform) };
-            s.btns = new[] { sell };
+            s.btns = new[] { sell, bg };
             s.sellObj = (RectTransform)detail.transform;
             List(s, body, "BagItems", ToggleRow<ItemSlotSell>("ItemSlotSell").gameObject);
         }
@@ -345,11 +359,10 @@ namespace Host
 
             CombatPopup c = B.AddUI<CombatPopup>("CombatPopup", t.transform);
             c.combats = B.Sprites("combat", 4);
-            c.combatScroll = c.gameObject;
-            List(c, c.transform, "CombatList", TrainingRow());
+            c.combatScroll = List(c, t.trainingInfo[0].transform, "CombatList", TrainingRow()).gameObject;
             SurviverPopup s = B.AddUI<SurviverPopup>("SurviverPopup", t.transform);
             s.combats = B.Sprites("survive", 9);
-            List(s, s.transform, "SurviveList", TrainingRow());
+            List(s, t.trainingInfo[1].transform, "SurviveList", TrainingRow());
             return t;
         }
 
