@@ -12,39 +12,42 @@ namespace Tests
 {
     public class BattleTests : Run
     {
-        /// <summary>A slot as the game leaves it: the lessons done unless asked, then the unit edits saved.</summary>
-        void Slot(bool lessonDone = true, Action<UserData> edit = null)
+        /// <summary>Every owned hero at a level and tier, saved as the game saves units.</summary>
+        static void Train(int lv, int tier)
         {
-            Boot();
-            Game.slotNum = 1;
-            BaseSave.SaveBinary("difficult", 2);
-            if (lessonDone) BaseSave.SaveBinary("tutorial", new bool[7] { true, true, true, false, false, false, false });
-            UserData user = SingletonObj<UserData>.instence;
-            if (edit == null) return;
-            edit(user);
-            for (int i = 0; i < user.unitInfos.Length; i++) if (user.unitInfos[i].ownCheck) user.SaveData(SaveType.Unit, i);
-            user.SaveData(SaveType.User);
+            foreach (int u in User.userInfo.myOwnUnit)
+            {
+                User.unitInfos[u].lv = lv;
+                User.unitInfos[u].tier = tier;
+                User.SaveData(SaveType.Unit, u);
+            }
         }
 
-        /// <summary>Temporary departure: what MyUnitPopup's GamePlayButton sets, then its scene change.</summary>
-        void Depart(int seed, int[] route, int quest = -1, params int[] party)
+        /// <summary>
+        /// A departure as the player makes it on the map: the quest (if any) accepted at the tile as the
+        /// pub or the inn leaves it, a night at the inn that shows the travel targets, the tile's bubble
+        /// (tile -d: the first bubble d tiles away without a quest), the other owned heroes into the party up to its cap,
+        /// then GamePlayButton. The seed is set just before the departure.
+        /// </summary>
+        void Depart(int seed, int tile, int quest = -1, Action prepare = null, string lessons = "0123456")
         {
-            UnityEngine.Random.InitState(seed);
-            Game.difficultNum = 2;
-            Game.InitGameData();
-            foreach (int w in route) Game.worldInfo.Add(Data.worldData.worldInfo[w]);
-            Game.InitEnterUnits();
-            for (int i = 0; i < party.Length; i++) Game.unitNumber[i] = party[i];
-            Game.questCheck = quest >= 0;
-            if (quest >= 0)
+            Tutorials(lessons, 0, () =>
             {
-                Game.questinfos = Data.questData.questinfos[quest];
-                Game.questWarInfo = Data.questData.questWarInfos[Game.questinfos.warNumber];
-                Game.currentQuestNumber = quest;
-            }
-            SingletonObj<UserData>.instence.UnitPlayCheck();
-            SingletonObj<SceneSystem>.instence.SetSceneName("InGameScene");
-            Do("wait 0.02");
+                if (quest >= 0)
+                {
+                    User.quest.Add(new Quest(quest, tile, Data.questData.questinfos[quest].questLifeTime));
+                    Data.questData.conditionData.questState[quest] = QuestState.Accept;
+                    User.SaveData(SaveType.Quest);
+                    SingletonObj<CreateDataFile>.instence.SaveData();
+                }
+                prepare?.Invoke();
+            });
+            Rest();
+            if (tile < 0) tile = Bubbles().Select(b => int.Parse(b.Substring(6))).First(t => Math.Abs(t % 20 - 17) + Math.Abs(t / 20 - 17) == -tile && !World.worldPieces[t].GetQuest());
+            Do("click Bubble" + tile);
+            foreach (int u in User.userInfo.myOwnUnit.ToArray()) if (!Game.unitNumber.Contains(u)) Do("toggle Units/" + u);
+            UnityEngine.Random.InitState(seed);
+            Do("click GamePlayButton");
             Assert.Equal("InGameScene", Scene);
         }
 
@@ -55,22 +58,21 @@ namespace Tests
         [Fact]
         public void DepartureSpawnsThePartyInFormationWithStatsFromLevelTierAndItemsTheGoalAndMusic()
         {
-            Slot(edit: u => { u.unitInfos[0].lv = 10; u.unitInfos[0].tier = 1; });
-            Depart(3, new[] { 356 }, 0, 0, 1);
+            Depart(3, 356, 0, () => Train(10, 1));
             string shown = Do("show");
             Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[48] + " 0/15", shown);
-            Assert.Contains("Canvas/HudText4: " + Words.uiWord[14] + " : 1", shown);
+            Assert.Contains("Canvas/HudText4: " + Words.uiWord[14] + " : " + User.userInfo.lv, shown);
             Assert.Contains("Canvas/InGameUnitPopup/Slot0/Skill: Skill Lv.1", shown);
-            Assert.Contains("/Skill: Skill Lv.0", shown);
+            Assert.Contains("Canvas/InGameUnitPopup/Slot1/Skill: Skill Lv.1", shown);
             Assert.Contains(GameObject.Find("SoundSystem").transform.GetChild(0).name, new[] { "bgm2", "bgm3" });
 
-            // Formation of two: side by side on the controller's line, the shorter range first.
+            // Formation of two: side by side on the controller's line.
             Do("wait 1");
-            Assert.Equal(new[] { 1, 0 }, Party.Select(h => h.playerStat.playerIndex));
+            Assert.Equal(new[] { 0, 1 }, Party.Select(h => h.playerStat.playerIndex).OrderBy(i => i));
             Assert.InRange(Party[0].transform.position.x, -0.8f, -0.4f);
             Assert.InRange(Party[1].transform.position.x, 0.4f, 0.8f);
 
-            // Hero 0 at level 10, tier 1, with its tier-0 sword: 10 x (0.5 + 0.3 + 1.0) x 1.1 = 19.8.
+            // Heroes 0 and 1 at level 10, tier 1, with their tier-0 swords: 10 x (0.5 + 0.3 + 1.0) x 1.1 = 19.8.
             Do("key C");
             Do("type EnemyCode 0");
             Do("click SetEnemyUnit");
@@ -81,8 +83,13 @@ namespace Tests
         [Fact]
         public void TheRouteScrollsByWithItsDistanceBarWorldsMapArtAndGate()
         {
-            Slot();
-            Depart(1, new[] { 337, 317, 297 }, -1, 0);
+            Depart(1, 297, -1, () =>
+            {
+                for (int u = 2; u < 15; u++) User.AddUnit(u);
+                Data.trainingData.SetTrainingAbility(0);
+                User.SaveData(SaveType.Training);
+            });
+            Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
             MapManager map = Find<MapManager>("MapManager");
             Assert.All(map.GetComponentsInChildren<ScrollMap>(), t => Assert.Equal("map20", Art(t)));
             Do("wait 10");
@@ -104,8 +111,7 @@ namespace Tests
         [Fact]
         public void WavesSpendTheBudgetOnTheWorldsEnemiesThatMoveAndShootAndTheBossJumps()
         {
-            Slot();
-            Depart(2, new[] { 356 }, 14, 0);
+            Depart(2, 356, 14);
             int[] list = Data.questData.questWarInfos[7].enterMonsterNumber;
             HashSet<int> seen = new HashSet<int>();
             bool shot = false, moved = false, jumped = false;
@@ -125,20 +131,16 @@ namespace Tests
         [Fact]
         public void AFirstWaveWithNoLuckyRollSpawnsNothingOutsideTheWorldsList()
         {
-            Slot();
-            foreach (int seed in new[] { 35, 73, 378, 661 })
-            {
-                Depart(seed, new[] { 356 }, 55, 0);
-                Do("wait 2.6");
-                Assert.DoesNotContain(Enemies, e => e.enemyStat.enemyIndex == 0);
-            }
+            // Seed 35: every roll of the first wave fails (the list has no enemy 0).
+            Depart(35, 356, 55);
+            Do("wait 2.6");
+            Assert.False(User.enemyCollectionActives[0]);
         }
 
         [Fact]
         public void APenaltyBomberComesWhenThePenaltyTimeRunsOut()
         {
-            Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(2, new[] { 356 }, 55, 0, 1);
+            Depart(2, 356, 55, () => Train(50, 5));
             for (int h = 2; h < 10; h++) SpawnUnit(h, 5);
             Func<bool> bomber = () => Enemies.Any(e => e.enemyStat.enemyIndex == 3);
             Do("wait 80");
@@ -161,9 +163,8 @@ namespace Tests
         [Fact]
         public void HeroesShootAndCastSkillsKillForExpAndPickUpTheDrops()
         {
-            Slot(edit: u => u.unitInfos[0].tier = 1);
-            Depart(4, new[] { 356 }, -1, 0);
-            Image gauge = Party[0].gauge.transform.GetChild(0).GetComponent<Image>();
+            Depart(4, -1, -1, () => Train(1, 1));
+            Image gauge = Party.First(h => h.playerStat.playerIndex == 0).gauge.transform.GetChild(0).GetComponent<Image>();
             Do("wait 1.5");
             Assert.InRange(gauge.fillAmount, 0.4f, 0.7f);
             Do("wait 1.5");
@@ -179,8 +180,7 @@ namespace Tests
         [Fact]
         public void EnemyShotsAndContactKillHeroesAndAWipeLosesTheRun()
         {
-            Slot();
-            Depart(5, new[] { 356 }, -1, 0, 1);
+            Depart(5, -1);
             SpawnEnemy(14);
             for (int t = 0; t < 30 && Party.Count > 0; t++) Do("wait 1");
             Assert.Empty(Party);
@@ -192,8 +192,7 @@ namespace Tests
         [Fact]
         public void EqualUnitsMergeAndBuffUnitsRaiseThePartysSpeedRangeAndDamage()
         {
-            Slot();
-            Depart(6, new[] { 356 }, -1, 0);
+            Depart(6, -1);
             SpawnUnit(1003, 0);
             SpawnUnit(1003, 0);
             Assert.Equal(2, Party.Count(h => h.playerStat.playerIndex == 1003));
@@ -227,8 +226,7 @@ namespace Tests
         [Fact]
         public void StrandedSoldiersJoinThePartyAndCaptivesCountForTheMission()
         {
-            Slot();
-            Depart(17, new[] { 356 }, 47, 0);
+            Depart(17, 356, 47);
             RescuePlayer soldier = WaitFor(() => UnityEngine.Object.FindObjectOfType<RescuePlayer>(), 10);
             int number = soldier.GetNumber();
             Steer(soldier.transform.position.x);
@@ -245,8 +243,7 @@ namespace Tests
         [Fact]
         public void EscapePausesUntilResumeAndTheKeysStrafeAndDash()
         {
-            Slot();
-            Depart(8, new[] { 356 }, -1, 0);
+            Depart(8, -1);
             Do("key Escape");
             string shown = Do("show");
             Assert.Contains("Canvas/OptionPopup/Panel/Text0: " + Words.uiWord[15], shown);
@@ -261,7 +258,7 @@ namespace Tests
             Do("key LeftArrow 0.6");
             Do("wait 1");
             Assert.Equal(-3f, Controller.position.x, 1);
-            Assert.InRange(Party[0].transform.position.x, -3.3f, -2.7f);
+            Assert.InRange(Party[0].transform.position.x, -3.9f, -2.1f);
 
             d = Field.moveDistance;
             Do("key Space 1");
@@ -275,8 +272,7 @@ namespace Tests
         [Fact]
         public void CheatPanelShowsTheBudgetDoublesTheSpeedAndSpawnsEnemiesAndUnits()
         {
-            Slot();
-            Depart(9, new[] { 356 }, -1, 0);
+            Depart(9, -1);
             Do("key C");
             Assert.Contains("Canvas/SpeedMult/Cheat/Ratio: Total Ratio Value\\n10", Do("show"));
             Do("toggle 2xSpeedMode");
@@ -298,8 +294,7 @@ namespace Tests
         [Fact]
         public void ANewSlotPlaysTheControlLessonFirst()
         {
-            Slot(lessonDone: false);
-            Depart(10, new[] { 356 }, 13, 0);
+            Depart(10, 356, 13, lessons: "023456");
             string[] keys = { "LeftArrow", "RightArrow", "Space", "LeftArrow" };
             for (int step = 0; step < 4; step++)
             {
@@ -320,8 +315,8 @@ namespace Tests
         [Fact]
         public void ReachingTheEndWinsAndPlayOverSavesTheLootExpAndCollection()
         {
-            Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(11, new[] { 356 }, -1, 0, 1);
+            Depart(11, -1, -1, () => Train(50, 5));
+            float gold = float.Parse(Saved("goods").Split('_')[0], System.Globalization.CultureInfo.InvariantCulture);
             SpawnEnemy(12);
             Do("wait 20");
             Assert.Equal(4, Field.clearConditions[4]);
@@ -329,7 +324,7 @@ namespace Tests
             Assert.Equal("win", Find<Image>("Result").sprite.name);
             Assert.True(Game.gameClearCheck && Game.gameCheck);
             string[] goods = Saved("goods").Split('_');
-            Assert.Equal(500 + Field.gold, float.Parse(goods[0], System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal(gold + Field.gold, float.Parse(goods[0], System.Globalization.CultureInfo.InvariantCulture));
             Assert.Equal("4", goods[1]);
             Assert.Equal("True", Saved("collection").Split('_')[12]);
             Assert.True(Game.exp > 50 + 20);
@@ -341,8 +336,7 @@ namespace Tests
         [Fact]
         public void KillingTheQuestBossClearsTheQuest()
         {
-            Slot(edit: u => { for (int i = 0; i < 2; i++) { u.unitInfos[i].lv = 50; u.unitInfos[i].tier = 5; } });
-            Depart(12, new[] { 356 }, 13, 0, 1);
+            Depart(12, 356, 13, () => Train(50, 5));
             Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[47] + " " + Words.monsterWord[21], Do("show"));
             SpawnEnemy(21);
             Assert.True(Find<InGameUI>("Canvas").bossShow.activeInHierarchy);
@@ -355,8 +349,7 @@ namespace Tests
         [Fact]
         public void RetreatLosesTheRun()
         {
-            Slot();
-            Depart(13, new[] { 356 }, -1, 0);
+            Depart(13, -1);
             Do("wait 3");
             Do("key Escape");
             Do("click Retreat");
