@@ -1443,7 +1443,7 @@ public class UserData : SingletonObj<UserData>
                 while (unitInfos[i].exp >= maxExp)
                 {
                     unitInfos[i].lv++;
-                    if (!lvUnit.Contains(i))
+                    if (lvUnit.IndexOf(i, 1) == -1)
                     {
                         lvUnit.Add(i);
                     }
