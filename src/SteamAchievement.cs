@@ -116,8 +116,8 @@ public class SteamAchievement : Singleton<SteamAchievement>
     }
 
     /// <summary>
-    /// Species 2 and 3 need killThe_GoblinSpecies at 500 or more; species 8 counts only enemyIndex
-    /// 14. Other species do nothing.
+    /// Species 2 needs killThe_GoblinSpecies and species 3 killThe_OrcSpecies at 500 or more;
+    /// species 8 counts only enemyIndex 14. Other species do nothing.
     /// </summary>
     public void CheckEnemyKillAchiveMent(int species, int enemyIndex)
     {
@@ -133,7 +133,7 @@ public class SteamAchievement : Singleton<SteamAchievement>
                 }
                 break;
             case 3:
-                if (Singleton<DataManager>.instence.questData.conditionData.killThe_GoblinSpecies >= 500)
+                if (Singleton<DataManager>.instence.questData.conditionData.killThe_OrcSpecies >= 500)
                 {
                     Steamworks.SteamUserStats.GetAchievement("LOP_Ork_Hunter", out isSuccess);
                     if (!isSuccess) UnlockSteamAchievement("LOP_Ork_Hunter");
@@ -285,12 +285,12 @@ public class SteamAchievement : Singleton<SteamAchievement>
         // Plus clear, 0 nothing.
         int clearCheck = SingletonObj<UserData>.instence.the_Load_Of_The_Parties_Clear;
         
-        string[] achiveMents = { "LOP_Easy_Clear", "LOP_Easy_Clear_Plus", "LOP_Normar_Clear", "LOP_Normar_Clear_Plus", "LOP_Hard_Clear", "LOP_Hard_Clear_Plus" };
+        string[] achiveMents = { "LOP_Hard_Clear", "LOP_Hard_Clear_Plus", "LOP_Easy_Clear", "LOP_Easy_Clear_Plus", "LOP_Normar_Clear", "LOP_Normar_Clear_Plus" };
         bool[] isSuccess = new bool[6];
         int num;
 
-        // Loop index 0 is Normal, 1 is Hard and 2 is Easy, which differs from the array order;
-        // indices above 2 do nothing.
+        // Loop index 0 is Easy, 1 is Normal and 2 is Hard (difficultNum 1/2/3), so a clear also
+        // unlocks every easier difficulty; indices above 2 do nothing.
         for (int i = 0; i < Singleton<GameData>.instence.difficultNum; i++)
         {
             if (i == 0)
