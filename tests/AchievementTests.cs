@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.Linq;
+using Steamworks;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Steam achievements through the stand-in. Where the endless scenes reach a check it runs from
+    /// the scene; the checks that run in the world map and battles are called as their callers call them.
+    /// </summary>
+    public class AchievementTests : Run
+    {
+        static readonly string[] All =
+        {
+            "LOP_Magician", "LOP_Spearman", "LOP_Wizard", "LOP_Crossbowman", "LOP_Bard", "LOP_Sorcerer", "LOP_Paladin", "LOP_Warlock",
+            "LOP_Gladiator", "LOP_Druid", "LOP_Priest", "LOP_Shaman", "LOP_Berserker", "LOP_QuonTama", "LOP_HimekumaRibon", "LOP_AmaneMomo",
+            "LOP_AmamaNia", "LOP_Goblin_Slayer", "LOP_Ork_Hunter", "LOP_Dragon_Slayer", "LOP_Marathon_runner", "LOP_Blacksmith",
+            "LOP_Full_Party", "LOP_Hero", "LOP_Easy_Clear", "LOP_Easy_Clear_Plus", "LOP_Normar_Clear", "LOP_Normar_Clear_Plus",
+            "LOP_Hard_Clear", "LOP_Hard_Clear_Plus", "LOP_All_Clear", "LOP_Endless_1", "LOP_Endless_2", "LOP_Endless_3", "LOP_Endless_4",
+        };
+
+        static IEnumerable<string> Unlocked => All.Where(a => SteamUserStats.GetAchievement(a, out bool got) && got);
+        static SteamAchievement Steam => Singleton<SteamAchievement>.instence;
+
+        /// <summary>The title screen with save slot 1 loaded, as the world map loads it.</summary>
+        UserData Slot()
+        {
+            Boot();
+            Game.slotNum = 1;
+            return SingletonObj<UserData>.instence;
+        }
+
+        [Fact]
+        public void TheRankingUnlocksEveryEndlessTierTheBestScoreReached()
+        {
+            BaseSave.CheckFileList();
+            Game.slotNum = 1;
+            bool[] flags = new bool[7];
+            flags[(int)TutorialType.RESULT] = true;
+            BaseSave.SaveBinary("tutorial", flags);
+            Boot();
+            Singleton<SteamLeaderBoard>.instence.UpdateScore(12000000, 1);
+            Do("click EndlessTower");
+            Assert.Equal(new[] { "LOP_Endless_1", "LOP_Endless_2", "LOP_Endless_3" }, Unlocked);
+        }
+
+        [Fact]
+        public void OwnedHeroesUnlockTheirAchievementsOnTheWorldMap()
+        {
+            UserData user = Slot();
+            Steam.CheckAchiveMent();
+            Assert.Empty(Unlocked);
+            user.AddUnit(2);
+            user.AddUnit(18);
+            Steam.CheckAchiveMent();
+            Assert.Equal(new[] { "LOP_Magician", "LOP_AmamaNia" }, Unlocked);
+        }
+
+        [Fact]
+        public void KillsUnlockTheSpeciesAchievementsAtFiveHundred()
+        {
+            Boot();
+            QuestData quests = Data.questData;
+            for (int i = 0; i < 500; i++) quests.AddConditionValue((int)EnemyType.Goblin);
+            for (int i = 0; i < 499; i++) quests.AddConditionValue((int)EnemyType.Orc);
+            Steam.CheckEnemyKillAchiveMent((int)EnemyType.Orc, 5);
+            Assert.Empty(Unlocked);
+            Steam.CheckEnemyKillAchiveMent((int)EnemyType.Goblin, 5);
+            Assert.Equal(new[] { "LOP_Goblin_Slayer" }, Unlocked);
+
+            quests.AddConditionValue((int)EnemyType.Orc);
+            Steam.CheckEnemyKillAchiveMent((int)EnemyType.Orc, 5);
+            Steam.CheckEnemyKillAchiveMent(8, 13);
+            Assert.Equal(new[] { "LOP_Goblin_Slayer", "LOP_Ork_Hunter" }, Unlocked);
+            Steam.CheckEnemyKillAchiveMent(8, 14);
+            Assert.Contains("LOP_Dragon_Slayer", Unlocked);
+        }
+
+        [Fact]
+        public void TrainingUnlocksMarchAtFiveAndLeadershipAtEight()
+        {
+            Slot();
+            TrainingData training = Data.trainingData;
+            for (int lv = 1; lv <= 8; lv++)
+            {
+                foreach (int t in new[] { 0, 5 })
+                {
+                    training.SetTrainingAbility(t);
+                    Steam.CheckTrainingAchiveMent(t, training.GetTrainingLv(t));
+                }
+                if (lv == 4) Assert.Empty(Unlocked);
+                if (lv == 5) Assert.Equal(new[] { "LOP_Marathon_runner" }, Unlocked);
+            }
+            Assert.Equal(new[] { "LOP_Marathon_runner", "LOP_Full_Party" }, Unlocked);
+        }
+
+        [Fact]
+        public void AUnitReachesTierFiveOnlyWithBothItemsAtTierFive()
+        {
+            UserData user = Slot();
+            MyItemSlot slot = Host.B.AddUI<MyItemSlot>("Item");
+            slot.images = new[] { Host.B.Image("Icon", slot.transform) };
+            PlayerStat hero = Data.unitData.friendlyStat[0].playerStats[0];
+
+            user.AddItem(-1, hero.useAbleAttItemIndex, 5);
+            user.CheckItemIndex();
+            slot.SetMyItem(null, user.myItems.First(i => i.tier == 5 && i.itemType == ItemType.Sword));
+            user.ChangeUnitItem(0, slot, ItemType.Sword);
+            Assert.Equal(0, user.unitInfos[0].tier);
+            Assert.Empty(Unlocked);
+
+            user.AddItem(-1, hero.useAbleDefItemIndex, 5);
+            user.CheckItemIndex();
+            slot.SetMyItem(null, user.myItems.First(i => i.tier == 5 && i.itemType == ItemType.Armor));
+            user.ChangeUnitItem(0, slot, ItemType.Armor);
+            Assert.Equal(5, user.unitInfos[0].tier);
+            Assert.Equal(new[] { "LOP_Hero" }, Unlocked);
+        }
+
+        [Fact]
+        public void AClearUnlocksItsDifficultyAndTheEasierOnes()
+        {
+            UserData user = Slot();
+            user.the_Load_Of_The_Parties_Clear++;
+            Game.difficultNum = 1;
+            Steam.GameClearAchivement();
+            Assert.Equal(new[] { "LOP_Easy_Clear" }, Unlocked);
+
+            Game.difficultNum = 3;
+            Steam.GameClearAchivement();
+            Assert.Equal(new[] { "LOP_Easy_Clear", "LOP_Normar_Clear", "LOP_Hard_Clear" }, Unlocked);
+
+            user.the_Load_Of_The_Parties_Clear++;
+            Game.difficultNum = 2;
+            Steam.GameClearAchivement();
+            Assert.DoesNotContain("LOP_Hard_Clear_Plus", Unlocked);
+            Assert.DoesNotContain("LOP_All_Clear", Unlocked);
+            Game.difficultNum = 3;
+            Steam.GameClearAchivement();
+            Assert.Equal(7, Unlocked.Count(a => a.Contains("Clear")));
+        }
+    }
+}
