@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Steamworks;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -31,8 +32,8 @@ namespace Tests
             return SingletonObj<UserData>.instence;
         }
 
-        [Fact]
-        public void TheRankingUnlocksEveryEndlessTierTheBestScoreReached()
+        /// <summary>The title screen, with the endless tower open (slot 1 has passed the result tutorial).</summary>
+        void Title()
         {
             BaseSave.CheckFileList();
             Game.slotNum = 1;
@@ -40,9 +41,38 @@ namespace Tests
             flags[(int)TutorialType.RESULT] = true;
             BaseSave.SaveBinary("tutorial", flags);
             Boot();
+        }
+
+        [Fact]
+        public void TheRankingUnlocksEveryEndlessTierTheBestScoreReached()
+        {
+            Title();
             Singleton<SteamLeaderBoard>.instence.UpdateScore(12000000, 1);
             Do("click EndlessTower");
             Assert.Equal(new[] { "LOP_Endless_1", "LOP_Endless_2", "LOP_Endless_3" }, Unlocked);
+        }
+
+        [Fact]
+        public void TheRunUnlocksTheHighestEndlessTierItsScoreReaches()
+        {
+            Title();
+            Do("click EndlessTower");
+            Do("click Heroes/3");
+            UnityEngine.Random.InitState(1);
+            Do("click OKBtn");
+            CreateEnemy enemies = UnityEngine.Object.FindObjectOfType<CreateEnemy>();
+            int bosses = enemies.BossMaxCount;
+            // The points of a long run, brought in by a score pop-up as a shot enemy brings its own.
+            SingletonObj<EndlessPool>.instence.PopScore().SetScore(Vector3.zero, 3000000);
+            Do("wait 3");
+            Assert.Equal(new[] { "LOP_Endless_2" }, Unlocked);
+            Assert.Equal(bosses + 1, enemies.BossMaxCount);
+
+            Do("key Escape");
+            Do("click Retreat");
+            Do("wait 2.5");
+            Do("click ReStartBtn");
+            Assert.Equal(new[] { "LOP_Endless_1", "LOP_Endless_2" }, Unlocked);
         }
 
         [Fact]

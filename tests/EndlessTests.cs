@@ -93,6 +93,171 @@ namespace Tests
             Assert.Contains("scene: MainScene", Do("click CancelBtn"));
         }
 
+        [Fact]
+        public void AnInstalledDlcHeroCanBePicked()
+        {
+            SteamApps.SetDlcInstalledForTest(new AppId_t(0), true);
+            try
+            {
+                ToChoice();
+                Do("click Heroes/15");
+                Assert.Equal(15, Game.unitNumber[0]);
+                Assert.False(GameObject.Find("Heroes").transform.Find("15/Lock").gameObject.activeSelf);
+            }
+            finally { SteamApps.SetDlcInstalledForTest(new AppId_t(0), false); }
+        }
+
+        /// <summary>From the hero choice into a run with hero 3.</summary>
+        void StartRun()
+        {
+            Do("click Heroes/3");
+            Assert.Contains("scene: EndlessScene", Do("click OKBtn"));
+            Assert.True(Game.infiniteMode);
+        }
+
+        /// <summary>The number shown in the text at path.</summary>
+        static int Shown(string path) =>
+            int.Parse(Shell.Texts().First(l => l.Contains(path + ": ")).Split(": ")[1], System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+
+        static CharacterManager Party => Find<CharacterManager>("Characters");
+        static InGameData Clock => SingletonObj<InGameData>.instence;
+
+        /// <summary>Waits (at most limit seconds) until the condition holds; false if the run ends first.</summary>
+        bool WaitUntil(Func<bool> done, float limit)
+        {
+            for (float t = 0; !done() && Clock.playGame && t < limit; t += 0.5f) Do("wait 0.5");
+            return done();
+        }
+
+        /// <summary>
+        /// Plays seeded runs until one gets through play (true); a run that ends first, its party shot
+        /// down, is played again from the result popup's ReStartBtn, as a player would.
+        /// </summary>
+        void Runs(Func<bool> play)
+        {
+            for (int seed = 1; seed <= 5; seed++)
+            {
+                UnityEngine.Random.InitState(seed);
+                StartRun();
+                if (play()) return;
+                Do("wait 2.5");
+                Assert.Contains("scene: EndlessChoiceScene", Do("click ReStartBtn"));
+            }
+            Assert.Fail("every run ended early");
+        }
+
+        [Fact]
+        public void TheRunCountsDistanceAndPointsAndLevelsUpEveryHalfKilometre()
+        {
+            ToChoice();
+            Runs(() =>
+            {
+                string shown = Do("show");
+                Assert.Contains("EndlessGameManager/Distance: 0.0 KM", shown);
+                Assert.Contains("EndlessGameManager/Level: 1", shown);
+                Assert.Equal(3, Party.playerZip.Single().playerStat.playerIndex);
+
+                // An enemy shot down shows its points, which count once they have flown to the score.
+                string points = null;
+                if (!WaitUntil(() => (points = Shell.Texts().FirstOrDefault(l => l.Contains("Points(Clone): + "))) != null, 30)) return false;
+                int value = int.Parse(points.Split("+ ")[1].Split(' ')[0]);
+                Do("wait 2.5");
+                Assert.True(Clock.itemScore >= value);
+                Assert.Contains("EndlessGameManager/Score: " + string.Format("{0:n0}", Clock.GetEndlessScore), Do("show"));
+
+                int[] world = (int[])Game.worldInfo[0].enterMonsterNumber.Clone();
+                PlayerBase hero = Party.playerZip[0];
+                float damage = hero.playerStat.attackDamage;
+                if (!WaitUntil(() => Game.infiniteModeLv == 2, 30)) return false;
+                shown = Do("show");
+                Assert.Contains("EndlessGameManager/Level: 2", shown);
+                Assert.Contains("EndlessGameManager/Distance: 0.5 KM", shown);
+                Assert.NotEqual(world, Game.worldInfo[0].enterMonsterNumber);
+                Assert.True(hero.playerStat.attackDamage > damage);
+                return true;
+            });
+        }
+
+        [Fact]
+        public void RescuedSoldiersAndHeroesJoinTheParty()
+        {
+            ToChoice();
+            Runs(() =>
+            {
+                bool soldier = false, hero = false;
+                for (float t = 0; !(soldier && hero) && Clock.playGame && t < 240; t += 0.5f)
+                {
+                    // Steer under the lowest soldier or hero still coming down.
+                    RescuePlayer next = UnityEngine.Object.FindObjectsOfType<RescuePlayer>()
+                        .Where(r => r.transform.position.y > -2f).OrderBy(r => r.transform.position.y).FirstOrDefault();
+                    if (next == null) { Do("wait 0.5"); continue; }
+                    float dx = next.transform.position.x - Find<PlayController>("PlayController").transform.position.x;
+                    int joined = next.GetNumber();
+                    if (Math.Abs(dx) > 0.3f) Do("key " + (dx > 0 ? "RightArrow " : "LeftArrow ") + (Math.Abs(dx) / 6f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    else Do("wait 0.5");
+                    if (!next.gameObject.activeSelf && Clock.playGame && Party.playerZip.Any(m => m.playerStat.playerIndex == joined))
+                    {
+                        if (joined >= 1000) soldier = true;
+                        else hero = true;
+                    }
+                }
+                return soldier && hero;
+            });
+        }
+
+        [Fact]
+        public void RetreatEndsTheRunKeepsTheBestScoreAndShowsTheRanking()
+        {
+            FinishedTutorial();
+            Boot();
+            OtherPlayer(7, 60000);
+            Singleton<SteamLeaderBoard>.instence.UpdateScore(50000, 1);
+            Do("click EndlessTower");
+            UnityEngine.Random.InitState(1);
+            StartRun();
+            Assert.Contains("EndlessGameManager/BestScore: 50,000", Do("show"));
+            Do("wait 3");
+            Do("key Escape");
+            Do("click Retreat");
+            Assert.DoesNotContain("EndlessGamePopup/Panel/Score", Do("show"));
+            Do("wait 2.5");
+
+            string shown = Do("show");
+            Assert.InRange(Shown("EndlessGamePopup/Panel/Score"), 600, 49999);
+            Assert.Contains("EndlessGamePopup/Panel/BestScore: 50,000", shown);
+            Assert.Contains("EndlessGamePopup/Panel/Distance: " + (int)Clock.moveDistance * 10, shown);
+            Assert.Contains("EndlessGamePopup/Panel/Rank: 2", shown);
+            Assert.Contains("Ranking/0/Name: Player 7", shown);
+            Assert.Contains("Ranking/1/Score: 50,000", shown);
+            Assert.Null(GameObject.Find("Characters"));
+            Assert.Equal(-1, Game.unitNumber[0]);
+
+            Assert.Contains("scene: EndlessChoiceScene", Do("click ReStartBtn"));
+            Assert.Contains("Ranking/1/Name: Player", Do("show"));
+            StartRun();
+            Do("key Escape");
+            Do("click Retreat");
+            Do("wait 2.5");
+            Assert.Contains("scene: MainScene", Do("click DoneBtn"));
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void AWipedOutPartyEndsTheRunWithANewBest()
+        {
+            ToChoice();
+            UnityEngine.Random.InitState(2);
+            StartRun();
+            for (float t = 0; Clock.playGame && t < 600; t += 1) Do("wait 1");
+            Assert.Empty(Party.playerZip);
+            Do("wait 2.5");
+            int score = Shown("EndlessGamePopup/Panel/Score");
+            Assert.True(score > 0);
+            Assert.Equal(score, Shown("EndlessGamePopup/Panel/BestScore"));
+            Assert.Equal(score, Shown("Ranking/0/Score"));
+            Assert.Contains("EndlessGamePopup/Panel/Rank: 1", Do("show"));
+        }
+
         const int HeroCount = 22;
     }
 }

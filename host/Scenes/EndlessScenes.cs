@@ -14,6 +14,7 @@ namespace Host
         static partial void RegisterEndless()
         {
             UnityEngine.Engine.RegisterScene("EndlessChoiceScene", EndlessChoiceScene);
+            UnityEngine.Engine.RegisterScene("EndlessScene", EndlessScene);
         }
 
         static void EndlessChoiceScene()
@@ -54,6 +55,96 @@ namespace Host
             ESCPopup esc = Screen<ESCPopup>("ESCPopup", canvas, true);
             esc.texts = B.Texts(Body(esc), "Text", 3);
             Buttons(Body(esc), "YesButton", "NoButton");
+        }
+
+        /// <summary>
+        /// The run's own objects are made inactive and switched on at the end, once their references
+        /// are in place: their Awakes read them (EndlessGameManager, EndlessRescue, EndlessPool).
+        /// </summary>
+        static void EndlessScene()
+        {
+            Transform canvas = Canvas();
+            BattleParts p = BattleObjects(canvas);
+
+            EndlessPool scores = B.Add<EndlessPool>(Hidden("EndlessPool", canvas));
+            Text points = B.Text("Points", null);
+            B.Set(scores, "endlessScore", B.Prefab(points.gameObject.AddComponent<EndlessScore>()));
+            B.Set(points.GetComponent<EndlessScore>(), "text", points);
+            B.Set(scores, "ingameUi", canvas);
+
+            GameObject rescueObj = B.Obj("EndlessRescue");
+            rescueObj.SetActive(false);
+            RescuePool pool = B.Add<RescuePool>("RescuePool", rescueObj.transform);
+            pool.obj_Rescue = RescueTemplate();
+            pool.obj_Npc = CaptiveTemplate();
+            EndlessRescue rescue = rescueObj.AddComponent<EndlessRescue>();
+            rescue.characterManager = p.characters;
+            B.Set(rescue, "unitManager", p.units);
+            B.Set(rescue, "tierSprites", B.Sprites("rescueTier", 12));
+
+            EndlessGamePopup result = Screen<EndlessGamePopup>("EndlessGamePopup", canvas, true);
+            Transform body = Body(result);
+            result.texts = new[]
+            {
+                B.Text("BestScore", body), B.Text("Score", body), B.Text("Distance", body), B.Text("Rank", body),
+                B.Text("Text4", body), B.Text("Text5", body), B.Text("Text6", body), B.Text("Text7", body), B.Text("Title", body),
+            };
+            Buttons(body, "ReStartBtn", "DoneBtn");
+            result.scrollcontent = (RectTransform)B.UI("Ranking", body).transform;
+            result.scrollslot = B.Prefab(RecordRow());
+
+            GameObject hud = Hidden("EndlessGameManager", canvas);
+            EndlessGameManager game = hud.AddComponent<EndlessGameManager>();
+            game.texts = new[]
+            {
+                B.Text("Text0", hud.transform), B.Text("Text1", hud.transform), B.Text("Distance", hud.transform),
+                B.Text("Score", hud.transform), B.Text("BestScore", hud.transform), B.Text("Level", hud.transform),
+            };
+            game.images = new[] { B.Image("DistanceGauge", hud.transform) };
+            GameObject best = Hidden("BestRecord", hud.transform);
+            B.Image("NewRecord", best.transform);
+            ObjActiveOff lvUp = Off("LvUpEffect", 1f);
+            lvUp.gameObject.SetActive(false);
+            B.Set(game, "endlessLvEffect", B.Prefab(lvUp.gameObject));
+            B.Set(game, "endlessRescue", rescue);
+            B.Set(game, "popup", result);
+            B.Set(game, "createEnemy", p.createEnemy);
+            B.Set(game, "fade", p.fade);
+            B.Set(game, "map", p.map);
+            B.Set(game, "characterManager", p.characters);
+            B.Set(game, "joyStick", p.joyStick.gameObject);
+            B.Set(game, "playController", p.controller);
+            B.Set(game, "cameraEffect", p.cameraEffect);
+            B.Set(game, "bestRecord", best);
+
+            scores.gameObject.SetActive(true);
+            rescueObj.SetActive(true);
+            hud.SetActive(true);
+        }
+
+        /// <summary>A soldier or hero to rescue: a trigger, child 0 the body (animator), the tier badge.</summary>
+        static RescuePlayer RescueTemplate()
+        {
+            GameObject g = B.Obj("Rescue");
+            CircleCollider2D c = g.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.4f;
+            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            RescuePlayer r = g.AddComponent<RescuePlayer>();
+            B.Set(r, "spriteRenderer", B.Add<SpriteRenderer>("Tier", g.transform));
+            return B.Prefab(r);
+        }
+
+        /// <summary>The pool's captive template (the endless run never calls one).</summary>
+        static RescueNPC CaptiveTemplate()
+        {
+            GameObject g = B.Obj("Captive", null, typeof(CircleCollider2D));
+            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            B.Obj("Rope", g.transform);
+            B.Obj("Cage", g.transform);
+            RescueNPC npc = g.AddComponent<RescueNPC>();
+            B.Set(npc, "help", B.Obj("Help", g.transform));
+            return B.Prefab(npc);
         }
 
         /// <summary>A hero of the choice list: the icon on the row's button, the lock on top (hidden).</summary>
