@@ -174,6 +174,7 @@ namespace Tests
                 Assert.Contains("EndlessGameManager/Distance: 0.5 KM", shown);
                 Assert.NotEqual(world, Game.worldInfo[0].enterMonsterNumber);
                 Assert.True(hero.playerStat.attackDamage > damage);
+                Assert.True(hero.transform.Find("LvUpEffect(Clone)").gameObject.activeSelf);
                 return true;
             });
         }
