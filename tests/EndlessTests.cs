@@ -69,7 +69,7 @@ namespace Tests
             Assert.Contains("Ranking/0/Name: Player 7", shown);
             Assert.Contains("Ranking/0/Score: 5,000", shown);
             Assert.Contains("Ranking/1/Score: 1,200", shown);
-            Assert.Contains("Ranking/2/Name: Player", shown);
+            Assert.Contains("Ranking/2/Name: Player\n", shown);
             Assert.Contains("Ranking/2/Rank: 3", shown);
 
             Do("click OKBtn");

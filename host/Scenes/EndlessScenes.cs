@@ -4,6 +4,7 @@
 // EndlessScene: the battle objects the run shares with InGameScene, plus EndlessGameManager with its
 // references, EndlessRescue (RescuePool, RescuePlayer template), EndlessPool (EndlessScore template)
 // and the result popup EndlessGamePopup with SteamRecord rows.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,9 +44,7 @@ namespace Host
             Transform body = Body(info);
             info.images = new[] { B.Image("Portrait", body) };
             info.texts = new[] { B.Text("Name", body), B.Text("Weapon", body), B.Text("Armor", body), B.Text("Attack", body), B.Text("Skill", body) };
-            info.pics = B.Sprites("heroIcon", HeroCount);
-            System.Array.Resize(ref info.pics, 2 * HeroCount);
-            System.Array.Copy(B.Sprites("heroIllust", HeroCount), 0, info.pics, HeroCount, HeroCount);
+            info.pics = B.Sprites("heroIcon", HeroCount).Concat(B.Sprites("heroIllust", HeroCount)).ToArray();
             B.Set(tower, "endlessHeroInfo", info);
 
             EndlessScorePopup ranking = Screen<EndlessScorePopup>("EndlessScorePopup", canvas);
