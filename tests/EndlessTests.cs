@@ -117,7 +117,7 @@ namespace Tests
 
         /// <summary>The number shown in the text at path.</summary>
         static int Shown(string path) =>
-            int.Parse(Shell.Texts().First(l => l.Contains(path + ": ")).Split(": ")[1], System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+            int.Parse(Shell.Texts().First(l => l.Contains(path + ": ")).Split(": ")[1], System.Globalization.NumberStyles.AllowThousands);
 
         static CharacterManager Party => Find<CharacterManager>("Characters");
         static InGameData Clock => SingletonObj<InGameData>.instence;
