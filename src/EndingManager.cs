@@ -33,7 +33,7 @@ public class EndingManager : baseui {
         // slot starts a new run.
         SingletonObj<UserData>.instence.ClearGameResetData();
 
-        BaseSave.SaveBinary<bool>("InitStart" + Singleton<GameData>.instence.slotNum.ToString(), false);
+        BaseSave.CommonSaveBinary<bool>("InitStart" + Singleton<GameData>.instence.slotNum.ToString(), false);
         SingletonObj<CreateDataFile>.instence.CreateQuestData(Singleton<GameData>.instence.slotNum);
     }
 

@@ -34,7 +34,7 @@ public class TittlePopup : baseui
         for (int i = 0; i < 3; i++)
         {
             slotDays[i] = Singleton<GlobalData>.instence.uiWord[5];
-            // slotNum is set before the per-slot files "difficult", "User" and "TLOTP" are read.
+            // slotNum is set before the per-slot files "difficult", "user" and "TLOTP" are read.
             // The Common* files take the slot in their key instead.
             Singleton<GameData>.instence.slotNum = i + 1;
             if (BaseSave.CommonFileExist("SaveSlotDay" + (i + 1)) && BaseSave.FileExist("difficult"))
@@ -58,10 +58,10 @@ public class TittlePopup : baseui
             }
             string text = "";
             // The level is shown only for a started slot; it is the first '_' field of the saved
-            // "User" string.
-            if (BaseSave.FileExist("User") && initStatrGame[i])
+            // "user" string.
+            if (BaseSave.FileExist("user") && initStatrGame[i])
             {
-                text = BaseSave.LoadBinary<string>("User");
+                text = BaseSave.LoadBinary<string>("user");
                 string[] array = text.Split('_');
                 text = "Lv " + array[0];
             }

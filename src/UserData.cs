@@ -194,7 +194,7 @@ public class UserData : SingletonObj<UserData>
             LoadData(SaveType.EnemyCollection);
         }
 
-        savePath = "playDay";
+        savePath = "playday";
         if (BaseSave.FileExist(savePath) == false)
         {
             BaseSave.SaveBinary<int>(savePath, playDay);

@@ -27,6 +27,8 @@ namespace Host
             GameObject difficult = Hidden("Difficult", body);
             Buttons(difficult.transform, "EasyBtn", "NormalBtn", "HardBtn", "NoBtn");
             B.Set(slots, "difficult", difficult);
+            // The labels of the delete question and of the difficulty choice sit on their panels.
+            for (int i = 4; i <= 10; i++) slots.texts[i].transform.SetParent((i < 6 ? slots.deleteSave : difficult).transform, false);
 
             OptionPopupObject(canvas, true);
 
@@ -66,6 +68,7 @@ namespace Host
             o.btns[8].transform.SetParent(tip.transform, false);
             o.scrollcontent = (RectTransform)B.UI("TipContent", tip.transform).transform;
             B.Set(o, "Tip", tip);
+            o.texts[8].transform.SetParent(o.scrollcontent, false);
             GameObject controller = Hidden("ControllerPopup", o.transform);
             Buttons(controller.transform, "ControllerYes", "ControllerNo");
             B.Set(o, "controllerPopup", controller);
