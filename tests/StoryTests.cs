@@ -22,8 +22,7 @@ namespace Tests
             Do("wait 1");
             Assert.True(cover.color.a >= 1f);
             Assert.Equal("OpeingMagicCube", Scene);
-            Assert.Equal("LoadingScene", ScenesIn(Do("wait 0.5"))[0]);
-            Assert.Equal("WorldScene", Game.sceneName);
+            Assert.Equal(new[] { "LoadingScene", "WorldScene" }, ScenesIn(Do("wait 0.5")));
         }
 
         /// <summary>A slot played up to the trial boss's clear, left as the result screen leaves it; then the game goes to the ending.</summary>

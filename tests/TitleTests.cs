@@ -95,10 +95,7 @@ namespace Tests
             Boot();
             Do("click Campaign");
             Assert.Contains("  Normal", Do("show"));
-            string went = Do("click SaveSlot3");
-            Assert.DoesNotContain("OpeingMagicCube", went);
-            Assert.Equal("LoadingScene", ScenesIn(went)[0]);
-            Assert.Equal("WorldScene", Game.sceneName);
+            Assert.Equal(new[] { "LoadingScene", "WorldScene" }, ScenesIn(Do("click SaveSlot3")));
         }
 
         [Fact]
@@ -245,8 +242,10 @@ namespace Tests
             slot.playDay = 4;
             BaseSave.SaveBinary<int>("playday", slot.playDay);
             Boot();
-            Game.slotNum = 1;
-            Assert.Equal(4, SingletonObj<UserData>.instence.playDay);
+            Do("click Campaign");
+            Do("click SaveSlot1");
+            Assert.Equal("WorldScene", Scene);
+            Assert.Contains("WorldManager/Day: Day 4", Do("show"));
         }
     }
 }
