@@ -76,15 +76,26 @@ namespace Tests
         }
 
         [Fact]
-        public void OwnedHeroesUnlockTheirAchievementsOnTheWorldMap()
+        public void TheWorldMapUnlocksTheOwnedHeroesAndTheClearedDifficulty()
         {
-            UserData user = Slot();
-            Steam.CheckAchiveMent();
-            Assert.Empty(Unlocked);
+            Boot();
+            Do("click Campaign");
+            Do("click SaveSlot1");
+            Assert.Contains("scene: OpeingMagicCube", Do("click EasyBtn"));
+            // What playing on leaves saved: past the first lesson, two heroes recruited, the trial cleared.
+            UserData user = SingletonObj<UserData>.instence;
+            user.tutorial_PlayCheck[0] = true;
+            BaseSave.SaveBinary("tutorial", user.tutorial_PlayCheck);
             user.AddUnit(2);
             user.AddUnit(18);
-            Steam.CheckAchiveMent();
-            Assert.Equal(new[] { "LOP_Magician", "LOP_AmamaNia" }, Unlocked);
+            user.the_Load_Of_The_Parties_Clear++;
+            BaseSave.SaveBinary("TLOTP", user.the_Load_Of_The_Parties_Clear);
+            Assert.Empty(Unlocked);
+
+            Boot();
+            Do("click Campaign");
+            Assert.Contains("scene: WorldScene", Do("click SaveSlot1"));
+            Assert.Equal(new[] { "LOP_Magician", "LOP_AmamaNia", "LOP_Easy_Clear" }, Unlocked);
         }
 
         [Fact]
@@ -153,10 +164,6 @@ namespace Tests
         {
             UserData user = Slot();
             user.the_Load_Of_The_Parties_Clear++;
-            Game.difficultNum = 1;
-            Steam.GameClearAchivement();
-            Assert.Equal(new[] { "LOP_Easy_Clear" }, Unlocked);
-
             Game.difficultNum = 3;
             Steam.GameClearAchivement();
             Assert.Equal(new[] { "LOP_Easy_Clear", "LOP_Normar_Clear", "LOP_Hard_Clear" }, Unlocked);
@@ -164,11 +171,11 @@ namespace Tests
             user.the_Load_Of_The_Parties_Clear++;
             Game.difficultNum = 2;
             Steam.GameClearAchivement();
-            Assert.DoesNotContain("LOP_Hard_Clear_Plus", Unlocked);
-            Assert.DoesNotContain("LOP_All_Clear", Unlocked);
+            Assert.Equal(new[] { "LOP_Easy_Clear", "LOP_Easy_Clear_Plus", "LOP_Normar_Clear", "LOP_Normar_Clear_Plus", "LOP_Hard_Clear" }, Unlocked);
             Game.difficultNum = 3;
             Steam.GameClearAchivement();
-            Assert.Equal(7, Unlocked.Count(a => a.Contains("Clear")));
+            Assert.Equal(7, Unlocked.Count());
+            Assert.Contains("LOP_All_Clear", Unlocked);
         }
     }
 }
