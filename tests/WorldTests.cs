@@ -15,12 +15,10 @@ namespace Tests
         /// <summary>
         /// A new game in slot 1, reached as a started slot is: Campaign, the slot, a difficulty, then
         /// WorldScene with the world-map tutorial (the slot is marked started first, as the opening
-        /// leaves it). Until the battle scene's builder lands, a bare scene stands in for it; the
-        /// host's own registration replaces it.
+        /// leaves it).
         /// </summary>
         protected void NewGame()
         {
-            UnityEngine.Engine.RegisterScene("InGameScene", Host.B.Basics);
             SaveCommon("InitStart1", true);
             Boot();
             Do("click Campaign");
