@@ -663,6 +663,7 @@ public class TutorialManager : baseui
             // the game restarts before flag 3 is saved.
             for (int i = 0; i < 3; i++)
                 SingletonObj<UserData>.instence.AddItem(-1, 1002, 0);
+            SingletonObj<UserData>.instence.SaveData(SaveType.User);
             TutorialCheckFunc = Tutorial_6_2;
         }
 

@@ -226,6 +226,24 @@ namespace Tests
         }
 
         [Fact]
+        public void OnAVillageVisitTheTutorialGivesArmourThatStaysInTheBag()
+        {
+            Tutorials("0126", 3, () => { Data.questData.conditionData.visitVilleage = 1; SingletonObj<CreateDataFile>.instence.SaveData(); });
+            Do("wait 0.1");
+            Assert.Contains("TutorialManager/Panel/Text: " + Shown(Words.tutorialWord[9]), Do("show"));
+            Assert.Contains("toggle Inn is not interactable", Do("toggle Inn"));
+            Assert.Equal(3, User.myItems.Count(i => i.itemIndex == 1002 && i.currentStateItemNum == -1));
+            Do("toggle Blacksmith");
+            Assert.True(BaseSave.LoadBinary<bool[]>("tutorial")[3]);
+
+            Continue();
+            Assert.Equal(3, User.myItems.Count(i => i.itemIndex == 1002 && i.currentStateItemNum == -1));
+            Do("toggle Inn");
+            Talk();
+            Assert.Contains("InnPopup/Panel/Menu/Stats: ", Do("show"));
+        }
+
+        [Fact]
         public void WithSpareEquipmentTheTutorialTeachesWearingThenOpensEndlessMode()
         {
             Tutorials("012356", 3, () => { User.AddItem(-1, 0, 1); User.SaveData(SaveType.User); });
