@@ -313,9 +313,9 @@ public class BlacksmithPopup : baseui
         for (int i = 0; i < myItemList.Count; i++)
         {
             // With no player smith, tiers 0-4 can be merged; with one, only tiers up to the
-            // smith's level, so tier 5 never appears in the no-smith case.
+            // smith's level. Tier 5 is the highest and is never merged.
             if (myItemList[i].currentStateItemNum == -1 && myItemList[i].tier < 5 && userSmithLv==0
-                || myItemList[i].currentStateItemNum == -1 && myItemList[i].tier <= userSmithLv)
+                || myItemList[i].currentStateItemNum == -1 && myItemList[i].tier <= Mathf.Min(userSmithLv, 4))
             {
                 // Armor indexes start at 1000, so armor 1000 maps to row 22.
                 int itemNum = (int)myItemList[i].itemType == 0 ? myItemList[i].itemIndex : myItemList[i].itemIndex - 1000 + 22;

@@ -134,6 +134,8 @@ namespace Tests
                 if (lv == 5) Assert.Equal(new[] { "LOP_Marathon_runner" }, Unlocked);
             }
             Assert.Equal(new[] { "LOP_Marathon_runner", "LOP_Full_Party" }, Unlocked);
+            Steam.CheckTrainingAchiveMent(3, training.trainingInfos[3].TrainingMaxLevel);
+            Assert.Contains("LOP_Blacksmith", Unlocked);
         }
 
         [Fact]

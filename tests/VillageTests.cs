@@ -244,6 +244,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ComposeAllWithTheHerosOwnSmithLeavesTopTierItemsAlone()
+        {
+            Village(() =>
+            {
+                Items((0, 5), (0, 5), (0, 5), (0, 4), (0, 4), (0, 4));
+                Goods(5000);
+                User.userInfo.userPosition.x = 18;
+                User.userInfo.userPosition.y = 18;
+                User.SaveData(SaveType.User);
+                Data.trainingData.trainingDataValue.blackSmithLv = 5;
+                User.SaveData(SaveType.Training);
+            });
+            Smith("Compose");
+            Do("click ComposeAllButton");
+            Do("wait 1.5");
+            Assert.Equal(4, User.myItems.Count(i => i.itemIndex == 0 && i.tier == 5));
+            Assert.DoesNotContain(User.myItems, i => i.tier > 5);
+        }
+
+        [Fact]
         public void ProductionCraftsTheHeroesItemsFromMaterials()
         {
             Village(() => Goods(500, 10));
