@@ -15,12 +15,10 @@ namespace Tests
         /// <summary>
         /// A new game in slot 1, reached as a started slot is: Campaign, the slot, a difficulty, then
         /// WorldScene with the world-map tutorial (the slot is marked started first, as the opening
-        /// leaves it). Until the battle scene's builder lands, a bare scene stands in for it; the
-        /// host's own registration replaces it.
+        /// leaves it).
         /// </summary>
         protected void NewGame()
         {
-            UnityEngine.Engine.RegisterScene("InGameScene", Host.B.Basics);
             SaveCommon("InitStart1", true);
             Boot();
             Do("click Campaign");
@@ -225,6 +223,24 @@ namespace Tests
             Do("toggle Inn");
             Assert.True(Open("InnPopup"));
             Assert.True(BaseSave.LoadBinary<bool[]>("tutorial")[6]);
+        }
+
+        [Fact]
+        public void OnAVillageVisitTheTutorialGivesArmourThatStaysInTheBag()
+        {
+            Tutorials("0126", 3, () => { Data.questData.conditionData.visitVilleage = 1; SingletonObj<CreateDataFile>.instence.SaveData(); });
+            Do("wait 0.1");
+            Assert.Contains("TutorialManager/Panel/Text: " + Shown(Words.tutorialWord[9]), Do("show"));
+            Assert.Contains("toggle Inn is not interactable", Do("toggle Inn"));
+            Assert.Equal(3, User.myItems.Count(i => i.itemIndex == 1002 && i.currentStateItemNum == -1));
+            Do("toggle Blacksmith");
+            Assert.True(BaseSave.LoadBinary<bool[]>("tutorial")[3]);
+
+            Continue();
+            Assert.Equal(3, User.myItems.Count(i => i.itemIndex == 1002 && i.currentStateItemNum == -1));
+            Do("toggle Inn");
+            Talk();
+            Assert.Contains("InnPopup/Panel/Menu/Stats: ", Do("show"));
         }
 
         [Fact]
