@@ -1378,9 +1378,10 @@ public class UserData : SingletonObj<UserData>
 
         // Units are checked against the player level as it stands after this gain. A player
         // level-up in the same call therefore lets units that were capped start earning again.
+        // The units of the party got theirs already, through their result cards (UnitGetExp).
         for (int i = 0; i < unitSize; i++)
         {
-            if(unitInfos[i].lv < userInfo.lv && unitInfos[i].ownCheck == true)
+            if(unitInfos[i].lv < userInfo.lv && unitInfos[i].ownCheck == true && Array.IndexOf(Singleton<GameData>.instence.unitNumber, i) < 0)
             {
                 unitInfos[i].exp += _exp;
                 if (unitInfos[i].exp < 0)

@@ -27,10 +27,11 @@ namespace Tests
         /// A departure as the player makes it on the map: the quest (if any) accepted at the tile as the
         /// pub or the inn leaves it, a night at the inn that shows the travel targets, the tile's bubble
         /// (tile -d: the first bubble d tiles away without a quest), the other owned heroes into the party up to its cap,
-        /// then GamePlayButton. The seed is set just before the departure.
+        /// then GamePlayButton. The seed is set at the start and again just before the departure.
         /// </summary>
         void Depart(int seed, int tile, int quest = -1, Action prepare = null, string lessons = "0123456")
         {
+            UnityEngine.Random.InitState(seed);
             Tutorials(lessons, 0, () =>
             {
                 if (quest >= 0)
@@ -311,6 +312,7 @@ namespace Tests
         }
 
         static string Saved(string name) => BaseSave.LoadBinary<string>(name);
+        static float Float(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
         [Fact]
         public void ReachingTheEndWinsAndPlayOverSavesTheLootExpAndCollection()
@@ -357,6 +359,98 @@ namespace Tests
             Assert.True(Game.gameCheck);
             Assert.False(Game.gameClearCheck);
             Assert.Equal(0, Game.currentGroundCount);
+        }
+
+        static bool ResultOpen => GameObject.Find("ResultPopup")?.GetComponent<ResultPopup>().popuppanel.activeSelf == true;
+
+        /// <summary>Plays on until the party is back on the map; returns what shows there in the next seconds (the walk, the result).</summary>
+        HashSet<string> BackOnTheMap(float seconds = 6)
+        {
+            for (int t = 0; t < 60 && Scene == "InGameScene"; t++) Do("wait 1");
+            Assert.Equal("WorldScene", Scene);
+            HashSet<string> seen = Seen(seconds);
+            Assert.True(ResultOpen);
+            return seen;
+        }
+
+        [Fact]
+        public void TheResultShowsEachUnitsExpAndThePlayersBarThatLevelsUp()
+        {
+            // Level 11 needs 640; the inn's rest before the trip (seed 14) brings 250 to 615, the units (level 10) to 365.
+            Depart(14, -1, -1, () => { User.userInfo.lv = 11; User.userInfo.exp = 250; User.SaveData(SaveType.User); Train(10, 0); });
+            Assert.Equal("11_615_", Saved("user").Substring(0, 7));
+            Do("wait 30");
+            Assert.True(Game.gameClearCheck);
+            int exp = (int)Game.exp;
+            HashSet<string> seen = BackOnTheMap();
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/ExpBar/Exp: " + exp, seen);
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/ExpBar/Lv: 12", seen);
+            Assert.True(GameObject.Find("ExpBar").transform.Find("LvUpEffect").gameObject.activeSelf);
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/Cards/ResultUnit(Clone)/Exp: + " + exp, seen);
+            Assert.Equal(2, GameObject.Find("Cards").transform.childCount);
+            string[] user = Saved("user").Split('_');
+            Assert.Equal("12", user[0]);
+            Assert.Equal(615 + Game.exp - 640, Float(user[1]), 1);
+            // Each unit in the party gets the battle's exp once, as its card shows.
+            string[] units = Saved("unit").Split('_');
+            Assert.Equal(new[] { "10", "10" }, new[] { units[2], units[11 + 2] });
+            Assert.Equal(365 + Game.exp, Float(units[6]), 1);
+            Assert.Equal(365 + Game.exp, Float(units[11 + 6]), 1);
+            Do("click Done");
+            Assert.False(ResultOpen);
+        }
+
+        [Fact]
+        public void AClearedQuestGivesItsRewardThenItsClearTalk()
+        {
+            Depart(12, 356, 13, () => Train(50, 5));
+            float gold = Float(Saved("goods").Split('_')[0]);
+            SpawnEnemy(21);
+            for (int t = 0; t < 30 && !Game.gameCheck; t++) Do("wait 1");
+            int battleGold = Field.gold;
+            HashSet<string> seen = BackOnTheMap();
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/Reward/Amount: 200", seen);
+            Assert.Equal(gold + battleGold + 200, Float(Saved("goods").Split('_')[0]));
+            Assert.Equal(QuestState.Clear, SavedQuestData().questState[13]);
+            Assert.DoesNotContain("_13_", Saved("quest"));
+            Do("click Done");
+            Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].clearEvent - 1].contents[0]), Do("show"));
+            Do("click TalkEvent");
+            Assert.False(ResultOpen);
+        }
+
+        [Fact]
+        public void ADefeatShowsTheMonsterThatWonATipAndAThirdOfTheExpThenTheFailTalk()
+        {
+            Depart(15, 356, 13);
+            SpawnEnemy(14);
+            for (int t = 0; t < 30 && !Game.gameCheck; t++) Do("wait 1");
+            Assert.False(Game.gameClearCheck);
+            int exp = (int)(Game.exp * 0.3f);
+            HashSet<string> seen = BackOnTheMap();
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/FailGuide/Tip: " + Shown(Words.tipsWord[39]), seen);
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/FailGuide/EnemyCollectionList/Name: " + Words.monsterWord[14], seen);
+            Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/ExpBar/Exp: " + exp, seen);
+            Assert.Contains("_13_356_", Saved("quest"));
+            Do("click Done");
+            Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].failEvent - 1].contents[0]), Do("show"));
+            Do("click TalkEvent");
+            Assert.False(ResultOpen);
+        }
+
+        [Fact]
+        public void ClearingTheTrialOfTheDragonEndsTheStory()
+        {
+            Depart(16, 356, 39, () => Train(100, 5));
+            for (int h = 2; h < 10; h++) SpawnUnit(h, 5);
+            SpawnEnemy(14);
+            for (int t = 0; t < 60 && !Game.gameCheck; t++) Do("wait 1");
+            Assert.True(Game.gameClearCheck);
+            BackOnTheMap();
+            Do("click Done");
+            for (int n = 0; n < 10 && Scene == "WorldScene"; n++) Do("click TalkEvent");
+            Assert.Equal("EndingMagicCube", Scene);
+            Assert.Equal(1, BaseSave.LoadBinary<int>("TLOTP"));
         }
 
         /// <summary>Every text shown while waiting, looked at each tenth of a second.</summary>
