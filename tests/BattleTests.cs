@@ -74,10 +74,7 @@ namespace Tests
             Assert.InRange(Party[1].transform.position.x, 0.4f, 0.8f);
 
             // Heroes 0 and 1 at level 10, tier 1, with their tier-0 swords: 10 x (0.5 + 0.3 + 1.0) x 1.1 = 19.8.
-            Do("key C");
-            Do("type EnemyCode 0");
-            Do("click SetEnemyUnit");
-            Do("key C");
+            SpawnEnemy(0);
             Assert.Contains(Seen(4), t => t.EndsWith("Damage(Clone): 20"));
         }
 
@@ -176,18 +173,6 @@ namespace Tests
             Assert.Contains(seen, t => t.EndsWith("Damage(Clone): 17"));
             Assert.True(Field.clearConditions[2] >= 1 && Game.exp >= 1.5f && Field.gold >= 15);
             Assert.Contains("Canvas/HudText1: " + Field.gold, Do("show"));
-        }
-
-        [Fact]
-        public void EnemyShotsAndContactKillHeroesAndAWipeLosesTheRun()
-        {
-            Depart(5, -1);
-            SpawnEnemy(14);
-            for (int t = 0; t < 30 && Party.Count > 0; t++) Do("wait 1");
-            Assert.Empty(Party);
-            Assert.Equal(14, Game.killmeEnemyIndex);
-            Assert.Equal("lose", Find<Image>("Result").sprite.name);
-            Assert.False(Game.gameClearCheck);
         }
 
         [Fact]
@@ -315,37 +300,29 @@ namespace Tests
         static float Float(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
         [Fact]
-        public void ReachingTheEndWinsAndPlayOverSavesTheLootExpAndCollection()
+        public void ReachingTheEndWinsAndPlayOverSavesTheLootExpCollectionAndKills()
         {
             Depart(11, -1, -1, () => Train(50, 5));
-            float gold = float.Parse(Saved("goods").Split('_')[0], System.Globalization.CultureInfo.InvariantCulture);
+            float gold = Float(Saved("goods").Split('_')[0]);
             SpawnEnemy(12);
             Do("wait 20");
             Assert.Equal(4, Field.clearConditions[4]);
+            // A treasure drops with reward/100000 % a kill; one falls to the party here as a kill would drop it.
+            Find<ItemPool>("ItemPool").Pop_Item(2, 4).SetPosition(Party[0].transform.position + Vector3.up, Vector3.up);
             Do("wait 6");
             Assert.Equal("win", Find<Image>("Result").sprite.name);
             Assert.True(Game.gameClearCheck && Game.gameCheck);
             string[] goods = Saved("goods").Split('_');
-            Assert.Equal(gold + Field.gold, float.Parse(goods[0], System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal(gold + Field.gold, Float(goods[0]));
             Assert.Equal("4", goods[1]);
+            string[] bag = Saved("equipment").Split('_');
+            Assert.Contains(Enumerable.Range(0, bag.Length / 9), k => bag[9 * k + 1] == "5" && bag[9 * k + 8] == "-1");
             Assert.Equal("True", Saved("collection").Split('_')[12]);
+            Assert.True(SavedQuestData().killThe_GoblinSpecies >= 1);
             Assert.True(Game.exp > 50 + 20);
             Assert.Equal(1, Game.currentGroundCount);
             Do("wait 2.5");
             Assert.NotEqual("InGameScene", Scene);
-        }
-
-        [Fact]
-        public void KillingTheQuestBossClearsTheQuest()
-        {
-            Depart(12, 356, 13, () => Train(50, 5));
-            Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[47] + " " + Words.monsterWord[21], Do("show"));
-            SpawnEnemy(21);
-            Assert.True(Find<InGameUI>("Canvas").bossShow.activeInHierarchy);
-            for (int t = 0; t < 30 && !Game.gameCheck; t++) Do("wait 1");
-            Assert.True(Game.gameClearCheck);
-            Assert.Equal(QuestState.Clear, Data.questData.conditionData.questState[13]);
-            Assert.Equal("win", Find<Image>("Result").sprite.name);
         }
 
         [Fact]
@@ -401,13 +378,18 @@ namespace Tests
         }
 
         [Fact]
-        public void AClearedQuestGivesItsRewardThenItsClearTalk()
+        public void KillingTheQuestBossClearsTheQuestThenItsRewardAndClearTalkShow()
         {
             Depart(12, 356, 13, () => Train(50, 5));
+            Assert.Contains("Canvas/InGameAchievement/HudText3: " + Words.uiWord[47] + " " + Words.monsterWord[21], Do("show"));
             float gold = Float(Saved("goods").Split('_')[0]);
             SpawnEnemy(21);
+            Assert.True(Find<InGameUI>("Canvas").bossShow.activeInHierarchy);
             for (int t = 0; t < 30 && !Game.gameCheck; t++) Do("wait 1");
+            Assert.True(Game.gameClearCheck);
+            Assert.Equal("win", Find<Image>("Result").sprite.name);
             int battleGold = Field.gold;
+
             HashSet<string> seen = BackOnTheMap();
             Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/Reward/Amount: 200", seen);
             Assert.Equal(gold + battleGold + 200, Float(Saved("goods").Split('_')[0]));
@@ -420,17 +402,22 @@ namespace Tests
         }
 
         [Fact]
-        public void ADefeatShowsTheMonsterThatWonATipAndAThirdOfTheExpThenTheFailTalk()
+        public void MonsterShotsAndContactWipeThePartyThenTheResultShowsTheWinnerATipAndAThirdOfTheExp()
         {
             Depart(15, 356, 13);
             SpawnEnemy(14);
-            for (int t = 0; t < 30 && !Game.gameCheck; t++) Do("wait 1");
+            for (int t = 0; t < 30 && Party.Count > 0; t++) Do("wait 1");
+            Assert.Empty(Party);
+            Assert.Equal(14, Game.killmeEnemyIndex);
+            Assert.Equal("lose", Find<Image>("Result").sprite.name);
             Assert.False(Game.gameClearCheck);
             int exp = (int)(Game.exp * 0.3f);
+
             HashSet<string> seen = BackOnTheMap();
             Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/FailGuide/Tip: " + Shown(Words.tipsWord[39]), seen);
             Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/FailGuide/EnemyCollectionList/Name: " + Words.monsterWord[14], seen);
             Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/ExpBar/Exp: " + exp, seen);
+            // A failed quest stays on the map to be tried again.
             Assert.Contains("_13_356_", Saved("quest"));
             Do("click Done");
             Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].failEvent - 1].contents[0]), Do("show"));
