@@ -27,9 +27,9 @@ namespace Tests
         /// A departure as the player makes it on the map: the quest (if any) accepted at the tile as the
         /// pub or the inn leaves it, a night at the inn that shows the travel targets, the tile's bubble
         /// (tile -d: the first bubble d tiles away without a quest), the other owned heroes into the party up to its cap,
-        /// then GamePlayButton. The seed is set at the start and again just before the departure.
+        /// then GamePlayButton (or CarriageBtn). The seed is set at the start and again just before the departure.
         /// </summary>
-        void Depart(int seed, int tile, int quest = -1, Action prepare = null, string lessons = "0123456")
+        void Depart(int seed, int tile, int quest = -1, Action prepare = null, string lessons = "0123456", string button = "GamePlayButton")
         {
             UnityEngine.Random.InitState(seed);
             Tutorials(lessons, 0, () =>
@@ -48,7 +48,7 @@ namespace Tests
             Do("click Bubble" + tile);
             foreach (int u in User.userInfo.myOwnUnit.ToArray()) if (!Game.unitNumber.Contains(u)) Do("toggle Units/" + u);
             UnityEngine.Random.InitState(seed);
-            Do("click GamePlayButton");
+            Do("click " + button);
             Assert.Equal("InGameScene", Scene);
         }
 
@@ -76,6 +76,17 @@ namespace Tests
             // Heroes 0 and 1 at level 10, tier 1, with their tier-0 swords: 10 x (0.5 + 0.3 + 1.0) x 1.1 = 19.8.
             SpawnEnemy(0);
             Assert.Contains(Seen(4), t => t.EndsWith("Damage(Clone): 20"));
+        }
+
+        [Fact]
+        public void TheCarriageCarriesThePartyHiddenAtFullSpeedToTheEnd()
+        {
+            Depart(18, -1, button: "CarriageBtn");
+            Assert.True(GameObject.Find("Characters/Carriage").activeSelf);
+            Assert.All(Party, h => Assert.False(h.gameObject.activeSelf));
+            Assert.Equal(20f, Field.scrollSpeed);
+            Do("wait 3");
+            Assert.Equal("win", Find<Image>("Result").sprite.name);
         }
 
         [Fact]
