@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using Host;
@@ -140,6 +141,11 @@ namespace Tests
                 UnityEngine.Random.InitState(seed);
                 StartRun();
                 if (play()) return;
+                if (Clock.playGame)
+                {
+                    Do("key Escape");
+                    Do("click Retreat");
+                }
                 Do("wait 2.5");
                 Assert.Contains("scene: EndlessChoiceScene", Do("click ReStartBtn"));
             }
@@ -166,14 +172,15 @@ namespace Tests
                 Assert.Contains("EndlessGameManager/Score: " + string.Format("{0:n0}", Clock.GetEndlessScore), Do("show"));
 
                 int[] world = (int[])Game.worldInfo[0].enterMonsterNumber.Clone();
-                PlayerBase hero = Party.playerZip[0];
-                float damage = hero.playerStat.attackDamage;
+                Dictionary<PlayerBase, float> damage = Party.playerZip.ToDictionary(p => p, p => p.playerStat.attackDamage);
                 if (!WaitUntil(() => Game.infiniteModeLv == 2, 30)) return false;
+                PlayerBase hero = Party.playerZip.FirstOrDefault(damage.ContainsKey);
+                if (hero == null) return false;
                 shown = Do("show");
                 Assert.Contains("EndlessGameManager/Level: 2", shown);
                 Assert.Contains("EndlessGameManager/Distance: 0.5 KM", shown);
                 Assert.NotEqual(world, Game.worldInfo[0].enterMonsterNumber);
-                Assert.True(hero.playerStat.attackDamage > damage);
+                Assert.True(hero.playerStat.attackDamage > damage[hero]);
                 Assert.True(hero.transform.Find("LvUpEffect(Clone)").gameObject.activeSelf);
                 return true;
             });
