@@ -117,7 +117,7 @@ namespace Tests
         }
 
         /// <summary>The number shown in the text at path.</summary>
-        static int Shown(string path) =>
+        static int Number(string path) =>
             int.Parse(Shell.Texts().First(l => l.Contains(path + ": ")).Split(": ")[1], System.Globalization.NumberStyles.AllowThousands);
 
         static CharacterManager Party => Find<CharacterManager>("Characters");
@@ -231,7 +231,7 @@ namespace Tests
             Do("wait 2.5");
 
             string shown = Do("show");
-            Assert.InRange(Shown("EndlessGamePopup/Panel/Score"), 600, 49999);
+            Assert.InRange(Number("EndlessGamePopup/Panel/Score"), 600, 49999);
             Assert.Contains("EndlessGamePopup/Panel/BestScore: 50,000", shown);
             Assert.Contains("EndlessGamePopup/Panel/Distance: " + (int)Clock.moveDistance * 10, shown);
             Assert.Contains("EndlessGamePopup/Panel/Rank: 2", shown);
@@ -259,10 +259,10 @@ namespace Tests
             for (float t = 0; Clock.playGame && t < 600; t += 1) Do("wait 1");
             Assert.Empty(Party.playerZip);
             Do("wait 2.5");
-            int score = Shown("EndlessGamePopup/Panel/Score");
+            int score = Number("EndlessGamePopup/Panel/Score");
             Assert.True(score > 0);
-            Assert.Equal(score, Shown("EndlessGamePopup/Panel/BestScore"));
-            Assert.Equal(score, Shown("Ranking/0/Score"));
+            Assert.Equal(score, Number("EndlessGamePopup/Panel/BestScore"));
+            Assert.Equal(score, Number("Ranking/0/Score"));
             Assert.Contains("EndlessGamePopup/Panel/Rank: 1", Do("show"));
         }
 

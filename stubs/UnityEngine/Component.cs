@@ -49,7 +49,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool m_Awoken, m_Started, m_OnEnableCalled, m_StartQueued;
-        [NonSerialized] internal Action m_Update, m_LateUpdate, m_FixedUpdate;
+        [NonSerialized] internal Action m_Update, m_LateUpdate;
         [NonSerialized] internal bool m_DelegatesMade;
         public bool useGUILayout { get; set; }
 
