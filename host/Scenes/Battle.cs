@@ -365,5 +365,32 @@ namespace Host
             B.Set(buffs, "buffTexts", texts);
             return buffs;
         }
+        /// <summary>A soldier or hero to rescue: a trigger, child 0 the body (animator), the tier badge.</summary>
+        static RescuePlayer RescueTemplate()
+        {
+            GameObject g = B.Obj("Rescue");
+            CircleCollider2D c = g.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.4f;
+            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            RescuePlayer r = g.AddComponent<RescuePlayer>();
+            B.Set(r, "spriteRenderer", B.Add<SpriteRenderer>("Tier", g.transform));
+            return B.Prefab(r);
+        }
+
+        /// <summary>A mission captive: a trigger, the body (animator), rope and cage, the "help" bubble.</summary>
+        static RescueNPC CaptiveTemplate()
+        {
+            GameObject g = B.Obj("Captive");
+            CircleCollider2D c = g.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.4f;
+            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            B.Obj("Rope", g.transform, typeof(SpriteRenderer));
+            B.Obj("Cage", g.transform, typeof(SpriteRenderer));
+            RescueNPC npc = g.AddComponent<RescueNPC>();
+            B.Set(npc, "help", B.Obj("Help", g.transform, typeof(SpriteRenderer)));
+            return B.Prefab(npc);
+        }
     }
 }

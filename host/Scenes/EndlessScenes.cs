@@ -121,31 +121,6 @@ namespace Host
             hud.SetActive(true);
         }
 
-        /// <summary>A soldier or hero to rescue: a trigger, child 0 the body (animator), the tier badge.</summary>
-        static RescuePlayer RescueTemplate()
-        {
-            GameObject g = B.Obj("Rescue");
-            CircleCollider2D c = g.AddComponent<CircleCollider2D>();
-            c.isTrigger = true;
-            c.radius = 0.4f;
-            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
-            RescuePlayer r = g.AddComponent<RescuePlayer>();
-            B.Set(r, "spriteRenderer", B.Add<SpriteRenderer>("Tier", g.transform));
-            return B.Prefab(r);
-        }
-
-        /// <summary>The pool's captive template (the endless run never calls one).</summary>
-        static RescueNPC CaptiveTemplate()
-        {
-            GameObject g = B.Obj("Captive", null, typeof(CircleCollider2D));
-            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
-            B.Obj("Rope", g.transform);
-            B.Obj("Cage", g.transform);
-            RescueNPC npc = g.AddComponent<RescueNPC>();
-            B.Set(npc, "help", B.Obj("Help", g.transform));
-            return B.Prefab(npc);
-        }
-
         /// <summary>A hero of the choice list: the icon on the row's button, the lock on top (hidden).</summary>
         static GameObject HeroRow()
         {

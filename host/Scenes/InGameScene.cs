@@ -90,25 +90,8 @@ namespace Host
             B.Set(rescue, "tierSprites", B.Sprites("rescueTier", 6));
             RescuePool pool = B.Add<RescuePool>("RescuePool", rescue.transform);
 
-            GameObject soldier = B.Obj("Soldier");
-            CircleCollider2D c = soldier.AddComponent<CircleCollider2D>();
-            c.isTrigger = true;
-            c.radius = 0.4f;
-            B.Obj("Body", soldier.transform, typeof(Animator), typeof(SpriteRenderer));
-            RescuePlayer rp = soldier.AddComponent<RescuePlayer>();
-            B.Set(rp, "spriteRenderer", B.Add<SpriteRenderer>("Tier", soldier.transform));
-            pool.obj_Rescue = B.Prefab(rp);
-
-            GameObject captive = B.Obj("Captive");
-            CircleCollider2D cc = captive.AddComponent<CircleCollider2D>();
-            cc.isTrigger = true;
-            cc.radius = 0.4f;
-            B.Obj("Body", captive.transform, typeof(Animator), typeof(SpriteRenderer));
-            B.Obj("Rope", captive.transform, typeof(SpriteRenderer));
-            B.Obj("Cage", captive.transform, typeof(SpriteRenderer));
-            RescueNPC npc = captive.AddComponent<RescueNPC>();
-            B.Set(npc, "help", B.Obj("Help", captive.transform, typeof(SpriteRenderer)));
-            pool.obj_Npc = B.Prefab(npc);
+            pool.obj_Rescue = RescueTemplate();
+            pool.obj_Npc = CaptiveTemplate();
             return rescue;
         }
     }
