@@ -19,6 +19,7 @@ namespace Tests
             Saves = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Saves);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Saves);
+            UnityEngine.Random.InitState(0);
         }
 
         /// <summary>Starts the player as the host does and runs until the title screen.</summary>
