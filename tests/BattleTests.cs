@@ -166,7 +166,7 @@ namespace Tests
             Do("click Exe");
         }
 
-        void SpawnEnemy(int index) => Cheat("type EnemyCode " + index, "click SetEnemyUnit");
+        void SpawnEnemy(object code) => Cheat("type EnemyCode " + code, "click SetEnemyUnit");
         void SpawnUnit(int index, int tier) => Cheat("type UnitCode " + index, "type UnitTier " + tier, "click SetUnitCol");
 
         [Fact]
@@ -286,6 +286,21 @@ namespace Tests
             Assert.Contains(Party, h => h.playerStat.playerIndex == 5 && h.playerStat.myTier == 2);
             Do("click Exe");
             Assert.DoesNotContain("Total Ratio Value", Do("show"));
+        }
+
+        [Fact]
+        public void AScriptsExceptionInAButtonIsLoggedAndThePlayGoesOn()
+        {
+            Depart(9, -1);
+            List<string> log = new List<string>();
+            Application.LogCallback keep = (m, t, type) => { if (type == LogType.Exception) log.Add(m); };
+            Application.logMessageReceived += keep;
+            try { SpawnEnemy("5a"); SpawnEnemy("7"); }
+            finally { Application.logMessageReceived -= keep; }
+            Assert.Contains(log, m => m.StartsWith("FormatException"));
+            Assert.Equal("InGameScene", Scene);
+            Assert.False(UnityEngine.Engine.quitRequested);
+            Assert.Contains(Enemies, e => e.enemyStat.enemyIndex == 7);
         }
 
         [Fact]

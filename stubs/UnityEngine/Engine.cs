@@ -443,7 +443,8 @@ namespace UnityEngine
             return null;
         }
 
-        static void Guard(Action a)
+        /// <summary>Runs game code as the engine does: an exception is logged and the caller goes on.</summary>
+        internal static void Guard(Action a)
         {
             try { a(); }
             catch (Exception e) { LogException(e); }
@@ -593,6 +594,10 @@ namespace UnityEngine
         public float progress => m_Progress;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
-        internal void Complete() => completed?.Invoke(this);
+        internal void Complete()
+        {
+            if (completed == null) return;
+            foreach (Action<AsyncOperation> a in completed.GetInvocationList()) Engine.Guard(() => a(this));
+        }
     }
 }

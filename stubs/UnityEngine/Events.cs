@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityEvent with runtime listeners.
+// Stand-in for UnityEngine.Events: UnityEvent with runtime listeners. A listener's exception is
+// logged as the engine logs a script's, and the next listener still runs.
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +22,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => m_Calls.Add(call);
         public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
         public override void RemoveAllListeners() => m_Calls.Clear();
-        public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
+        public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) Engine.Guard(() => a()); }
     }
 
     [Serializable]
@@ -31,6 +32,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
         public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
         public override void RemoveAllListeners() => m_Calls.Clear();
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0); }
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) Engine.Guard(() => a(arg0)); }
     }
 }

@@ -21,7 +21,11 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        internal static void RaiseLoaded(Scene s) => sceneLoaded?.Invoke(s, LoadSceneMode.Single);
+        internal static void RaiseLoaded(Scene s)
+        {
+            if (sceneLoaded == null) return;
+            foreach (Action<Scene, LoadSceneMode> a in sceneLoaded.GetInvocationList()) Engine.Guard(() => a(s, LoadSceneMode.Single));
+        }
         public static Scene GetActiveScene() => Engine.ActiveScene;
         public static int sceneCount => 1;
         public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
