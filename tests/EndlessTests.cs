@@ -70,7 +70,7 @@ namespace Tests
             Assert.Contains("Ranking/0/Name: Player 7", shown);
             Assert.Contains("Ranking/0/Score: 5,000", shown);
             Assert.Contains("Ranking/1/Score: 1,200", shown);
-            Assert.Contains("Ranking/2/Name: Player\n", shown);
+            Assert.Contains("Ranking/2/Name: Player 1", shown);
             Assert.Contains("Ranking/2/Rank: 3", shown);
 
             Do("click OKBtn");
@@ -248,6 +248,27 @@ namespace Tests
             Do("wait 2.5");
             Assert.Contains("scene: MainScene", Do("click DoneBtn"));
             Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void TheBestScoreAndTheAchievementsOutliveALaunch()
+        {
+            ToChoice();
+            StartRun();
+            Do("wait 3");
+            Do("key Escape");
+            Do("click Retreat");
+            Do("wait 2.5");
+            int score = Number("EndlessGamePopup/Panel/Score");
+            Singleton<SteamAchievement>.instence.UnlockSteamAchievement("LOP_Magician");
+
+            Boot();
+            Do("click EndlessTower");
+            Assert.Equal(score, Number("Ranking/0/Score"));
+            Assert.Contains("Ranking/0/Rank: 1", Do("show"));
+            StartRun();
+            Assert.Equal(score, Number("EndlessGameManager/BestScore"));
+            Assert.True(SteamUserStats.GetAchievement("LOP_Magician", out bool held) && held);
         }
 
         [Fact]

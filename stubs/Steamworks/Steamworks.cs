@@ -1,10 +1,13 @@
 // Stand-in for the Steam client and servers (the Steamworks.NET API shape the game calls), kept
-// local to this machine: the user is STEAM_USER_ID (else 1), achievements are a set held for the
-// run, leaderboards are boards by name held for the run, and every call result is ready at once,
-// so CallResult<T>.Set calls its handler immediately. DLC is a purchase check: BIsDlcInstalled
-// answers false unless a test itself calls SteamApps.SetDlcInstalledForTest.
+// local to this machine: the user is STEAM_USER_ID (else 1) named STEAM_USER_NAME (else "Player <id>"),
+// leaderboards and each user's achievements are kept in steam.txt in the save folder
+// ($PERSISTENT_DATA_PATH, else ./saves) from one launch to the next, and every call result is ready
+// at once, so CallResult<T>.Set calls its handler immediately. DLC is a purchase check:
+// BIsDlcInstalled answers false unless a test itself calls SteamApps.SetDlcInstalledForTest.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace Steamworks
 {
@@ -113,10 +116,10 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        /// <summary>Starts a run: the local achievements and leaderboards begin empty.</summary>
+        /// <summary>Starts a run: the achievements and leaderboards are read back from the save folder.</summary>
         public static bool Init()
         {
-            SteamUserStats.Clear();
+            SteamUserStats.Load();
             return true;
         }
         public static void Shutdown() { }
@@ -135,15 +138,11 @@ namespace Steamworks
     public static class SteamFriends
     {
         public static string GetPersonaName() => GetFriendPersonaName(SteamUser.GetSteamID());
-        /// <summary>The local user's name is STEAM_USER_NAME (else "Player"); another user is named by id.</summary>
+        /// <summary>The local user's name is STEAM_USER_NAME; another user's is the name on their board entry; else "Player id".</summary>
         public static string GetFriendPersonaName(CSteamID id)
         {
-            if (id.m_SteamID == SteamUser.GetSteamID().m_SteamID)
-            {
-                string n = Environment.GetEnvironmentVariable("STEAM_USER_NAME");
-                return string.IsNullOrEmpty(n) ? "Player" : n;
-            }
-            return "Player " + id.m_SteamID;
+            string n = id.m_SteamID == SteamUser.GetSteamID().m_SteamID ? Environment.GetEnvironmentVariable("STEAM_USER_NAME") : SteamUserStats.NameOf(id.m_SteamID);
+            return string.IsNullOrEmpty(n) ? "Player " + id.m_SteamID : n;
         }
         /// <summary>An image handle for the user's avatar (a blank picture).</summary>
         public static int GetMediumFriendAvatar(CSteamID id) => SteamUtils.AvatarHandle;
@@ -187,71 +186,121 @@ namespace Steamworks
 
     public static class SteamUserStats
     {
+        class Entry
+        {
+            public ulong user;
+            public string name;
+            public int score;
+            public int[] details;
+        }
+
         class Board
         {
             public string name;
-            public readonly Dictionary<ulong, int> scores = new Dictionary<ulong, int>();
+            public readonly List<Entry> entries = new List<Entry>();
         }
 
+        /// <summary>Unlocked achievements as "user TAB id".</summary>
         static readonly HashSet<string> s_Achieved = new HashSet<string>();
         static readonly List<Board> s_Boards = new List<Board>();
-        static readonly Dictionary<ulong, List<LeaderboardEntry_t>> s_Downloads = new Dictionary<ulong, List<LeaderboardEntry_t>>();
+        static readonly Dictionary<ulong, List<KeyValuePair<int, Entry>>> s_Downloads = new Dictionary<ulong, List<KeyValuePair<int, Entry>>>();
         static ulong s_NextDownload = 1;
 
-        internal static void Clear() { s_Achieved.Clear(); s_Boards.Clear(); s_Downloads.Clear(); }
+        static string FilePath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                return Path.Combine(string.IsNullOrEmpty(dir) ? Path.Combine(Directory.GetCurrentDirectory(), "saves") : dir, "steam.txt");
+            }
+        }
+
+        /// <summary>Reads the file: "achievement TAB user TAB id" and "score TAB board TAB user TAB score TAB details TAB name" lines.</summary>
+        internal static void Load()
+        {
+            s_Achieved.Clear(); s_Boards.Clear(); s_Downloads.Clear();
+            if (!File.Exists(FilePath)) return;
+            foreach (string line in File.ReadAllLines(FilePath))
+            {
+                string[] f = line.Split('\t');
+                if (f[0] == "achievement") s_Achieved.Add(f[1] + "\t" + f[2]);
+                else if (f[0] == "score")
+                    BoardNamed(f[1]).entries.Add(new Entry { user = ulong.Parse(f[2]), score = int.Parse(f[3]), details = f[4].Length == 0 ? new int[0] : Array.ConvertAll(f[4].Split(','), int.Parse), name = f[5] });
+            }
+        }
+
+        static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (string a in s_Achieved) lines.Add("achievement\t" + a);
+            foreach (Board b in s_Boards)
+                foreach (Entry e in b.entries) lines.Add(string.Join("\t", "score", b.name, e.user, e.score, string.Join(",", e.details), e.name));
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllLines(FilePath, lines);
+        }
+
+        internal static string NameOf(ulong user)
+        {
+            foreach (Board b in s_Boards) foreach (Entry e in b.entries) if (e.user == user) return e.name;
+            return null;
+        }
+
+        static string Mine(string pchName) => SteamUser.GetSteamID().m_SteamID + "\t" + pchName;
 
         public static bool RequestCurrentStats() => true;
         public static bool StoreStats() => true;
         public static bool GetAchievement(string pchName, out bool pbAchieved)
         {
-            pbAchieved = s_Achieved.Contains(pchName);
+            pbAchieved = s_Achieved.Contains(Mine(pchName));
             return true;
         }
-        public static bool SetAchievement(string pchName) => s_Achieved.Add(pchName) || true;
-        public static bool ClearAchievement(string pchName) => s_Achieved.Remove(pchName) || true;
-        public static bool ResetAllStats(bool bAchievementsToo)
+        /// <summary>Unlocks for the local user; a new unlock is told on standard error, as the client shows a notice, and kept.</summary>
+        public static bool SetAchievement(string pchName)
         {
-            if (bAchievementsToo) s_Achieved.Clear();
+            if (!s_Achieved.Add(Mine(pchName))) return true;
+            Console.Error.WriteLine("Steam achievement unlocked: " + pchName);
+            Save();
             return true;
         }
 
         static Board Get(SteamLeaderboard_t h) => h.m_SteamLeaderboard >= 1 && h.m_SteamLeaderboard <= (ulong)s_Boards.Count ? s_Boards[(int)h.m_SteamLeaderboard - 1] : null;
 
-        /// <summary>Finds the board by name; a board not seen before is made, empty.</summary>
-        public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName) => FindOrCreateLeaderboard(pchLeaderboardName);
-        public static SteamAPICall_t FindOrCreateLeaderboard(string name)
+        static Board BoardNamed(string name)
         {
-            int i = s_Boards.FindIndex(b => b.name == name);
-            if (i < 0) { s_Boards.Add(new Board { name = name }); i = s_Boards.Count - 1; }
+            Board b = s_Boards.Find(x => x.name == name);
+            if (b == null) s_Boards.Add(b = new Board { name = name });
+            return b;
+        }
+
+        /// <summary>Finds the board by name; a board not seen before is made, empty.</summary>
+        public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName)
+        {
+            int i = s_Boards.IndexOf(BoardNamed(pchLeaderboardName));
             return Calls.Done(new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t((ulong)i + 1), m_bLeaderboardFound = 1 });
         }
 
-        /// <summary>Entries ordered by score, highest first; ties keep the earlier upload first.</summary>
-        static List<LeaderboardEntry_t> Ranked(Board b)
-        {
-            List<LeaderboardEntry_t> l = new List<LeaderboardEntry_t>();
-            foreach (KeyValuePair<ulong, int> kv in b.scores) l.Add(new LeaderboardEntry_t { m_steamIDUser = new CSteamID(kv.Key), m_nScore = kv.Value });
-            List<LeaderboardEntry_t> sorted = new List<LeaderboardEntry_t>(l);
-            sorted.Sort((x, y) => y.m_nScore != x.m_nScore ? y.m_nScore.CompareTo(x.m_nScore) : l.IndexOf(x).CompareTo(l.IndexOf(y)));
-            for (int i = 0; i < sorted.Count; i++) { LeaderboardEntry_t e = sorted[i]; e.m_nGlobalRank = i + 1; sorted[i] = e; }
-            return sorted;
-        }
+        /// <summary>Entries ordered by score, highest first; ties keep the earlier upload first. The rank is the place + 1.</summary>
+        static List<Entry> Ranked(Board b) => b.entries.OrderByDescending(e => e.score).ToList();
 
-        static int RankOf(Board b, ulong user)
-        {
-            foreach (LeaderboardEntry_t e in Ranked(b)) if (e.m_steamIDUser.m_SteamID == user) return e.m_nGlobalRank;
-            return 0;
-        }
+        static int RankOf(Board b, ulong user) => Ranked(b).FindIndex(e => e.user == user) + 1;
 
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
             Board b = Get(hSteamLeaderboard);
             if (b == null) return Calls.Done(new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
             ulong me = SteamUser.GetSteamID().m_SteamID;
-            int before = RankOf(b, me), old;
-            bool had = b.scores.TryGetValue(me, out old);
-            bool change = !had || eLeaderboardUploadScoreMethod == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate || nScore > old;
-            if (change) b.scores[me] = nScore;
+            int before = RankOf(b, me);
+            Entry mine = b.entries.Find(e => e.user == me);
+            bool had = mine != null, change = !had || eLeaderboardUploadScoreMethod == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate || nScore > mine.score;
+            int old = had ? mine.score : 0;
+            if (change)
+            {
+                if (!had) b.entries.Add(mine = new Entry { user = me });
+                mine.score = nScore;
+                mine.details = pScoreDetails == null ? new int[0] : pScoreDetails.Take(cScoreDetailsCount).ToArray();
+                mine.name = SteamFriends.GetPersonaName();
+                Save();
+            }
             return Calls.Done(new LeaderboardScoreUploaded_t
             {
                 m_bSuccess = 1, m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore,
@@ -259,8 +308,13 @@ namespace Steamworks
             });
         }
 
-        static SteamAPICall_t Downloaded(SteamLeaderboard_t h, List<LeaderboardEntry_t> rows)
+        /// <summary>Keeps the rows (rank, entry) whose rank passes the filter for GetDownloadedLeaderboardEntry.</summary>
+        static SteamAPICall_t Downloaded(SteamLeaderboard_t h, Func<int, Entry, bool> keep)
         {
+            Board b = Get(h);
+            List<Entry> all = b == null ? new List<Entry>() : Ranked(b);
+            List<KeyValuePair<int, Entry>> rows = new List<KeyValuePair<int, Entry>>();
+            for (int i = 0; i < all.Count; i++) if (keep(i + 1, all[i])) rows.Add(new KeyValuePair<int, Entry>(i + 1, all[i]));
             ulong id = s_NextDownload++;
             s_Downloads[id] = rows;
             return Calls.Done(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboard = h, m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t(id), m_cEntryCount = rows.Count });
@@ -269,37 +323,30 @@ namespace Steamworks
         /// <summary>Global: ranks start..end; around the user: offsets from the user's rank; friends: every entry.</summary>
         public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest, int nRangeStart, int nRangeEnd)
         {
-            Board b = Get(hSteamLeaderboard);
-            List<LeaderboardEntry_t> all = b == null ? new List<LeaderboardEntry_t>() : Ranked(b), rows = new List<LeaderboardEntry_t>();
             int lo = nRangeStart, hi = nRangeEnd;
             if (eLeaderboardDataRequest == ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser)
             {
+                Board b = Get(hSteamLeaderboard);
                 int me = b == null ? 0 : RankOf(b, SteamUser.GetSteamID().m_SteamID);
-                if (me == 0) return Downloaded(hSteamLeaderboard, rows);
+                if (me == 0) return Downloaded(hSteamLeaderboard, (r, e) => false);
                 lo = me + nRangeStart; hi = me + nRangeEnd;
             }
             else if (eLeaderboardDataRequest == ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends) { lo = 1; hi = int.MaxValue; }
-            foreach (LeaderboardEntry_t e in all) if (e.m_nGlobalRank >= lo && e.m_nGlobalRank <= hi) rows.Add(e);
-            return Downloaded(hSteamLeaderboard, rows);
+            return Downloaded(hSteamLeaderboard, (r, e) => r >= lo && r <= hi);
         }
 
         public static SteamAPICall_t DownloadLeaderboardEntriesForUsers(SteamLeaderboard_t hSteamLeaderboard, CSteamID[] prgUsers, int cUsers)
-        {
-            Board b = Get(hSteamLeaderboard);
-            List<LeaderboardEntry_t> rows = new List<LeaderboardEntry_t>();
-            if (b != null)
-                foreach (LeaderboardEntry_t e in Ranked(b))
-                    for (int i = 0; i < cUsers && i < prgUsers.Length; i++)
-                        if (prgUsers[i].m_SteamID == e.m_steamIDUser.m_SteamID) rows.Add(e);
-            return Downloaded(hSteamLeaderboard, rows);
-        }
+            => Downloaded(hSteamLeaderboard, (r, e) => prgUsers.Take(cUsers).Any(u => u.m_SteamID == e.user));
 
+        /// <summary>One downloaded row; its details are copied into pDetails, up to cDetailsMax.</summary>
         public static bool GetDownloadedLeaderboardEntry(SteamLeaderboardEntries_t hSteamLeaderboardEntries, int index, out LeaderboardEntry_t pLeaderboardEntry, int[] pDetails, int cDetailsMax)
         {
-            List<LeaderboardEntry_t> rows;
+            List<KeyValuePair<int, Entry>> rows;
             if (s_Downloads.TryGetValue(hSteamLeaderboardEntries.m_SteamLeaderboardEntries, out rows) && index >= 0 && index < rows.Count)
             {
-                pLeaderboardEntry = rows[index];
+                Entry e = rows[index].Value;
+                if (pDetails != null) Array.Copy(e.details, pDetails, Math.Min(e.details.Length, Math.Min(cDetailsMax, pDetails.Length)));
+                pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.user), m_nGlobalRank = rows[index].Key, m_nScore = e.score, m_cDetails = e.details.Length };
                 return true;
             }
             pLeaderboardEntry = default(LeaderboardEntry_t);
