@@ -123,20 +123,42 @@ namespace Tests
         }
 
         [Fact]
-        public void LanguageChoiceIsSavedAndTheTitleComesBackInIt()
+        public void EachLanguageChoiceIsSavedLoadsItsWordsAndTablesAndComesBackAfterARestart()
         {
+            string[] campaign = { "Campaign", "캠페인", "キャンペーン", "战役", "戰役" };
             Boot();
-            OptionPopup options = Find<OptionPopup>("OptionPopup");
+            Assert.Contains("TittleManager/Title0: Campaign\n", Do("show"));
             Do("click Option");
             Do("click Left");
-            Assert.Equal("language4", options.images[0].sprite.name);
-            foreach (int i in Enumerable.Range(0, 3)) Do("click Right");
-            Assert.Equal(new[] { "IntroScene", "MainScene" }, ScenesIn(Do("click Done")));
-            Assert.Equal(2, BaseSave.CommonLoadBinary<int>("Language"));
-            Assert.Equal(GlobalData.LANGUAGETYPE.lng_jp, Words.ltype);
-            Assert.Equal("title_jp", Find<TittleManager>("TittleManager").images[1].sprite.name);
-            Assert.Equal("language2", Find<OptionPopup>("OptionPopup").images[0].sprite.name);
-            Assert.Contains("TittleManager/Title0: " + Words.uiWord[0], Do("show"));
+            Assert.Equal("language4", Find<OptionPopup>("OptionPopup").images[0].sprite.name);
+            Do("click Right");
+            foreach (int language in new[] { 1, 2, 3, 4, 0 })
+            {
+                Do("click Right");
+                Assert.Equal(new[] { "IntroScene", "MainScene" }, ScenesIn(Do("click Done")));
+                Assert.Equal(language, BaseSave.CommonLoadBinary<int>("Language"));
+                Assert.Contains("TittleManager/Title0: " + campaign[language] + "\n", Do("show"));
+
+                Boot();
+                Assert.Equal((GlobalData.LANGUAGETYPE)language, Words.ltype);
+                Assert.Equal(language == 2 ? "title_jp" : "title", Find<TittleManager>("TittleManager").images[1].sprite.name);
+                Assert.Equal("language" + language, Find<OptionPopup>("OptionPopup").images[0].sprite.name);
+                Assert.Contains("TittleManager/Title0: " + campaign[language] + "\n", Do("show"));
+                Assert.True(Words.uiWord.Count >= 116 && Words.tipsWord.Count >= 40 && Words.tutorialWord.Count >= 23);
+                Assert.Equal(86, Words.questWord.Count);
+                Assert.Equal(Words.heroWord.Count, Data.unitData.friendlyStat[0].playerStats.Count);
+                Assert.Equal(15, Data.unitData.friendlyStat[1].playerStats.Count);
+                Assert.True(Data.unitData.enemyStat.Length >= 46 && Words.monsterWord.Count >= Data.unitData.enemyStat.Length);
+                Assert.Equal(400, Data.worldData.worldInfo.Length);
+                Assert.Equal(86, Data.questData.questinfos.Length);
+                Assert.All(Data.questData.questinfos, q => Assert.InRange(q.acceptEvent, 1, Data.eventData.eventInfos.Length));
+                Assert.Equal(9, Data.trainingData.trainingInfos.Length);
+                Assert.True(Data.itemData.itemPrice.Length >= 6);
+                Assert.True(Data.loadCheck.All(loaded => loaded));
+                Assert.Contains("bgm5", Data.bgmSound.Keys);
+                Assert.Contains("button1", Data.efcSound.Keys);
+                Do("click Option");
+            }
         }
 
         [Fact]
