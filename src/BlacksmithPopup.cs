@@ -342,7 +342,8 @@ public class BlacksmithPopup : baseui
     }
 
     /// <summary>
-    /// Merges one listed set per frame and skips any set the player cannot afford.
+    /// Merges one listed set per frame and skips any set the player cannot afford or that is no
+    /// longer in the bag.
     /// </summary>
     IEnumerator ComposeItem()
     {
@@ -360,7 +361,7 @@ public class BlacksmithPopup : baseui
             {
                 int delCount = 0;
                 int needGold = 100 * (ableItemNumber[ableCount].tier + 1) * (ableItemNumber[ableCount].tier + 1);
-                if (SingletonObj<UserData>.instence.myGoods.gold >= needGold)
+                if (SingletonObj<UserData>.instence.myGoods.gold >= needGold && items.FindAll(x => x.currentStateItemNum == -1 && x.itemImageNum == ableItemNumber[ableCount].itemImageNum).Count >= 3)
                 {
                     // Searches from the end so removing an item does not shift the indices still
                     // to be checked; it stops counting after three matches.
@@ -463,5 +464,8 @@ public class BlacksmithPopup : baseui
         }
 
         SingletonObj<UserData>.instence.SaveData(SaveType.User);
+        // The bag has changed, so the merge-all list and its price are built again.
+        SetComposeAbleItmes();
+        texts[13].text = Singleton<GlobalData>.instence.uiWord[89] + " " + ComposeAllItemsPrice().ToString();
     }
 }

@@ -244,6 +244,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ComposeAllAfterASingleMergeMergesOnlyWhatIsLeft()
+        {
+            Village(() => Items(Enumerable.Repeat((1002, 0), 9).ToArray()));
+            UnityEngine.Random.InitState(1);
+            Smith("Compose");
+            Assert.Contains("MergeAll: " + Words.uiWord[89] + " 300", Do("show"));
+            Do("toggle ComposeItems/0");
+            Do("click ComposeButton");
+            Do("click Done");
+            Assert.Contains("MergeAll: " + Words.uiWord[89] + " 200", Do("show"));
+            Do("click ComposeAllButton");
+            Do("wait 1.5");
+            Assert.Contains("WorldManager/Gold: 200", Do("show"));
+            Assert.Equal(new[] { (1002, 1), (1002, 1), (1002, 1) }, User.myItems.Where(i => i.currentStateItemNum == -1).Select(i => (i.itemIndex, i.tier)));
+        }
+
+        [Fact]
         public void ComposeAllWithTheHerosOwnSmithLeavesTopTierItemsAlone()
         {
             Village(() =>
