@@ -206,14 +206,7 @@ namespace Steamworks
         static readonly Dictionary<ulong, List<KeyValuePair<int, Entry>>> s_Downloads = new Dictionary<ulong, List<KeyValuePair<int, Entry>>>();
         static ulong s_NextDownload = 1;
 
-        static string FilePath
-        {
-            get
-            {
-                string dir = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-                return Path.Combine(string.IsNullOrEmpty(dir) ? Path.Combine(Directory.GetCurrentDirectory(), "saves") : dir, "steam.txt");
-            }
-        }
+        static string FilePath => Path.Combine(UnityEngine.Application.persistentDataPath, "steam.txt");
 
         /// <summary>Reads the file: "achievement TAB user TAB id" and "score TAB board TAB user TAB score TAB details TAB name" lines.</summary>
         internal static void Load()
@@ -235,7 +228,6 @@ namespace Steamworks
             foreach (string a in s_Achieved) lines.Add("achievement\t" + a);
             foreach (Board b in s_Boards)
                 foreach (Entry e in b.entries) lines.Add(string.Join("\t", "score", b.name, e.user, e.score, string.Join(",", e.details), e.name));
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllLines(FilePath, lines);
         }
 
