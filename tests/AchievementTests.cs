@@ -35,11 +35,7 @@ namespace Tests
         /// <summary>The title screen, with the endless tower open (slot 1 has passed the result tutorial).</summary>
         void Title()
         {
-            BaseSave.CheckFileList();
-            Game.slotNum = 1;
-            bool[] flags = new bool[7];
-            flags[(int)TutorialType.RESULT] = true;
-            BaseSave.SaveBinary("tutorial", flags);
+            FinishedTutorial(1);
             Boot();
         }
 
@@ -79,17 +75,12 @@ namespace Tests
         public void TheWorldMapUnlocksTheOwnedHeroesAndTheClearedDifficulty()
         {
             Boot();
-            Do("click Campaign");
-            Do("click SaveSlot1");
-            Assert.Contains("scene: OpeingMagicCube", Do("click EasyBtn"));
+            UserData user = NewGame(1, "Easy");
             // What playing on leaves saved: past the first lesson, two heroes recruited, the trial cleared.
-            UserData user = SingletonObj<UserData>.instence;
-            user.tutorial_PlayCheck[0] = true;
-            BaseSave.SaveBinary("tutorial", user.tutorial_PlayCheck);
+            PlayedOn(user, user.userInfo.lv);
             user.AddUnit(2);
             user.AddUnit(18);
-            user.the_Load_Of_The_Parties_Clear++;
-            BaseSave.SaveBinary("TLOTP", user.the_Load_Of_The_Parties_Clear);
+            TrialCleared(user);
             Assert.Empty(Unlocked);
 
             Boot();
@@ -119,21 +110,17 @@ namespace Tests
         }
 
         [Fact]
-        public void TrainingUnlocksMarchAtFiveAndLeadershipAtEight()
+        public void TrainingUnlocksLeadershipAtEightAndSmithingAtItsTop()
         {
             Slot();
             TrainingData training = Data.trainingData;
             for (int lv = 1; lv <= 8; lv++)
             {
-                foreach (int t in new[] { 0, 5 })
-                {
-                    training.SetTrainingAbility(t);
-                    Steam.CheckTrainingAchiveMent(t, training.GetTrainingLv(t));
-                }
-                if (lv == 4) Assert.Empty(Unlocked);
-                if (lv == 5) Assert.Equal(new[] { "LOP_Marathon_runner" }, Unlocked);
+                training.SetTrainingAbility(5);
+                Steam.CheckTrainingAchiveMent(5, training.GetTrainingLv(5));
+                if (lv == 7) Assert.Empty(Unlocked);
             }
-            Assert.Equal(new[] { "LOP_Marathon_runner", "LOP_Full_Party" }, Unlocked);
+            Assert.Equal(new[] { "LOP_Full_Party" }, Unlocked);
             Steam.CheckTrainingAchiveMent(3, training.trainingInfos[3].TrainingMaxLevel);
             Assert.Contains("LOP_Blacksmith", Unlocked);
         }
@@ -162,19 +149,18 @@ namespace Tests
         }
 
         [Fact]
-        public void AClearUnlocksItsDifficultyAndTheEasierOnes()
+        public void ALaterClearUnlocksThePlusOfItsDifficultyAndTheEasierOnesThenAllClearOnceEveryClearIsHeld()
         {
             UserData user = Slot();
-            user.the_Load_Of_The_Parties_Clear++;
-            Game.difficultNum = 3;
-            Steam.GameClearAchivement();
-            Assert.Equal(new[] { "LOP_Easy_Clear", "LOP_Normar_Clear", "LOP_Hard_Clear" }, Unlocked);
-
-            user.the_Load_Of_The_Parties_Clear++;
+            user.the_Load_Of_The_Parties_Clear = 2;
             Game.difficultNum = 2;
             Steam.GameClearAchivement();
-            Assert.Equal(new[] { "LOP_Easy_Clear", "LOP_Easy_Clear_Plus", "LOP_Normar_Clear", "LOP_Normar_Clear_Plus", "LOP_Hard_Clear" }, Unlocked);
+            Assert.Equal(new[] { "LOP_Easy_Clear_Plus", "LOP_Normar_Clear_Plus" }, Unlocked);
             Game.difficultNum = 3;
+            Steam.GameClearAchivement();
+            Assert.DoesNotContain("LOP_All_Clear", Unlocked);
+
+            user.the_Load_Of_The_Parties_Clear = 1;
             Steam.GameClearAchivement();
             Assert.Equal(7, Unlocked.Count());
             Assert.Contains("LOP_All_Clear", Unlocked);

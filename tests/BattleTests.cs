@@ -364,15 +364,13 @@ namespace Tests
             Assert.Equal(0, Game.currentGroundCount);
         }
 
-        static bool ResultOpen => GameObject.Find("ResultPopup")?.GetComponent<ResultPopup>().popuppanel.activeSelf == true;
-
         /// <summary>Plays on until the party is back on the map; returns what shows there in the next seconds (the walk, the result).</summary>
         HashSet<string> BackOnTheMap(float seconds = 6)
         {
             for (int t = 0; t < 60 && Scene == "InGameScene"; t++) Do("wait 1");
             Assert.Equal("WorldScene", Scene);
             HashSet<string> seen = Seen(seconds);
-            Assert.True(ResultOpen);
+            Assert.True(Open("ResultPopup"));
             return seen;
         }
 
@@ -400,7 +398,7 @@ namespace Tests
             Assert.Equal(365 + Game.exp, Float(units[6]), 1);
             Assert.Equal(365 + Game.exp, Float(units[11 + 6]), 1);
             Do("click Done");
-            Assert.False(ResultOpen);
+            Assert.False(Open("ResultPopup"));
         }
 
         [Fact]
@@ -424,7 +422,7 @@ namespace Tests
             Do("click Done");
             Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].clearEvent - 1].contents[0]), Do("show"));
             Do("click TalkEvent");
-            Assert.False(ResultOpen);
+            Assert.False(Open("ResultPopup"));
         }
 
         [Fact]
@@ -448,7 +446,7 @@ namespace Tests
             Do("click Done");
             Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].failEvent - 1].contents[0]), Do("show"));
             Do("click TalkEvent");
-            Assert.False(ResultOpen);
+            Assert.False(Open("ResultPopup"));
         }
 
         [Fact]

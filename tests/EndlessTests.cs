@@ -8,10 +8,10 @@ using Xunit;
 
 namespace Tests
 {
-    public class EndlessTests : Run
+    public abstract partial class Run
     {
-        /// <summary>Save slot 2 as a game that has passed the result tutorial would have left it.</summary>
-        static void FinishedTutorial(int slot = 2, bool result = true)
+        /// <summary>A save slot (2 unless given) as a game that has passed the result tutorial would have left it.</summary>
+        protected static void FinishedTutorial(int slot = 2, bool result = true)
         {
             BaseSave.CheckFileList();
             Game.slotNum = slot;
@@ -20,7 +20,10 @@ namespace Tests
             BaseSave.SaveBinary("tutorial", flags);
             Game.slotNum = -1;
         }
+    }
 
+    public class EndlessTests : Run
+    {
         /// <summary>Another player's best on the board, as that player's game uploads it.</summary>
         static void OtherPlayer(ulong id, int score)
         {

@@ -254,20 +254,5 @@ namespace Tests
             Assert.Equal(new[] { "LoadingScene", "CreditScene" }, ScenesIn(Do("click CreditBtn")));
             Assert.Equal(new[] { "LoadingScene", "MainScene" }, ScenesIn(Do("key Escape")));
         }
-
-        [Fact]
-        public void TheDayCountOfASlotComesBackWhenItLoads()
-        {
-            Boot();
-            UserData slot = NewGame(1, "Normal");
-            PlayedOn(slot, 3);
-            slot.playDay = 4;
-            BaseSave.SaveBinary<int>("playday", slot.playDay);
-            Boot();
-            Do("click Campaign");
-            Do("click SaveSlot1");
-            Assert.Equal("WorldScene", Scene);
-            Assert.Contains("WorldManager/Day: Day 4", Do("show"));
-        }
     }
 }

@@ -8,8 +8,6 @@ namespace Tests
 {
     public class VillageTests : Run
     {
-        static bool Active(string path) => GameObject.Find("Canvas/" + path) != null;
-        static bool Open(string popup) => GameObject.Find(popup).GetComponent<baseui>().popuppanel.activeSelf;
         static string Line(string shown, string path) => shown.Split('\n').FirstOrDefault(l => l.StartsWith("Canvas/" + path + ": "));
         static string Event(int i) => Shown(Data.eventData.eventInfos[i].contents[0]);
 
@@ -46,9 +44,9 @@ namespace Tests
             Do("click OK");
             int accept = Data.questData.questinfos[13].acceptEvent - 1;
             Assert.Contains("InnPopup/Panel/Talk/Talk: " + Event(accept), Do("show"));
-            Assert.False(Active("InnPopup/Panel/Talk/GetQuest"));
+            Assert.False(Active("Canvas/InnPopup/Panel/Talk/GetQuest"));
             Do("click OK");
-            Assert.True(Active("InnPopup/Panel/Talk/GetQuest"));
+            Assert.True(Active("Canvas/InnPopup/Panel/Talk/GetQuest"));
             Do("click OK");
             string shown = Do("show");
             Assert.Contains("InnPopup/Panel/Menu/Kind: " + Words.uiWord[10], shown);
@@ -137,7 +135,7 @@ namespace Tests
             Do("click WearButton");
             Assert.Contains("InnPopup/Panel/Menu/Stats: Skille LV 1\\n" + Words.uiWord[45] + " 20%\\n" + Words.uiWord[46] + " 6%", Do("show"));
             Assert.Equal(1, User.unitInfos[0].tier);
-            Assert.True(Active("InnPopup/Panel/Menu/TierEffect"));
+            Assert.True(Active("Canvas/InnPopup/Panel/Menu/TierEffect"));
             Assert.StartsWith("0_1_", BaseSave.LoadBinary<string>("unit"));
             Assert.Equal(new[] { 0, 0 }, User.myItems.Where(i => i.tier == 1).Select(i => i.currentStateItemNum));
         }
@@ -195,7 +193,7 @@ namespace Tests
             Do("toggle Inn");
             Assert.False(Open("BlacksmithPopup"));
             Do("toggle Blacksmith");
-            Assert.True(Active("BlacksmithPopup/Panel/Menu"));
+            Assert.True(Active("Canvas/BlacksmithPopup/Panel/Menu"));
         }
 
         [Fact]
@@ -221,7 +219,7 @@ namespace Tests
                 Assert.Equal(unit, User.myItems[User.unitInfos[unit].armorItemIndex].currentStateItemNum);
             }
             Do("click Done");
-            Assert.False(Active("BlacksmithPopup/Panel/Result"));
+            Assert.False(Active("Canvas/BlacksmithPopup/Panel/Result"));
         }
 
         [Fact]

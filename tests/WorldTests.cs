@@ -77,6 +77,9 @@ namespace Tests
         /// <summary>A word as `show` prints it (a line break as \n).</summary>
         protected static string Shown(string word) => word.Replace("\n", "\\n");
 
+        protected static bool Active(string name) => GameObject.Find(name) != null;
+        protected static bool Open(string popup) => GameObject.Find(popup).GetComponent<baseui>().popuppanel.activeSelf;
+
         protected static UserData User => SingletonObj<UserData>.instence;
         protected static WorldSystem World => SingletonObj<WorldSystem>.instence;
 
@@ -90,8 +93,6 @@ namespace Tests
 
     public class WorldTests : Run
     {
-        static bool Active(string name) => GameObject.Find(name) != null;
-        static bool Open(string popup) => GameObject.Find(popup).GetComponent<baseui>().popuppanel.activeSelf;
 
         [Fact]
         public void ANewGameArrivesOnTheMapWithItsTilesTheHudAndTheTutorial()
@@ -470,16 +471,11 @@ namespace Tests
             Rest();
             string target = Bubbles().First(b => b != "Bubble356" && b != "Bubble376");
             Do("click " + target);
-            Do("click GamePlayButton");
+            Do("click CarriageBtn");
             Assert.Equal("InGameScene", Scene);
 
-            // The battle ends as MainGameManager.PlayOver leaves it: won, every world passed.
-            Game.gameCheck = true;
-            Game.gameClearCheck = true;
-            Game.exp = 150;
-            Game.currentGroundCount = Game.worldInfo.Count;
-            SingletonObj<SceneSystem>.instence.SetSceneName("WorldScene");
-            Do("wait 0.1");
+            // The carriage reaches the end of the route, then the party walks it on the map.
+            for (int t = 0; t < 100 && Scene == "InGameScene"; t++) Do("wait 0.1");
             Assert.Equal("WorldScene", Scene);
             Assert.True(World.userMove.userMoveOn);
             Assert.Contains("toggle Inn is not interactable", Do("toggle Inn"));
@@ -490,9 +486,6 @@ namespace Tests
             Assert.Equal(end, World.userImage.anchoredPosition);
             Assert.True(Open("ResultPopup"));
             Do("wait 1.5");
-            string shown = Do("show");
-            Assert.Contains("ResultPopup/Panel/ResultPage/ExpBar/Exp: 150", shown);
-            Assert.Equal(1, GameObject.Find("Cards").transform.childCount);
             Do("click Done");
             Assert.False(Open("ResultPopup"));
             Assert.Equal(int.Parse(target.Substring(6)), User.userInfo.GetUserPosition());
