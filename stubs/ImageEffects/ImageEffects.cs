@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class _2dxFX_GrayScale : MonoBehaviour
 {
-    public float _EffectAmount = 1f;
 }
 
 public class CameraFilter : MonoBehaviour

@@ -74,8 +74,8 @@ namespace Steamworks
         public int m_cDetails;
     }
 
-    public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodNone, k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate }
-    public enum ELeaderboardDataRequest { k_ELeaderboardDataRequestGlobal, k_ELeaderboardDataRequestGlobalAroundUser, k_ELeaderboardDataRequestFriends, k_ELeaderboardDataRequestUsers }
+    public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate }
+    public enum ELeaderboardDataRequest { k_ELeaderboardDataRequestGlobal, k_ELeaderboardDataRequestGlobalAroundUser, k_ELeaderboardDataRequestFriends }
 
     /// <summary>Holds the results of finished calls until a CallResult collects them.</summary>
     static class Calls
@@ -110,8 +110,6 @@ namespace Steamworks
             bool ok = Calls.Take(hAPICall, out r) && r is T;
             m_Func?.Invoke(ok ? (T)r : default(T), !ok);
         }
-        public bool IsActive() => false;
-        public void Cancel() { }
     }
 
     public static class SteamAPI
@@ -122,8 +120,6 @@ namespace Steamworks
             SteamUserStats.Load();
             return true;
         }
-        public static void Shutdown() { }
-        public static void RunCallbacks() { }
     }
 
     public static class SteamUser
@@ -239,7 +235,6 @@ namespace Steamworks
 
         static string Mine(string pchName) => SteamUser.GetSteamID().m_SteamID + "\t" + pchName;
 
-        public static bool RequestCurrentStats() => true;
         public static bool StoreStats() => true;
         public static bool GetAchievement(string pchName, out bool pbAchieved)
         {

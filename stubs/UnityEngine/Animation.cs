@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator: a holder of parameters and the playing state. The host can give
+// Stand-in for Unity's Animator: a holder of the playing state. The host can give
 // it the animation events its clips would fire (method name, time after the state starts); they
 // are sent to the object's scripts like Unity's animation events.
 using System;
@@ -11,16 +11,6 @@ namespace UnityEngine
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         public AnimatorOverrideController() { }
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-    }
-
-    public struct AnimatorStateInfo
-    {
-        internal string m_Name;
-        internal float m_Time;
-        public bool IsName(string name) => m_Name == name;
-        public float normalizedTime => m_Time;
     }
 
     public class Animator : Behaviour
@@ -29,7 +19,6 @@ namespace UnityEngine
 
         class AnimEvent { public string state, method; public float time; }
 
-        [NonSerialized] readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
         List<AnimEvent> m_Events = new List<AnimEvent>();
         [NonSerialized] string m_State;
         [NonSerialized] float m_Elapsed;
@@ -38,9 +27,6 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        /// <summary>The state last started with Play (null: the default state).</summary>
-        public string currentState => m_State;
 
         /// <summary>Host: an event the clip of a state (null: the default state) fires at a time.</summary>
         public void AddEvent(string method, float time, string state = null)
@@ -68,16 +54,8 @@ namespace UnityEngine
         }
 
         public void Play(string stateName) => Play(stateName, -1, 0f);
-        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
         public void Play(string stateName, int layer, float normalizedTime) { m_State = stateName; Restart(); }
-        public void SetBool(string n, bool v) => m_Params[n] = v;
-        public bool GetBool(string n) { object v; return m_Params.TryGetValue(n, out v) && (bool)v; }
-        public void SetInteger(string n, int v) => m_Params[n] = v;
-        public int GetInteger(string n) { object v; return m_Params.TryGetValue(n, out v) ? (int)v : 0; }
-        public void SetFloat(string n, float v) => m_Params[n] = v;
-        public float GetFloat(string n) { object v; return m_Params.TryGetValue(n, out v) ? (float)v : 0f; }
-        public void SetTrigger(string n) => m_Params[n] = true;
-        public void ResetTrigger(string n) => m_Params.Remove(n);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { m_Name = m_State, m_Time = m_Elapsed };
+        public void SetBool(string n, bool v) { }
+        public void SetInteger(string n, int v) { }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-ins for Unity's asset and rendering types as plain state holders (nothing is drawn or
-// played): Sprite, Texture2D, Font, Material, AudioClip, TextAsset, renderers, Camera, Light,
+// played): Sprite, Texture2D, Font, AudioClip, TextAsset, renderers, Camera, Light,
 // Canvas, ParticleSystem, AudioSource; Resources (text files from the build output's Resources
 // folder; art and audio as blank placeholders named after the path) and JsonUtility.
 using System;
@@ -11,15 +11,13 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string m_Text;
-        public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text; }
         public string text => m_Text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { RGBA32 = 4 }
+    public enum FilterMode { Point }
 
     public class Texture : Object
     {
@@ -30,16 +28,12 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        byte[] m_Data;
         public TextureFormat format { get; }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; format = textureFormat; }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
-        public void LoadRawTextureData(byte[] data) { m_Data = (byte[])data.Clone(); }
-        public byte[] GetRawTextureData() => m_Data;
+        public void LoadRawTextureData(byte[] data) { }
         public void Apply() { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) => Color.clear;
     }
 
     public class Sprite : Object
@@ -47,9 +41,7 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
         /// <summary>A blank placeholder sprite (the art is not part of this project).</summary>
         public static Sprite Blank(string name) => new Sprite { name = name, rect = new Rect(0, 0, 100, 100), pivot = new Vector2(0.5f, 0.5f) };
     }
@@ -60,46 +52,23 @@ namespace UnityEngine
         public Font(string name) { this.name = name; }
     }
 
-    public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
-
-    public class Material : Object
-    {
-        public Material(Shader shader) { }
-        public Material(Material source) { }
-        public Color color { get; set; } = Color.white;
-        public void SetFloat(string n, float v) { }
-        public void SetColor(string n, Color c) { }
-    }
-
     public class AudioClip : Object
     {
         public float length { get; set; } = 1f;
-        public int frequency => 44100;
-        public int samples => (int)(length * 44100);
         /// <summary>A blank placeholder clip of the given length (the audio is not part of this project).</summary>
         public static AudioClip Blank(string name, float length = 1f) => new AudioClip { name = name, length = length };
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
-        public bool isVisible => enabled && m_GameObject.activeInHierarchy;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public Vector2 size { get; set; }
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -112,69 +81,31 @@ namespace UnityEngine
             }
         }
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
-        public float fieldOfView { get; set; } = 60f;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         float UnitsPerPixel => orthographicSize * 2f / Screen.height;
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            Vector3 c = transform.position;
-            return new Vector3((s.x - Screen.width / 2f) * UnitsPerPixel + c.x, (s.y - Screen.height / 2f) * UnitsPerPixel + c.y, s.z + c.z);
-        }
     }
-
-    public enum LightType { Spot, Directional, Point }
 
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public Color color { get; set; } = Color.white;
-        public LightType type { get; set; } = LightType.Point;
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public bool overrideSorting { get; set; }
-    }
-
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class ParticleSystem : Component
     {
-        bool m_Playing = true;
-        public bool isPlaying => m_Playing && m_GameObject.activeInHierarchy;
-        public bool isStopped => !m_Playing;
-        public void Play() { m_Playing = true; }
-        public void Play(bool withChildren) => Play();
-        public void Stop() { m_Playing = false; }
-        public void Stop(bool withChildren) => Stop();
-        public void Pause() { m_Playing = false; }
-        public void Clear() { }
-        public void Simulate(float t) { }
-        public void Emit(int count) { }
+        public void Play() { }
+        public void Stop() { }
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { }
 
     public class AudioSource : Behaviour
     {
@@ -184,14 +115,11 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public float dopplerLevel { get; set; } = 1f;
         public float spread { get; set; }
         public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
-        public float time { get; set; }
         public AudioRolloffMode rolloffMode { get; set; }
         /// <summary>The last clip started with PlayOneShot, for tests and the host.</summary>
         public AudioClip lastOneShot { get; private set; }
@@ -233,14 +161,13 @@ namespace UnityEngine
             else return null;
             return s_Placeholders[key] = o;
         }
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     }
 }
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter }
 
     public static class RectTransformUtility
     {
@@ -257,7 +184,6 @@ namespace UnityEngine
     {
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) => Json.Read(json, type);
-        public static void FromJsonOverwrite(string json, object target) => Json.Overwrite(json, target);
         public static string ToJson(object obj) => Json.Write(obj, false);
         public static string ToJson(object obj, bool prettyPrint) => Json.Write(obj, prettyPrint);
     }
@@ -268,6 +194,5 @@ namespace UnityEngine
     /// <summary>Only named by a `using static` in the game; nothing of it is used.</summary>
     public sealed class GraphicsBuffer
     {
-        public enum Target { Vertex = 1, Index = 2, Structured = 16 }
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
         static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, float>> s_DelayedDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-        static readonly List<string> s_SceneOrder = new List<string>();
         static readonly Dictionary<string, int> s_Logged = new Dictionary<string, int>();
         static int s_Defer, s_Order;
         static string s_PendingScene;
@@ -42,7 +41,6 @@ namespace UnityEngine
         /// <summary>Registers the builder that creates a scene's objects when the scene loads.</summary>
         public static void RegisterScene(string name, Action build)
         {
-            if (!s_Builders.ContainsKey(name)) s_SceneOrder.Add(name);
             s_Builders[name] = build;
         }
 
@@ -174,7 +172,7 @@ namespace UnityEngine
             foreach (GameObject g in s_Objects.ToArray())
                 if (!g.m_Destroyed && !g.m_IsAsset && g.m_Transform.m_Parent == null && !g.m_DontDestroy) DestroyNow(g);
             s_Async = null;
-            ActiveScene = new Scene(name, s_SceneOrder.IndexOf(name));
+            ActiveScene = new Scene(name);
             s_Defer++;
             try { build(); }
             finally { s_Defer--; }
@@ -470,21 +468,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
+            Coroutine co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co) { if (co != null) co.m_Done = true; }
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in s_Coroutines) if (co.m_Owner == owner && co.m_Routine == routine) co.m_Done = true;
-        }
-        internal static void StopAllCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in s_Coroutines) if (co.m_Owner == owner) co.m_Done = true;
         }
 
         static void RunCoroutines()
@@ -502,10 +490,8 @@ namespace UnityEngine
         static bool Waiting(Coroutine co)
         {
             object w = co.m_Wait;
-            if (w is WaitForSeconds) return s_Time < co.m_Until;
             if (w is Coroutine other) return !other.m_Done;
             if (w is AsyncOperation op) return !op.isDone;
-            if (w is CustomYieldInstruction cy) return cy.keepWaiting;
             return s_Frame < co.m_Frame;
         }
 
@@ -524,10 +510,9 @@ namespace UnityEngine
                     continue;
                 }
                 object cur = top.Current;
-                if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { co.m_Stack.Push(nested); continue; }
+                if (cur is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
                 co.m_Wait = cur;
                 co.m_Frame = s_Frame + 1;
-                if (cur is WaitForSeconds ws) co.m_Until = s_Time + ws.m_Seconds;
                 return;
             }
         }
@@ -538,50 +523,10 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_Frame;
-        internal float m_Until;
         internal bool m_Done;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_P;
-        public WaitUntil(Func<bool> predicate) { m_P = predicate; }
-        public override bool keepWaiting => !m_P();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_P;
-        public WaitWhile(Func<bool> predicate) { m_P = predicate; }
-        public override bool keepWaiting => m_P();
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_End;
-        public WaitForSecondsRealtime(float time) { m_End = Engine.s_Unscaled + time; }
-        public override bool keepWaiting => Engine.s_Unscaled < m_End;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -592,7 +537,6 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone => m_Done;
         public float progress => m_Progress;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete()
         {

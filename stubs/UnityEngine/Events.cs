@@ -7,12 +7,9 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
-        public abstract void RemoveAllListeners();
-        public int GetPersistentEventCount() => 0;
     }
 
     [Serializable]
@@ -20,8 +17,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) Engine.Guard(() => a()); }
     }
 
@@ -30,8 +25,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) Engine.Guard(() => a(arg0)); }
     }
 }

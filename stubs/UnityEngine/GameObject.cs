@@ -33,8 +33,6 @@ namespace UnityEngine
         public Transform transform => m_Transform;
         public string tag { get; set; }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene => Engine.ActiveScene;
 
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy
@@ -54,8 +52,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             if (before != activeInHierarchy) Engine.HierarchyActiveChanged(this, !before);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -93,31 +89,12 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) return t;
             return default(T);
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             List<T> l = new List<T>();
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) l.Add(t);
             return l.ToArray();
         }
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return default(T);
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform c in m_Transform.m_Children)
-            {
-                T r = c.m_GameObject.GetComponentInChildren<T>(includeInactive);
-                if (r != null) return r;
-            }
-            return default(T);
-        }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> l = new List<T>();
@@ -140,15 +117,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null);
-        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value);
-
         public static GameObject Find(string name) => Engine.FindByName(name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject g in Engine.LiveObjects()) if (g.tag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
     }
 }

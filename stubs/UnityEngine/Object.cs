@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
 
     public class Object
     {
@@ -34,27 +34,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T c = (T)Cloner.Clone(original, null, false);
-            Transform t = Cloner.TransformOf(c);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return c;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T c = (T)Cloner.Clone(original, parent, true);
-            Transform t = Cloner.TransformOf(c);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return c;
-        }
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false);
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             Transform t = Cloner.TransformOf(target);
@@ -77,6 +58,5 @@ namespace UnityEngine
             foreach (Object o in Engine.FindAll(typeof(T))) l.Add((T)o);
             return l.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) => new List<Object>(Engine.FindAll(type)).ToArray();
     }
 }

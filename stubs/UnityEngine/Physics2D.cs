@@ -7,15 +7,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
-        public bool isKinematic { get; set; }
-        public RigidbodyType2D bodyType { get; set; }
-        public bool simulated { get; set; } = true;
     }
 
     public class Collider2D : Behaviour
@@ -39,12 +32,6 @@ namespace UnityEngine
                 lo -= new Vector2(r, r); hi += new Vector2(r, r);
                 return new Bounds((lo + hi) / 2, hi - lo);
             }
-        }
-        public bool OverlapPoint(Vector2 point)
-        {
-            List<Vector2> p = new List<Vector2>(); float r;
-            Shape(p, out r);
-            return Physics2D.Distance(p, new List<Vector2> { point }) <= r;
         }
 
         internal float MaxScale { get { Vector3 s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
@@ -70,7 +57,7 @@ namespace UnityEngine
         }
     }
 
-    public enum CapsuleDirection2D { Vertical, Horizontal }
+    public enum CapsuleDirection2D { Vertical }
 
     public class CapsuleCollider2D : Collider2D
     {

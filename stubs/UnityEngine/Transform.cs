@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.FromToRotation(Vector3.forward, value); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -57,12 +56,8 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : rotation * t; }
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
@@ -70,9 +65,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Rotate(Vector3 axis, float angle) => m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
-        public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0) rotation = Quaternion.FromToRotation(Vector3.forward, d); }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
@@ -105,9 +97,7 @@ namespace UnityEngine
             l.Insert(Math.Max(0, Math.Min(index, l.Count)), this);
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null); }
 
         /// <summary>Finds a child by name, or by a path "a/b" of children; inactive ones too.</summary>
         public Transform Find(string n)
@@ -129,24 +119,14 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         [NonSerialized] Vector2 m_SizeDelta = new Vector2(100, 100);
-        [NonSerialized] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_Pivot = new Vector2(0.5f, 0.5f);
 
         internal override void CopyFrom(Transform o)
         {
             base.CopyFrom(o);
-            if (o is RectTransform r) { m_SizeDelta = r.m_SizeDelta; m_AnchorMin = r.m_AnchorMin; m_AnchorMax = r.m_AnchorMax; m_Pivot = r.m_Pivot; }
+            if (o is RectTransform r) { m_SizeDelta = r.m_SizeDelta; }
         }
 
         public Vector2 anchoredPosition { get { Vector3 p = localPosition; return new Vector2(p.x, p.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Vector2 offsetMin { get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); } }
-        public Vector2 offsetMax { get { return anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); } }
-        public Rect rect => new Rect(-m_SizeDelta.x * m_Pivot.x, -m_SizeDelta.y * m_Pivot.y, m_SizeDelta.x, m_SizeDelta.y);
-        public enum Axis { Horizontal, Vertical }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) m_SizeDelta.x = size; else m_SizeDelta.y = size; }
     }
 }

@@ -13,51 +13,39 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move,
-        InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
+        PointerEnter, PointerExit, PointerClick, Drag, Scroll,
+        InitializePotentialDrag, BeginDrag, EndDrag
     }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-        public GameObject selectedObject { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
-        public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public InputButton button { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public int clickCount { get; set; } = 1;
     }
 
     public interface IEventSystemHandler { }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { }
+    public interface IPointerExitHandler : IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { }
+    public interface IPointerUpHandler : IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { }
+    public interface IBeginDragHandler : IEventSystemHandler { }
+    public interface IDragHandler : IEventSystemHandler { }
+    public interface IEndDragHandler : IEventSystemHandler { }
+    public interface IScrollHandler : IEventSystemHandler { }
+    public interface IInitializePotentialDragHandler : IEventSystemHandler { }
 
     public class EventSystem : UIBehaviour
     {
@@ -71,10 +59,6 @@ namespace UnityEngine.EventSystems
             }
             set { s_Current = value; }
         }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-        public bool IsPointerOverGameObject() => false;
-        public void RaycastAll(PointerEventData data, List<RaycastResult> results) { results.Clear(); }
     }
 
     public abstract class BaseRaycaster : UIBehaviour
@@ -106,13 +90,5 @@ namespace UnityEngine.EventSystems
 
         public virtual void OnPointerEnter(PointerEventData eventData) => Raise(EventTriggerType.PointerEnter, eventData);
         public virtual void OnPointerExit(PointerEventData eventData) => Raise(EventTriggerType.PointerExit, eventData);
-        public virtual void OnPointerDown(PointerEventData eventData) => Raise(EventTriggerType.PointerDown, eventData);
-        public virtual void OnPointerUp(PointerEventData eventData) => Raise(EventTriggerType.PointerUp, eventData);
-        public virtual void OnPointerClick(PointerEventData eventData) => Raise(EventTriggerType.PointerClick, eventData);
-        public virtual void OnBeginDrag(PointerEventData eventData) => Raise(EventTriggerType.BeginDrag, eventData);
-        public virtual void OnDrag(PointerEventData eventData) => Raise(EventTriggerType.Drag, eventData);
-        public virtual void OnEndDrag(PointerEventData eventData) => Raise(EventTriggerType.EndDrag, eventData);
-        public virtual void OnScroll(PointerEventData eventData) => Raise(EventTriggerType.Scroll, eventData);
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) => Raise(EventTriggerType.InitializePotentialDrag, eventData);
     }
 }

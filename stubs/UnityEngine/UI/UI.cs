@@ -11,29 +11,18 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
         public virtual void SetNativeSize() { }
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         float m_FillAmount = 1f;
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public bool preserveAspect { get; set; }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         public override void SetNativeSize()
         {
@@ -41,29 +30,13 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
-    }
-
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
-
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool resizeTextForBestFit { get; set; }
         public int resizeTextMaxSize { get; set; } = 40;
-        public int resizeTextMinSize { get; set; } = 10;
-        public float lineSpacing { get; set; } = 1f;
-        public bool supportRichText { get; set; } = true;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
     }
 
     public class Selectable : UIBehaviour
@@ -74,7 +47,6 @@ namespace UnityEngine.UI
         public virtual bool IsInteractable() => interactable;
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void Select() { EventSystem es = EventSystem.current; if (es != null) es.SetSelectedGameObject(gameObject); }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -98,7 +70,6 @@ namespace UnityEngine.UI
         bool m_IsOn;
         ToggleGroup m_Group;
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Graphic graphic { get; set; }
 
         public ToggleGroup group
         {
@@ -143,7 +114,6 @@ namespace UnityEngine.UI
         [NonSerialized] internal readonly List<Toggle> m_Toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
         internal bool AnyOtherOn(Toggle t) { foreach (Toggle o in m_Toggles) if (o != t && o.isOn) return true; return false; }
-        public void NotifyToggleOn(Toggle toggle) => NotifyToggleOn(toggle, true);
         internal void NotifyToggleOn(Toggle toggle, bool notify)
         {
             foreach (Toggle o in m_Toggles.ToArray())
@@ -152,9 +122,6 @@ namespace UnityEngine.UI
                     if (notify) o.isOn = false; else o.SetIsOnWithoutNotify(false);
                 }
         }
-        public bool AnyTogglesOn() { foreach (Toggle o in m_Toggles) if (o.isOn) return true; return false; }
-        public void SetAllTogglesOff() { bool s = allowSwitchOff; allowSwitchOff = true; foreach (Toggle o in m_Toggles.ToArray()) o.isOn = false; allowSwitchOff = s; }
-        public IEnumerable<Toggle> ActiveToggles() { foreach (Toggle o in m_Toggles) if (o.isOn) yield return o; }
     }
 
     public class Slider : Selectable
@@ -166,7 +133,6 @@ namespace UnityEngine.UI
         public float minValue { get; set; } = 0f;
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, m_Value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
         public float value
         {
             get { return m_Value; }
@@ -179,31 +145,17 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(v);
             }
         }
-        public void SetValueWithoutNotify(float v) { m_Value = Mathf.Clamp(v, minValue, maxValue); }
     }
 
     public class Scrollbar : Selectable
     {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-        [NonSerialized] ScrollEvent m_OnValueChanged = new ScrollEvent();
-        float m_Value;
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public float size { get; set; } = 0.2f;
-        public float value { get { return m_Value; } set { float v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; m_OnValueChanged.Invoke(v); } }
     }
 
     public class InputField : Selectable
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [NonSerialized] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [NonSerialized] SubmitEvent m_OnEndEdit = new SubmitEvent();
         string m_Text = "";
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public ContentType contentType { get; set; }
-        public int characterLimit { get; set; }
         public Text textComponent { get; set; }
         public string text
         {
@@ -222,15 +174,9 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
     {
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Scrollbar verticalScrollbar { get; set; }
-        public Scrollbar horizontalScrollbar { get; set; }
         public Vector2 velocity { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1f;
-        public float horizontalNormalizedPosition { get; set; }
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData)
         {
@@ -249,16 +195,4 @@ namespace UnityEngine.UI
         /// <summary>Nothing is drawn headless, so a raycast hits nothing.</summary>
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
-
-    public class CanvasScaler : UIBehaviour
-    {
-        public Vector2 referenceResolution { get; set; } = new Vector2(1920, 1080);
-    }
-
-    public class LayoutElement : UIBehaviour { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class GridLayoutGroup : UIBehaviour { public Vector2 cellSize { get; set; } public Vector2 spacing { get; set; } public int constraintCount { get; set; } }
-    public class VerticalLayoutGroup : UIBehaviour { public float spacing { get; set; } }
-    public class HorizontalLayoutGroup : UIBehaviour { public float spacing { get; set; } }
-    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { } }
 }
