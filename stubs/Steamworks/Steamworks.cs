@@ -51,17 +51,12 @@ namespace Steamworks
 
     public struct LeaderboardScoreUploaded_t
     {
-        public byte m_bSuccess;
-        public SteamLeaderboard_t m_hSteamLeaderboard;
         public int m_nScore;
         public byte m_bScoreChanged;
-        public int m_nGlobalRankNew;
-        public int m_nGlobalRankPrevious;
     }
 
     public struct LeaderboardScoresDownloaded_t
     {
-        public SteamLeaderboard_t m_hSteamLeaderboard;
         public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
         public int m_cEntryCount;
     }
@@ -71,10 +66,9 @@ namespace Steamworks
         public CSteamID m_steamIDUser;
         public int m_nGlobalRank;
         public int m_nScore;
-        public int m_cDetails;
     }
 
-    public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate }
+    public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodKeepBest }
     public enum ELeaderboardDataRequest { k_ELeaderboardDataRequestGlobal, k_ELeaderboardDataRequestGlobalAroundUser, k_ELeaderboardDataRequestFriends }
 
     /// <summary>Holds the results of finished calls until a CallResult collects them.</summary>
@@ -133,7 +127,6 @@ namespace Steamworks
 
     public static class SteamFriends
     {
-        public static string GetPersonaName() => GetFriendPersonaName(SteamUser.GetSteamID());
         /// <summary>The local user's name is STEAM_USER_NAME; another user's is the name on their board entry; else "Player id".</summary>
         public static string GetFriendPersonaName(CSteamID id)
         {
@@ -187,7 +180,6 @@ namespace Steamworks
             public ulong user;
             public string name;
             public int score;
-            public int[] details;
         }
 
         class Board
@@ -204,7 +196,7 @@ namespace Steamworks
 
         static string FilePath => Path.Combine(UnityEngine.Application.persistentDataPath, "steam.txt");
 
-        /// <summary>Reads the file: "achievement TAB user TAB id" and "score TAB board TAB user TAB score TAB details TAB name" lines.</summary>
+        /// <summary>Reads the file: "achievement TAB user TAB id" and "score TAB board TAB user TAB score TAB name" lines.</summary>
         internal static void Load()
         {
             s_Achieved.Clear(); s_Boards.Clear(); s_Downloads.Clear();
@@ -214,7 +206,7 @@ namespace Steamworks
                 string[] f = line.Split('\t');
                 if (f[0] == "achievement") s_Achieved.Add(f[1] + "\t" + f[2]);
                 else if (f[0] == "score")
-                    BoardNamed(f[1]).entries.Add(new Entry { user = ulong.Parse(f[2]), score = int.Parse(f[3]), details = f[4].Length == 0 ? new int[0] : Array.ConvertAll(f[4].Split(','), int.Parse), name = f[5] });
+                    BoardNamed(f[1]).entries.Add(new Entry { user = ulong.Parse(f[2]), score = int.Parse(f[3]), name = f[4] });
             }
         }
 
@@ -223,7 +215,7 @@ namespace Steamworks
             List<string> lines = new List<string>();
             foreach (string a in s_Achieved) lines.Add("achievement\t" + a);
             foreach (Board b in s_Boards)
-                foreach (Entry e in b.entries) lines.Add(string.Join("\t", "score", b.name, e.user, e.score, string.Join(",", e.details), e.name));
+                foreach (Entry e in b.entries) lines.Add(string.Join("\t", "score", b.name, e.user, e.score, e.name));
             File.WriteAllLines(FilePath, lines);
         }
 
@@ -271,28 +263,22 @@ namespace Steamworks
 
         static int RankOf(Board b, ulong user) => Ranked(b).FindIndex(e => e.user == user) + 1;
 
+        /// <summary>Keeps the user's best score, the one method the game asks for.</summary>
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
             Board b = Get(hSteamLeaderboard);
-            if (b == null) return Calls.Done(new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore });
-            ulong me = SteamUser.GetSteamID().m_SteamID;
-            int before = RankOf(b, me);
-            Entry mine = b.entries.Find(e => e.user == me);
-            bool had = mine != null, change = !had || eLeaderboardUploadScoreMethod == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate || nScore > mine.score;
-            int old = had ? mine.score : 0;
+            if (b == null) return Calls.Done(new LeaderboardScoreUploaded_t { m_nScore = nScore });
+            CSteamID me = SteamUser.GetSteamID();
+            Entry mine = b.entries.Find(e => e.user == me.m_SteamID);
+            bool change = mine == null || nScore > mine.score;
             if (change)
             {
-                if (!had) b.entries.Add(mine = new Entry { user = me });
+                if (mine == null) b.entries.Add(mine = new Entry { user = me.m_SteamID });
                 mine.score = nScore;
-                mine.details = pScoreDetails == null ? new int[0] : pScoreDetails.Take(cScoreDetailsCount).ToArray();
-                mine.name = SteamFriends.GetPersonaName();
+                mine.name = SteamFriends.GetFriendPersonaName(me);
                 Save();
             }
-            return Calls.Done(new LeaderboardScoreUploaded_t
-            {
-                m_bSuccess = 1, m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore,
-                m_bScoreChanged = (byte)(change && (!had || old != nScore) ? 1 : 0), m_nGlobalRankNew = RankOf(b, me), m_nGlobalRankPrevious = before
-            });
+            return Calls.Done(new LeaderboardScoreUploaded_t { m_nScore = nScore, m_bScoreChanged = (byte)(change ? 1 : 0) });
         }
 
         /// <summary>Keeps the rows (rank, entry) whose rank passes the filter for GetDownloadedLeaderboardEntry.</summary>
@@ -304,7 +290,7 @@ namespace Steamworks
             for (int i = 0; i < all.Count; i++) if (keep(i + 1, all[i])) rows.Add(new KeyValuePair<int, Entry>(i + 1, all[i]));
             ulong id = s_NextDownload++;
             s_Downloads[id] = rows;
-            return Calls.Done(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboard = h, m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t(id), m_cEntryCount = rows.Count });
+            return Calls.Done(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t(id), m_cEntryCount = rows.Count });
         }
 
         /// <summary>Global: ranks start..end; around the user: offsets from the user's rank; friends: every entry.</summary>
@@ -325,15 +311,14 @@ namespace Steamworks
         public static SteamAPICall_t DownloadLeaderboardEntriesForUsers(SteamLeaderboard_t hSteamLeaderboard, CSteamID[] prgUsers, int cUsers)
             => Downloaded(hSteamLeaderboard, (r, e) => prgUsers.Take(cUsers).Any(u => u.m_SteamID == e.user));
 
-        /// <summary>One downloaded row; its details are copied into pDetails, up to cDetailsMax.</summary>
+        /// <summary>One downloaded row (no score carries details).</summary>
         public static bool GetDownloadedLeaderboardEntry(SteamLeaderboardEntries_t hSteamLeaderboardEntries, int index, out LeaderboardEntry_t pLeaderboardEntry, int[] pDetails, int cDetailsMax)
         {
             List<KeyValuePair<int, Entry>> rows;
             if (s_Downloads.TryGetValue(hSteamLeaderboardEntries.m_SteamLeaderboardEntries, out rows) && index >= 0 && index < rows.Count)
             {
                 Entry e = rows[index].Value;
-                if (pDetails != null) Array.Copy(e.details, pDetails, Math.Min(e.details.Length, Math.Min(cDetailsMax, pDetails.Length)));
-                pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.user), m_nGlobalRank = rows[index].Key, m_nScore = e.score, m_cDetails = e.details.Length };
+                pLeaderboardEntry = new LeaderboardEntry_t { m_steamIDUser = new CSteamID(e.user), m_nGlobalRank = rows[index].Key, m_nScore = e.score };
                 return true;
             }
             pLeaderboardEntry = default(LeaderboardEntry_t);

@@ -20,10 +20,9 @@ namespace UnityEngine
         static List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
         static readonly List<Component> s_Pending = new List<Component>();
         static readonly List<Object> s_DestroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<Object, float>> s_DelayedDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
         static readonly Dictionary<string, int> s_Logged = new Dictionary<string, int>();
-        static int s_Defer, s_Order;
+        static int s_Defer;
         static string s_PendingScene;
         internal static AsyncOperation s_Async;
         internal static Scene ActiveScene;
@@ -53,7 +52,7 @@ namespace UnityEngine
                 foreach (Component c in g.m_Components) c.m_Destroyed = true;
             }
             s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_StartQueue.Clear(); s_Pending.Clear();
-            s_DestroyQueue.Clear(); s_DelayedDestroy.Clear(); Physics2D.Clear(); Animator.s_Animators.Clear();
+            s_DestroyQueue.Clear(); Physics2D.Clear(); Animator.s_Animators.Clear();
             s_Defer = 0; s_PendingScene = null; s_Async = null; ActiveScene = default(Scene);
             s_Time = s_Unscaled = 0; s_TimeScale = 1; s_Frame = 0; quitRequested = false;
             Input.ReleaseAll();
@@ -113,8 +112,6 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            for (int i = s_DelayedDestroy.Count - 1; i >= 0; i--)
-                if (s_DelayedDestroy[i].Value <= s_Time) { s_DestroyQueue.Add(s_DelayedDestroy[i].Key); s_DelayedDestroy.RemoveAt(i); }
             while (s_DestroyQueue.Count > 0)
             {
                 Object[] q = s_DestroyQueue.ToArray();
@@ -185,7 +182,6 @@ namespace UnityEngine
 
         internal static void RegisterObject(GameObject g)
         {
-            g.m_Order = s_Order++;
             s_Objects.Add(g);
         }
 
@@ -309,11 +305,9 @@ namespace UnityEngine
 
         // ---- destroy ---------------------------------------------------------------------------
 
-        internal static void Destroy(Object o, float t)
+        internal static void Destroy(Object o)
         {
-            if (Object.IsNull(o)) return;
-            if (t > 0) s_DelayedDestroy.Add(new KeyValuePair<Object, float>(o, s_Time + t));
-            else s_DestroyQueue.Add(o);
+            if (!Object.IsNull(o)) s_DestroyQueue.Add(o);
         }
 
         internal static void DestroyNow(Object o)

@@ -12,7 +12,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_ActiveSelf = true;
         [NonSerialized] internal bool m_IsAsset;
         [NonSerialized] internal bool m_DontDestroy;
-        [NonSerialized] internal int m_Order;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             Transform t = Cloner.TransformOf(target);
