@@ -35,18 +35,6 @@ namespace UnityEngine.EventSystems
         public Vector2 scrollDelta { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerEnterHandler : IEventSystemHandler { }
-    public interface IPointerExitHandler : IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { }
-    public interface IPointerUpHandler : IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { }
-    public interface IBeginDragHandler : IEventSystemHandler { }
-    public interface IDragHandler : IEventSystemHandler { }
-    public interface IEndDragHandler : IEventSystemHandler { }
-    public interface IScrollHandler : IEventSystemHandler { }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { }
-
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_Current;
@@ -66,8 +54,7 @@ namespace UnityEngine.EventSystems
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
     }
 
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler,
-        IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
+    public class EventTrigger : MonoBehaviour
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData> { }

@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         public virtual void OnPointerExit(PointerEventData eventData) { }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [NonSerialized] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
@@ -63,7 +63,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [NonSerialized] ToggleEvent m_OnValueChanged = new ToggleEvent();
@@ -171,7 +171,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
+    public class ScrollRect : UIBehaviour
     {
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
