@@ -374,6 +374,15 @@ namespace Tests
             return seen;
         }
 
+        /// <summary>Done on the result shows the quest's talk (event number, from 1); its button closes the popup.</summary>
+        void QuestTalkAfterTheResult(int talk)
+        {
+            Do("click Done");
+            Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[talk - 1].contents[0]), Do("show"));
+            Do("click TalkEvent");
+            Assert.False(Open("ResultPopup"));
+        }
+
         [Fact]
         public void TheResultShowsEachUnitsExpAndThePlayersBarThatLevelsUp()
         {
@@ -419,10 +428,7 @@ namespace Tests
             Assert.Equal(gold + battleGold + 200, Float(Saved("goods").Split('_')[0]));
             Assert.Equal(QuestState.Clear, SavedQuestData().questState[13]);
             Assert.DoesNotContain("_13_", Saved("quest"));
-            Do("click Done");
-            Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].clearEvent - 1].contents[0]), Do("show"));
-            Do("click TalkEvent");
-            Assert.False(Open("ResultPopup"));
+            QuestTalkAfterTheResult(Data.questData.questinfos[13].clearEvent);
         }
 
         [Fact]
@@ -443,10 +449,7 @@ namespace Tests
             Assert.Contains("Canvas/ResultPopup/Panel/ResultPage/ExpBar/Exp: " + exp, seen);
             // A failed quest stays on the map to be tried again.
             Assert.Contains("_13_356_", Saved("quest"));
-            Do("click Done");
-            Assert.Contains("Canvas/ResultPopup/Panel/TalkPage/Talk: " + Shown(Data.eventData.eventInfos[Data.questData.questinfos[13].failEvent - 1].contents[0]), Do("show"));
-            Do("click TalkEvent");
-            Assert.False(Open("ResultPopup"));
+            QuestTalkAfterTheResult(Data.questData.questinfos[13].failEvent);
         }
 
         [Fact]
