@@ -342,8 +342,7 @@ public class BlacksmithPopup : baseui
     }
 
     /// <summary>
-    /// Merges one listed set per frame and skips any set the player cannot afford or that is no
-    /// longer in the bag.
+    /// Merges one listed set per frame and skips any set the player cannot afford.
     /// </summary>
     IEnumerator ComposeItem()
     {
@@ -361,7 +360,7 @@ public class BlacksmithPopup : baseui
             {
                 int delCount = 0;
                 int needGold = 100 * (ableItemNumber[ableCount].tier + 1) * (ableItemNumber[ableCount].tier + 1);
-                if (SingletonObj<UserData>.instence.myGoods.gold >= needGold && items.FindAll(x => x.currentStateItemNum == -1 && x.itemImageNum == ableItemNumber[ableCount].itemImageNum).Count >= 3)
+                if (SingletonObj<UserData>.instence.myGoods.gold >= needGold)
                 {
                     // Searches from the end so removing an item does not shift the indices still
                     // to be checked; it stops counting after three matches.
