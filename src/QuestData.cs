@@ -15,8 +15,8 @@ public class QuestData
     private List<int> randSubQuestNumber = new List<int>();
     /// <summary>
     /// Unlocks any quests whose conditions are now met, then accepts the first available quest in a
-    /// fixed priority order and saves. It returns the index of the quest it examined last; when a
-    /// quest was accepted, that is the accepted quest.
+    /// fixed priority order and saves. It returns the index of the accepted quest, or -1 when no
+    /// quest was accepted.
     /// </summary>
     public int GetAbleQuestNumber()
     {
@@ -28,7 +28,7 @@ public class QuestData
         // up last.
         for (int i = 40; i < 72; i++)
         {
-            randSubQuestNumber.Insert(Random.Range(0, randSubQuestNumber.Count) , i);
+            randSubQuestNumber.Insert(Random.Range(0, randSubQuestNumber.Count + 1) , i);
         }
         // Inserting at index 0 reverses each block. After all four loops the order is 12..0, then
         // 85..72, then 39..13, then the shuffled 40..71: 13 + 14 + 27 + 32 = 86 entries.
@@ -55,8 +55,8 @@ public class QuestData
         }
 
         // Quests are walked in priority order. The first one still waiting for acceptance is
-        // taken, and the loop stops with break.
-        for(int i = 0; i < questSize; i++)
+        // taken, and the loop stops with break; a quest that is passed over sets resultNum back to -1.
+        for(int i = 0; i < questSize; i++, resultNum = -1)
         {
             resultNum = randSubQuestNumber[i];
 

@@ -175,6 +175,19 @@ namespace Tests
         }
 
         [Fact]
+        public void WithNoQuestLeftToOfferThePubPutsNoneOnTheMap()
+        {
+            Village(() =>
+            {
+                for (int i = 0; i < 86; i++) Data.questData.conditionData.questState[i] = QuestState.Fail;
+                SingletonObj<CreateDataFile>.instence.SaveData();
+            });
+            Do("toggle Pub");
+            Talk();
+            Assert.Empty(User.quest);
+        }
+
+        [Fact]
         public void TheBlacksmithTalksOnceThenItsTabsSwitchItsPages()
         {
             Village();
