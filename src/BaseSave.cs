@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Steamworks;
 
@@ -15,8 +16,8 @@ public class BaseSave : MonoBehaviour
         CSteamID cSteamID = SteamUser.GetSteamID();
         string filePath = Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), fileName + Singleton<GameData>.instence.slotNum.ToString() + "_.dat");
         formatter = new BinaryFormatter();
-        stream = File.Open(filePath, FileMode.OpenOrCreate);
-        formatter.Serialize(stream, data);
+        using (stream = File.Open(filePath, FileMode.OpenOrCreate))
+            formatter.Serialize(stream, data);
         stream.Close();
         stream.Dispose();
     }
@@ -29,8 +30,8 @@ public class BaseSave : MonoBehaviour
         string filePath = Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), fileName + "_.dat");
         formatter = new BinaryFormatter();
 
-        stream = File.Open(filePath, FileMode.OpenOrCreate);
-        formatter.Serialize(stream, data);
+        using (stream = File.Open(filePath, FileMode.OpenOrCreate))
+            formatter.Serialize(stream, data);
         stream.Close();
         stream.Dispose();
     }
@@ -43,8 +44,8 @@ public class BaseSave : MonoBehaviour
         CSteamID cSteamID = SteamUser.GetSteamID();
         string filePath = Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), fileName + Singleton<GameData>.instence.slotNum.ToString() + "_.dat");
         formatter = new BinaryFormatter();
-        stream = File.Open(filePath, FileMode.OpenOrCreate);
-        formatter.Serialize(stream, data);
+        using (stream = File.Open(filePath, FileMode.OpenOrCreate))
+            formatter.Serialize(stream, data);
         stream.Close();
 
         stream = File.Open(filePath, FileMode.Open);
@@ -61,10 +62,10 @@ public class BaseSave : MonoBehaviour
         filePath = Path.Combine(path, cSteamID.m_SteamID.ToString());
         filePath = Path.Combine(filePath, "Data");
         filePath = Path.Combine(filePath, fileName + "_.dat");
-        formatter = new BinaryFormatter();
+        formatter = new BinaryFormatter { Binder = new SaveBinder() };
         if (File.Exists(filePath))
         {
-            FileStream stream = File.Open(filePath, FileMode.Open);
+            using FileStream stream = File.Open(filePath, FileMode.Open);
             if (stream != null && stream.Length > 0)
             {
                 T data = (T)formatter.Deserialize(stream);
@@ -85,11 +86,11 @@ public class BaseSave : MonoBehaviour
         filePath = Path.Combine(path, cSteamID.m_SteamID.ToString());
         filePath = Path.Combine(filePath, "Data");
         filePath = Path.Combine(filePath, fileName + Singleton<GameData>.instence.slotNum.ToString() + "_.dat");
-        formatter = new BinaryFormatter();
+        formatter = new BinaryFormatter { Binder = new SaveBinder() };
         if (File.Exists(filePath))
         {
 
-            FileStream stream = File.Open(filePath, FileMode.Open);
+            using FileStream stream = File.Open(filePath, FileMode.Open);
             if (stream != null && stream.Length > 0)
             {
                 T data = (T)formatter.Deserialize(stream);
@@ -110,11 +111,11 @@ public class BaseSave : MonoBehaviour
         filePath = Path.Combine(path, cSteamID.m_SteamID.ToString());
         filePath = Path.Combine(filePath, "Data");
         filePath = Path.Combine(filePath, fileName + slotNum.ToString() + "_.dat");
-        formatter = new BinaryFormatter();
+        formatter = new BinaryFormatter { Binder = new SaveBinder() };
         if (File.Exists(filePath))
         {
 
-            FileStream stream = File.Open(filePath, FileMode.Open);
+            using FileStream stream = File.Open(filePath, FileMode.Open);
             if (stream != null && stream.Length > 0)
             {
                 T data = (T)formatter.Deserialize(stream);
@@ -135,11 +136,11 @@ public class BaseSave : MonoBehaviour
         filePath = Path.Combine(path, cSteamID.m_SteamID.ToString());
         filePath = Path.Combine(filePath, "Data");
         filePath = Path.Combine(filePath, fileName + Singleton<GameData>.instence.slotNum.ToString() + "_.dat");
-        formatter = new BinaryFormatter();
+        formatter = new BinaryFormatter { Binder = new SaveBinder() };
         if (File.Exists(filePath))
         {
 
-            FileStream stream = File.Open(filePath, FileMode.Open);
+            using FileStream stream = File.Open(filePath, FileMode.Open);
             if (stream != null && stream.Length > 0)
             {
                 stream.Position = 0;
@@ -277,4 +278,20 @@ public class BaseSave : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// A save file can be edited or swapped by the user, so only the game's own types and the
+    /// framework's primitive types are read back from one; anything else stops the load.
+    /// </summary>
+    public class SaveBinder : SerializationBinder
+    {
+        public override System.Type BindToType(string assemblyName, string typeName)
+        {
+            System.Type type = assemblyName == typeof(BaseSave).Assembly.FullName ? typeof(BaseSave).Assembly.GetType(typeName) : typeof(int).Assembly.GetType(typeName);
+            if (type == null || (type.Assembly != typeof(BaseSave).Assembly && !type.IsPrimitive))
+            {
+                throw new SerializationException("Not a save data type: " + typeName);
+            }
+            return type;
+        }
+    }
 }

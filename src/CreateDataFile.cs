@@ -18,7 +18,7 @@ public class CreateDataFile : SingletonObj<CreateDataFile>
         BinaryFormatter formatter = new BinaryFormatter();
         string path = Application.persistentDataPath;
         CSteamID cSteamID = SteamUser.GetSteamID();
-        FileStream stream = File.Open(Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), "QuestData" + Singleton<GameData>.instence.slotNum.ToString() + ".dat"), FileMode.OpenOrCreate);
+        using FileStream stream = File.Open(Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), "QuestData" + slotNum.ToString() + ".dat"), FileMode.OpenOrCreate);
         formatter.Serialize(stream, Singleton<DataManager>.instence.questData.conditionData);
         stream.Close();
         stream.Dispose();
@@ -32,16 +32,16 @@ public class CreateDataFile : SingletonObj<CreateDataFile>
         CSteamID cSteamID = SteamUser.GetSteamID();
         string filePath = Path.Combine(Path.Combine(Path.Combine(path, cSteamID.m_SteamID.ToString()), "Data"), "QuestData" + Singleton<GameData>.instence.slotNum.ToString() + ".dat");
         formatter = new BinaryFormatter();
-        stream = File.Open(filePath, FileMode.OpenOrCreate);
-        formatter.Serialize(stream, Singleton<DataManager>.instence.questData.conditionData);
+        using (stream = File.Open(filePath, FileMode.OpenOrCreate))
+            formatter.Serialize(stream, Singleton<DataManager>.instence.questData.conditionData);
         stream.Close();
         stream.Dispose();
     }
 
     public void LoadData(string filePath)
     {
-        BinaryFormatter formatter = new BinaryFormatter();
-        FileStream stream = File.Open(filePath, FileMode.Open);
+        BinaryFormatter formatter = new BinaryFormatter { Binder = new BaseSave.SaveBinder() };
+        using FileStream stream = File.Open(filePath, FileMode.Open);
         QuestConditionData data = new QuestConditionData();
         data = (QuestConditionData)formatter.Deserialize(stream);
         Singleton<DataManager>.instence.questData.conditionData.SetQuestData(data);
