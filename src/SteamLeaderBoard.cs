@@ -203,7 +203,12 @@ public class SteamLeaderBoard : Singleton<SteamLeaderBoard>
                 // destroyed explicitly.
                 ret.hideFlags = HideFlags.HideAndDontSave;
                 ret.filterMode = FilterMode.Point;
-                ret.LoadRawTextureData(Image);
+                // Steam gives the rows top first, while a texture's raw data starts at its bottom row.
+                byte[] flipped = new byte[Image.Length];
+                int rowSize = (int)ImageWidth * 4;
+                for (int row = 0; row < ImageHeight; row++)
+                    System.Array.Copy(Image, row * rowSize, flipped, ((int)ImageHeight - 1 - row) * rowSize, rowSize);
+                ret.LoadRawTextureData(flipped);
                 ret.Apply();
             }
         }

@@ -948,9 +948,9 @@ public class UserData : SingletonObj<UserData>
             unitInfos[num].ownCheck = true;
             unitInfos[num].metallurgy = Singleton<DataManager>.instence.unitData.friendlyStat[0].playerStats[num].metallurgy;
             AddItem(num, Singleton<DataManager>.instence.unitData.friendlyStat[0].playerStats[num].useAbleAttItemIndex);
-            unitInfos[num].swordItemIndex = myItems.Count - 1;
+            unitInfos[num].swordItemIndex = GetUnitItem(num, ItemType.Sword);
             AddItem(num, Singleton<DataManager>.instence.unitData.friendlyStat[0].playerStats[num].useAbleDefItemIndex);
-            unitInfos[num].armorItemIndex = myItems.Count - 1;
+            unitInfos[num].armorItemIndex = GetUnitItem(num, ItemType.Armor);
             unitInfos[num].tier = 0;
         }
 
@@ -1294,7 +1294,7 @@ public class UserData : SingletonObj<UserData>
             if (unitInfos[i].ownCheck == true)
             {
                 // Inserting at a random position shuffles the candidates as they are collected.
-                rand.Insert(UnityEngine.Random.Range(0, rand.Count), i);
+                rand.Insert(UnityEngine.Random.Range(0, rand.Count + 1), i);
             }
         }
         // Values from 0 to 998 are excluded. Negative values or 999 and up exclude nothing.

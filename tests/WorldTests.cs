@@ -104,6 +104,12 @@ namespace Tests
             Assert.Contains("WorldManager/Gold: 500", shown);
             Assert.Contains("WorldManager/Day: Day 0", shown);
             Assert.Contains("TutorialManager/Panel/Text: " + Shown(Words.tutorialWord[0]), shown);
+            // Each starting hero wears its own sword and armour.
+            foreach (int u in new[] { 0, 1 })
+            {
+                Assert.Equal((u, ItemType.Sword), (User.myItems[User.unitInfos[u].swordItemIndex].currentStateItemNum, User.myItems[User.unitInfos[u].swordItemIndex].itemType));
+                Assert.Equal((u, ItemType.Armor), (User.myItems[User.unitInfos[u].armorItemIndex].currentStateItemNum, User.myItems[User.unitInfos[u].armorItemIndex].itemType));
+            }
 
             Assert.Equal(400, World.worldPieces.Count);
             for (int i = 0; i < 400; i++)
