@@ -236,17 +236,16 @@ public class CharacterManager : MonoBehaviour
             if (playerStat.playerIndex < 1000)
             {
                 int swordIndex = SingletonObj<UserData>.instence.unitInfos[playerStat.playerIndex].swordItemIndex;
-                // A negative item index means nothing is equipped, yet it falls back to item 0, so
-                // the item in slot 0 still applies its bonus.
-                swordIndex = (swordIndex < 0) ? 0 : swordIndex;
+                // A negative item index means nothing is equipped, so that slot gives no bonus.
 
                 int armorIndex = SingletonObj<UserData>.instence.unitInfos[playerStat.playerIndex].armorItemIndex;
-                armorIndex = (armorIndex < 0) ? 0 : armorIndex;
 
                 // A sword of tier 2 multiplies damage by 1.3. An armor of tier 2 multiplies the
                 // attack delay by 0.91.
-                playerStat.attackDamage *= 1 + (SingletonObj<UserData>.instence.myItems[swordIndex].tier + 1) * 0.1f;
-                playerStat.attackDelay *= 1 - (SingletonObj<UserData>.instence.myItems[armorIndex].tier + 1) * 0.03f;
+                if (swordIndex >= 0)
+                    playerStat.attackDamage *= 1 + (SingletonObj<UserData>.instence.myItems[swordIndex].tier + 1) * 0.1f;
+                if (armorIndex >= 0)
+                    playerStat.attackDelay *= 1 - (SingletonObj<UserData>.instence.myItems[armorIndex].tier + 1) * 0.03f;
             }
         }
 

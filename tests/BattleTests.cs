@@ -467,6 +467,22 @@ namespace Tests
             Assert.Equal(1, BaseSave.LoadBinary<int>("TLOTP"));
         }
 
+        #region Issue 25: heroes, attacks and enemies
+
+        [Fact]
+        public void AHeroWithNothingEquippedGetsNoItemBonus()
+        {
+            // Hero 5 is not owned, so it wears nothing: level 0, tier 0 gives 10 x (0.5 + 0.5) = 10.
+            Depart(3, 356, 0, () => Train(10, 1));
+            SpawnUnit(5, 0);
+            SpawnEnemy(9);
+            HashSet<string> seen = Seen(4);
+            Assert.Contains(seen, t => t.EndsWith("Damage(Clone): 10"));
+            Assert.DoesNotContain(seen, t => t.EndsWith("Damage(Clone): 11"));
+        }
+
+        #endregion
+
         /// <summary>Every text shown while waiting, looked at each tenth of a second.</summary>
         HashSet<string> Seen(float seconds)
         {
