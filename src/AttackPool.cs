@@ -79,9 +79,9 @@ public class AttackPool : MonoBehaviour
     {
       switch (attackImageType)
       {
-        // Unlike the bulk creator, index 10 is not listed here, so a runtime-grown copy of prefab
-        // 10 takes its animator from the root.
+        // As in the bulk creator, indices 9 to 11 animate on their first child.
         case 9:
+        case 10:
         case 11:
           obj.SetAnimator(obj.transform.GetChild(0));
           break;
