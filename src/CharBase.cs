@@ -51,9 +51,9 @@ public class CharBase : MonoBehaviour
 
     public void SetAniController(RuntimeAnimatorController runtimeAnimatorController) // 애니메이션 변경 , 체스타입 변경시 사용
     {
-        // Falls back to an Animator on this object if InitAwake has not run.
+        // Falls back to the Animator on the first child, where InitAwake looks, if it has not run.
         if (_animator == null)
-            _animator = GetComponent<Animator>();
+            _animator = transform.GetChild(0).GetComponent<Animator>();
         _animator.runtimeAnimatorController = runtimeAnimatorController;
     }
 

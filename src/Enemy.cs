@@ -10,7 +10,9 @@ public class Enemy : EnemyBase
     {
         EnemyAwake();
 
-        stateMachine = new StateMachine<Enemy>(this);
+        // Kept when SetStateAction already made it before Awake.
+        if (stateMachine == null)
+            stateMachine = new StateMachine<Enemy>(this);
     }
 
     void Start()
