@@ -25,12 +25,12 @@ public class EnemyActionZip : MonoBehaviour
             case 0:
                 Enemy_Action1 action1 = GetEnemyAction1();
                 action1.SetUse(true);
-                // Only type 0 marks its set as used here; type 1 sets stay free in the pool and
-                // may be handed out again.
+                // Each type marks its set as used, so no two enemies share one; Enemy.Die frees it.
                 _enemy.SetStateAction(action1).ChangeState(action1.GetState(-1));
                 break;
             case 1:
                 Enemy_Action2 action2 = GetEnemyAction2();
+                action2.SetUse(true);
                 _enemy.SetStateAction(action2).ChangeState(action2.GetState(0));
                 break;
         }

@@ -1467,9 +1467,9 @@ public class EnemyBase : CharBase
         {
             if (attackTypes[i] > 0)
             {
-                // Uses < not <=, so the last value of each weight spills to the next: weights 2,1
-                // choose index 0 half the time and index 1 the rest.
-                if (patten < attackTypes[i])
+                // A roll of 1 to the weight picks this index: weights 2,1 choose index 0 two
+                // times in three.
+                if (patten <= attackTypes[i])
                 {
                     count = i;
                     break;
