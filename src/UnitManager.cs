@@ -107,7 +107,7 @@ public class UnitManager : SingletonObj<UnitManager>
         for (int i = 0; i < enemyZip.Count; i++)
         {
             dis = enemyZip[i].transform.position.y - pt.y;
-            if (dis >= 0.0f && dis < outDis && !enemyZip[i].jumpOn && enemyZip[i].enemyStat.attackKind != AttackKind.Ghost)
+            if (dis >= minDis && dis < outDis && !enemyZip[i].jumpOn && enemyZip[i].enemyStat.attackKind != AttackKind.Ghost)
             {
 
                 outDis = dis;
