@@ -242,6 +242,7 @@ public class Enemy_Action1 : Enemy_Action
         public override void Start(Enemy obj)
         {
             delay = 0;
+            actionTime = 0;
             obj.StartAttack();
             obj.Ani().SetInteger("Attack", obj.GetCurremtAttackType() + 1);
             obj.SetEnemyState(EnemyState.Attack);
@@ -251,8 +252,7 @@ public class Enemy_Action1 : Enemy_Action
         public override void Update(Enemy obj)
         {
             delay += Time.deltaTime;
-            // Fires about every frame for three seconds. actionTime is not reset in Start, so it
-            // relies on the reset at 3 s.
+            // Fires about every frame for three seconds, counted by actionTime from Start.
             if (delay > 0.01f)
             {
                 obj.Attack();
@@ -440,7 +440,7 @@ public class Enemy_Action1 : Enemy_Action
             if (attackOn)
             {
                 // The same delay counter is used for the wind-up and, after the reset, for the
-                // recovery; both phases can add to it in one frame.
+                // recovery; only one phase adds to it in a frame.
                 delay+= Time.deltaTime;
                 if(delay > delayTime)
                 {
@@ -449,8 +449,7 @@ public class Enemy_Action1 : Enemy_Action
                     delay = 0;
                 }
             }
-
-            if (!obj.GetAttackActive())
+            else if (!obj.GetAttackActive())
             {
                 delay += Time.deltaTime;
                 if (delay > delayTime2)
