@@ -1437,7 +1437,8 @@ public class EnemyBase : CharBase
 
         createEnemy.RemoveEnemy(this);
 
-        if (enemyStat.shieldType == ShieldType.Invincibility)
+        // A frozen enemy's shieldType reads None, so the original type decides.
+        if (originalShieldType == ShieldType.Invincibility)
         {
             guardEffect.gameObject.SetActive(false);
         }

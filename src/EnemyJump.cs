@@ -39,8 +39,9 @@ public class EnemyJump : MonoBehaviour
 
         d += Time.deltaTime;
 
-        // Not scaled by time, so jump height depends on frame rate.
-        transform.localPosition += currentMoveSpeed * Vector3.up;
+        // currentMoveSpeed is a step per 60th of a second, scaled by time so the jump keeps its
+        // height at any frame rate.
+        transform.localPosition += currentMoveSpeed * Time.deltaTime * 60 * Vector3.up;
 
         // limitDis stays 0, so landing is when the body returns to its rest height.
         if (transform.localPosition.y <= limitDis)

@@ -492,6 +492,8 @@ public class SpectialAttack
                                 // shape.
                                 if (i == 1)
                                     t.y = 1.2f;
+                                else
+                                    t.y = 1f;
                                 break;
                         }
                         attackBase.attackPlayer.CreateChoiceAttack(attackBase.transform.position, t, attackBase.attackPlayer.skilleStat.bulletImageType + 1, AttackKind.Invincibility);
