@@ -467,8 +467,6 @@ namespace Tests
             Assert.Equal(1, BaseSave.LoadBinary<int>("TLOTP"));
         }
 
-        #region Issue 25: heroes, attacks and enemies
-
         [Fact]
         public void AHeroWithNothingEquippedGetsNoItemBonus()
         {
@@ -480,8 +478,6 @@ namespace Tests
             Assert.Contains(seen, t => t.EndsWith("Damage(Clone): 10"));
             Assert.DoesNotContain(seen, t => t.EndsWith("Damage(Clone): 11"));
         }
-
-        #endregion
 
         /// <summary>Every text shown while waiting, looked at each tenth of a second.</summary>
         HashSet<string> Seen(float seconds)
