@@ -101,15 +101,13 @@ public class MainGameManager : SingletonObj<MainGameManager>
             moveDistance = SingletonObj<InGameData>.instence.moveDistance;
             if (moveDistance > moveLimitDis)
             {
-                // Later boundaries always step by eTCData.nextDistance, even in street mode, where
-                // the first step was clearNumber / maxWorldCount.
-                moveLimitDis += Singleton<DataManager>.instence.eTCData.nextDistance;
-                if(currentWorldCount < maxWorldCount)
+                // Every boundary steps by the world length, clearNumber / maxWorldCount in street mode.
+                moveLimitDis += nextDistance;
+                if(currentWorldCount + 1 < maxWorldCount)
                 {
-                    // Settings for the current index are applied before the counter is
-                    // incremented.
-                    SetMapRuleSetting(currentWorldCount);
-                    createEnemy.SetMonsterSetting(currentWorldCount);
+                    // The next world's settings are applied before the counter is incremented.
+                    SetMapRuleSetting(currentWorldCount + 1);
+                    createEnemy.SetMonsterSetting(currentWorldCount + 1);
                     map.ChangeScrollMap();
                 }
 

@@ -104,14 +104,18 @@ namespace Tests
             Do("wait 10");
             Assert.Contains("Canvas/HudText0: 0.2 KM", Do("show"));
             Assert.Equal(20f / 150, Find<Image>("HudImage3").fillAmount, 2);
-            Do("wait 46");
-            Assert.Equal(2, Game.currentGroundCount);
+            // Each boundary brings the next world's field: 317's (kind 2) at 50, then 297's (kind 5) and the gate at 100.
+            Do("wait 36");
+            Assert.Equal(1, Game.currentGroundCount);
             Assert.Equal(2, Field.mapKind);
+            Assert.Contains(map.GetComponentsInChildren<ScrollMap>(), t => Art(t) == "map8");
+            Do("wait 10");
+            Assert.Equal(2, Game.currentGroundCount);
+            Assert.Equal(5, Field.mapKind);
             SpriteRenderer gate = map.transform.Find("Gate").GetComponent<SpriteRenderer>();
             Assert.True(gate.gameObject.activeSelf);
-            Assert.Equal("gate2", gate.sprite.name);
+            Assert.Equal("gate5", gate.sprite.name);
             Do("wait 10");
-            Assert.Contains(map.GetComponentsInChildren<ScrollMap>(), t => Art(t) == "map8");
             Assert.True(gate.transform.position.y < 107);
         }
 
@@ -466,6 +470,30 @@ namespace Tests
             Assert.Equal("EndingMagicCube", Scene);
             Assert.Equal(1, BaseSave.LoadBinary<int>("TLOTP"));
         }
+
+        #region World boundaries on a quest route
+
+        [Fact]
+        public void AStreetQuestSplitsItsDistanceEvenlyOverTheWorlds()
+        {
+            // Quest 53 holds out for 250 over the three worlds to 297: a world every 83.
+            Depart(1, 297, 53, () =>
+            {
+                for (int u = 2; u < 15; u++) User.AddUnit(u);
+                Data.trainingData.SetTrainingAbility(0);
+                User.SaveData(SaveType.Training);
+                Train(50, 5);
+            });
+            Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
+            Do("wait 70");
+            Assert.Equal(1, Game.currentGroundCount);
+            Assert.Equal(2, Field.mapKind);
+            Do("wait 15");
+            Assert.Equal(2, Game.currentGroundCount);
+            Assert.Equal(5, Field.mapKind);
+        }
+
+        #endregion
 
         /// <summary>Every text shown while waiting, looked at each tenth of a second.</summary>
         HashSet<string> Seen(float seconds)
