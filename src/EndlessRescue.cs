@@ -81,7 +81,11 @@ public class EndlessRescue : RescueBase
         pt.Set(Random.Range(-5f, 5f), yPos, 0);
         bool ishero;
         CalculationRescueValue();
-        // unitIndex is -1 when all chances are zero, so this reads as a normal unit with index -1.
+        // unitIndex is -1 when all chances are zero: there is no unit left to rescue.
+        if(unitIndex < 0)
+        {
+            return;
+        }
         ishero = unitIndex < normalUnitSize ? false : true;
         int userType = ishero == false ? 1 : 0;
         int number = ishero == true ? unitIndex - normalUnitSize : unitIndex;
