@@ -45,9 +45,9 @@ public class EndlessTowerList : baseui {
     {
         base.ButtonFuntion(btnname, tagname);
         endlessTowerPopup.SetEnterUnit(heroNumber, transform);
-        // The voice plays only when the hero is being added; enter flips on every click, and the
-        // popup is told each time.
-        if(!enter)
+        // The voice plays only when the hero is being added, that is when the popup now holds it as
+        // the pick; enter flips on every click, and the popup is told each time.
+        if(Singleton<GameData>.instence.unitNumber[0] == heroNumber)
             SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[heroNumber].soundName[5] + "0");
         enter = enter == true ? false : true;
     }
