@@ -141,8 +141,8 @@ public class RescueManager : RescueBase
     }
 
     /// <summary>
-    /// Weighted pick over the five tier weights. For example, weights {5,3,2,0,0} with a draw of 1
-    /// to 11: a draw of 6.5 skips tier 0 (6.5 ≥ 5, leaving 1.5) and lands on tier 1. Zero weights
+    /// Weighted pick over the five tier weights. For example, weights {5,3,2,0,0} with a draw of 0
+    /// to 10: a draw of 6.5 skips tier 0 (6.5 ≥ 5, leaving 1.5) and lands on tier 1. Zero weights
     /// are never chosen, and if nothing matches the result is 0.
     /// </summary>
     public int RandPattenValue()
@@ -158,7 +158,7 @@ public class RescueManager : RescueBase
 
         rand = 0;
         findType = 0;
-        rand = UnityEngine.Random.Range(1.0f, value + 1);
+        rand = UnityEngine.Random.Range(0f, value);
 
         for (int i = 0; i < 5; i++)
         {
