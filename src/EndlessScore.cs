@@ -40,10 +40,9 @@ public class EndlessScore : MonoBehaviour
         while (delay <= 0.2f) //fade
         {
             delay += Time.deltaTime;
-            // Lerp uses the elapsed seconds directly, so the fade stops at 0.2 of full colour
-            // before the colour is set below.
-            text.color = Color.Lerp(Color.clear, c, delay);
-            transform.position = Vector3.Slerp(currentPosition, movePosition, delay);
+            // The elapsed seconds over the 0.2 s fade, so the colour and the rise reach their end.
+            text.color = Color.Lerp(Color.clear, c, delay / 0.2f);
+            transform.position = Vector3.Slerp(currentPosition, movePosition, delay / 0.2f);
             yield return null;
         }
 
