@@ -540,11 +540,11 @@ public class WorldSystem : SingletonObj<WorldSystem>
             }
         }
 
-        // The sorts run in this order so that the result is grouped by type, with quests before
-        // inns, dungeons and straight-line tiles. The intent is for value to order entries within
-        // a type, but List.Sort is not stable, so that order is not guaranteed.
+        // The result is grouped by type, with quests before inns, dungeons and straight-line tiles,
+        // and value orders entries within a type: List.Sort is not stable, so the second sort
+        // compares value too.
         SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.value.CompareTo(b.value));
-        SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.type.CompareTo(b.type));
+        SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.type != b.type ? a.type.CompareTo(b.type) : a.value.CompareTo(b.value));
 
         // Only the first unitCount entries get a unit. The rest keep unitNumber -1, and SetShowObj
         // does not draw them.
