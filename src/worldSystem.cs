@@ -123,12 +123,11 @@ public class WorldSystem : SingletonObj<WorldSystem>
         pt = new Vector2(-1019.2f, 1019.2f); // (WORLD_XPOS - (xPos + 1) * WORLDGAP, WORLD_YPOS + (yPos + 1) * WORLDGAP)
 
         pos_Case = new List<TestInt>();
-        // Builds a random ordering of 0..399 by inserting each index at a random existing slot.
-        // Random.Range with ints excludes the upper bound, so an index is never appended at the
-        // end; the first insert goes to slot 0.
+        // Builds a random ordering of 0..399 by inserting each index at a random slot, the end
+        // included (Random.Range with ints excludes the upper bound).
         for (int i = 0; i < 400; i++)
         {
-            randWorldCount.Insert(Random.Range(0, randWorldCount.Count), i);
+            randWorldCount.Insert(Random.Range(0, randWorldCount.Count + 1), i);
         }
 
         for (int i = 0; i < 20; i++)

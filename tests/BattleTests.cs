@@ -390,9 +390,9 @@ namespace Tests
         [Fact]
         public void TheResultShowsEachUnitsExpAndThePlayersBarThatLevelsUp()
         {
-            // Level 11 needs 640; the inn's rest before the trip (seed 14) brings 250 to 615, the units (level 10) to 365.
+            // Level 11 needs 640; the inn's rest before the trip (seed 14) brings 250 to 588, the units (level 10) to 338.
             Depart(14, -1, -1, () => { User.userInfo.lv = 11; User.userInfo.exp = 250; User.SaveData(SaveType.User); Train(10, 0); });
-            Assert.Equal("11_615_", Saved("user").Substring(0, 7));
+            Assert.Equal("11_588_", Saved("user").Substring(0, 7));
             Do("wait 30");
             Assert.True(Game.gameClearCheck);
             int exp = (int)Game.exp;
@@ -404,12 +404,12 @@ namespace Tests
             Assert.Equal(2, GameObject.Find("Cards").transform.childCount);
             string[] user = Saved("user").Split('_');
             Assert.Equal("12", user[0]);
-            Assert.Equal(615 + Game.exp - 640, Float(user[1]), 1);
+            Assert.Equal(588 + Game.exp - 640, Float(user[1]), 1);
             // Each unit in the party gets the battle's exp once, as its card shows.
             string[] units = Saved("unit").Split('_');
             Assert.Equal(new[] { "10", "10" }, new[] { units[2], units[11 + 2] });
-            Assert.Equal(365 + Game.exp, Float(units[6]), 1);
-            Assert.Equal(365 + Game.exp, Float(units[11 + 6]), 1);
+            Assert.Equal(338 + Game.exp, Float(units[6]), 1);
+            Assert.Equal(338 + Game.exp, Float(units[11 + 6]), 1);
             Do("click Done");
             Assert.False(Open("ResultPopup"));
         }
