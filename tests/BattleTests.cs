@@ -92,12 +92,7 @@ namespace Tests
         [Fact]
         public void TheRouteScrollsByWithItsDistanceBarWorldsMapArtAndGate()
         {
-            Depart(1, 297, -1, () =>
-            {
-                for (int u = 2; u < 15; u++) User.AddUnit(u);
-                Data.trainingData.SetTrainingAbility(0);
-                User.SaveData(SaveType.Training);
-            });
+            Depart(1, 297, -1, EveryHeroAndALongerMove);
             Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
             MapManager map = Find<MapManager>("MapManager");
             Assert.All(map.GetComponentsInChildren<ScrollMap>(), t => Assert.Equal("map20", Art(t)));
@@ -473,17 +468,19 @@ namespace Tests
 
         #region World boundaries on a quest route
 
+        /// <summary>Heroes 2-14 owned and the first training (a longer move): the rest then offers tile 297, three worlds away.</summary>
+        static void EveryHeroAndALongerMove()
+        {
+            for (int u = 2; u < 15; u++) User.AddUnit(u);
+            Data.trainingData.SetTrainingAbility(0);
+            User.SaveData(SaveType.Training);
+        }
+
         [Fact]
         public void AStreetQuestSplitsItsDistanceEvenlyOverTheWorlds()
         {
             // Quest 53 holds out for 250 over the three worlds to 297: a world every 83.
-            Depart(1, 297, 53, () =>
-            {
-                for (int u = 2; u < 15; u++) User.AddUnit(u);
-                Data.trainingData.SetTrainingAbility(0);
-                User.SaveData(SaveType.Training);
-                Train(50, 5);
-            });
+            Depart(1, 297, 53, () => { EveryHeroAndALongerMove(); Train(50, 5); });
             Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
             Do("wait 70");
             Assert.Equal(1, Game.currentGroundCount);
