@@ -123,12 +123,11 @@ public class WorldSystem : SingletonObj<WorldSystem>
         pt = new Vector2(-1019.2f, 1019.2f); // (WORLD_XPOS - (xPos + 1) * WORLDGAP, WORLD_YPOS + (yPos + 1) * WORLDGAP)
 
         pos_Case = new List<TestInt>();
-        // Builds a random ordering of 0..399 by inserting each index at a random existing slot.
-        // Random.Range with ints excludes the upper bound, so an index is never appended at the
-        // end; the first insert goes to slot 0.
+        // Builds a random ordering of 0..399 by inserting each index at a random slot, the end
+        // included (Random.Range with ints excludes the upper bound).
         for (int i = 0; i < 400; i++)
         {
-            randWorldCount.Insert(Random.Range(0, randWorldCount.Count), i);
+            randWorldCount.Insert(Random.Range(0, randWorldCount.Count + 1), i);
         }
 
         for (int i = 0; i < 20; i++)
@@ -540,11 +539,11 @@ public class WorldSystem : SingletonObj<WorldSystem>
             }
         }
 
-        // The sorts run in this order so that the result is grouped by type, with quests before
-        // inns, dungeons and straight-line tiles. The intent is for value to order entries within
-        // a type, but List.Sort is not stable, so that order is not guaranteed.
+        // The result is grouped by type, with quests before inns, dungeons and straight-line tiles,
+        // and value orders entries within a type: List.Sort is not stable, so the second sort
+        // compares value too.
         SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.value.CompareTo(b.value));
-        SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.type.CompareTo(b.type));
+        SingletonObj<UserData>.instence.showInfos.Sort((ShowInfos a, ShowInfos b) => a.type != b.type ? a.type.CompareTo(b.type) : a.value.CompareTo(b.value));
 
         // Only the first unitCount entries get a unit. The rest keep unitNumber -1, and SetShowObj
         // does not draw them.

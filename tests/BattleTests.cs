@@ -92,27 +92,48 @@ namespace Tests
         [Fact]
         public void TheRouteScrollsByWithItsDistanceBarWorldsMapArtAndGate()
         {
-            Depart(1, 297, -1, () =>
-            {
-                for (int u = 2; u < 15; u++) User.AddUnit(u);
-                Data.trainingData.SetTrainingAbility(0);
-                User.SaveData(SaveType.Training);
-            });
+            Depart(1, 297, -1, EveryHeroAndALongerMove);
             Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
             MapManager map = Find<MapManager>("MapManager");
             Assert.All(map.GetComponentsInChildren<ScrollMap>(), t => Assert.Equal("map20", Art(t)));
             Do("wait 10");
             Assert.Contains("Canvas/HudText0: 0.2 KM", Do("show"));
             Assert.Equal(20f / 150, Find<Image>("HudImage3").fillAmount, 2);
-            Do("wait 46");
-            Assert.Equal(2, Game.currentGroundCount);
+            // Each boundary brings the next world's field: 317's (kind 2) at 50, then 297's (kind 5) and the gate at 100.
+            Do("wait 36");
+            Assert.Equal(1, Game.currentGroundCount);
             Assert.Equal(2, Field.mapKind);
+            Assert.Contains(map.GetComponentsInChildren<ScrollMap>(), t => Art(t) == "map8");
+            Do("wait 10");
+            Assert.Equal(2, Game.currentGroundCount);
+            Assert.Equal(5, Field.mapKind);
             SpriteRenderer gate = map.transform.Find("Gate").GetComponent<SpriteRenderer>();
             Assert.True(gate.gameObject.activeSelf);
-            Assert.Equal("gate2", gate.sprite.name);
+            Assert.Equal("gate5", gate.sprite.name);
             Do("wait 10");
-            Assert.Contains(map.GetComponentsInChildren<ScrollMap>(), t => Art(t) == "map8");
             Assert.True(gate.transform.position.y < 107);
+        }
+
+        /// <summary>Heroes 2-14 owned and the first training (a longer move): the rest then offers tile 297, three worlds away.</summary>
+        static void EveryHeroAndALongerMove()
+        {
+            for (int u = 2; u < 15; u++) User.AddUnit(u);
+            Data.trainingData.SetTrainingAbility(0);
+            User.SaveData(SaveType.Training);
+        }
+
+        [Fact]
+        public void AStreetQuestSplitsItsDistanceEvenlyOverTheWorlds()
+        {
+            // Quest 53 holds out for 250 over the three worlds to 297: a world every 83.
+            Depart(1, 297, 53, () => { EveryHeroAndALongerMove(); Train(50, 5); });
+            Assert.Equal(new[] { 337, 317, 297 }, Game.worldInfo.Select(w => w.GetMyArrNum()));
+            Do("wait 70");
+            Assert.Equal(1, Game.currentGroundCount);
+            Assert.Equal(2, Field.mapKind);
+            Do("wait 15");
+            Assert.Equal(2, Game.currentGroundCount);
+            Assert.Equal(5, Field.mapKind);
         }
 
         static string Art(ScrollMap tile) => tile.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name;
@@ -386,9 +407,9 @@ namespace Tests
         [Fact]
         public void TheResultShowsEachUnitsExpAndThePlayersBarThatLevelsUp()
         {
-            // Level 11 needs 640; the inn's rest before the trip (seed 14) brings 250 to 615, the units (level 10) to 365.
+            // Level 11 needs 640; the inn's rest before the trip (seed 14) brings 250 to 588, the units (level 10) to 338.
             Depart(14, -1, -1, () => { User.userInfo.lv = 11; User.userInfo.exp = 250; User.SaveData(SaveType.User); Train(10, 0); });
-            Assert.Equal("11_615_", Saved("user").Substring(0, 7));
+            Assert.Equal("11_588_", Saved("user").Substring(0, 7));
             Do("wait 30");
             Assert.True(Game.gameClearCheck);
             int exp = (int)Game.exp;
@@ -400,12 +421,12 @@ namespace Tests
             Assert.Equal(2, GameObject.Find("Cards").transform.childCount);
             string[] user = Saved("user").Split('_');
             Assert.Equal("12", user[0]);
-            Assert.Equal(615 + Game.exp - 640, Float(user[1]), 1);
+            Assert.Equal(588 + Game.exp - 640, Float(user[1]), 1);
             // Each unit in the party gets the battle's exp once, as its card shows.
             string[] units = Saved("unit").Split('_');
             Assert.Equal(new[] { "10", "10" }, new[] { units[2], units[11 + 2] });
-            Assert.Equal(365 + Game.exp, Float(units[6]), 1);
-            Assert.Equal(365 + Game.exp, Float(units[11 + 6]), 1);
+            Assert.Equal(338 + Game.exp, Float(units[6]), 1);
+            Assert.Equal(338 + Game.exp, Float(units[11 + 6]), 1);
             Do("click Done");
             Assert.False(Open("ResultPopup"));
         }
