@@ -378,6 +378,7 @@ public class BlacksmithPopup : baseui
                     // result list.
                     succesItems.Add(ableItemNumber[ableCount].itemIndex * 6 + ableItemNumber[ableCount].tier + 1);
                     SingletonObj<UserData>.instence.SaveData(SaveType.User);
+                    SingletonObj<UserData>.instence.SaveData(SaveType.Goods);
                 }
                 
                 ableCount++;

@@ -242,6 +242,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ComposeAllStoppedDuringTheForgeKeepsTheGoldItPaidForWhatItMade()
+        {
+            Village(() => Items((0, 0), (0, 0), (0, 0)));
+            Smith("Compose");
+            Do("click ComposeAllButton");
+            Continue();
+            Assert.Contains("WorldManager/Gold: 400", Do("show"));
+            Assert.Equal(new[] { 1 }, User.myItems.Where(i => i.currentStateItemNum == -1).Select(i => i.tier));
+        }
+
+        [Fact]
         public void ComposeAllAfterASingleMergeMergesOnlyWhatIsLeft()
         {
             Village(() => Items(Enumerable.Repeat((1002, 0), 9).ToArray()));
