@@ -361,7 +361,7 @@ public class MyUnitPopup : baseui
             // is dropped, e.g. with cap 3 the third and later flagged units start unpicked.
             if (unitEnter[i] == 1)
                 tempCount++;
-            if (tempCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
+            if (unitEnter[i] == 1 && tempCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
             {
                 unitEnter[i] = 0;
             }

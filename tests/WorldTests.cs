@@ -414,6 +414,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AHeroTooTiredToEnterStaysOutWhenTheHeroesCalledToEnterFillTheCap()
+        {
+            // Hero 0 and 1 are called to enter (the cap of 2 drops the second call); hero 2 is too tired.
+            Village(() =>
+            {
+                User.AddUnit(2);
+                User.unitInfos[0].thisEnterGame = User.unitInfos[1].thisEnterGame = 1;
+                User.unitInfos[2].thisEnterGame = -1;
+                for (int u = 0; u < 3; u++) User.SaveData(SaveType.Unit, u);
+            });
+            Rest();
+            Do("click Bubble356");
+            Do("toggle Units/2");
+            Assert.Equal(new[] { 0, -1 }, Game.unitNumber.Take(2));
+        }
+
+        [Fact]
         public void TheCollectionsShowOwnedHeroesAndSeenMonstersWithTheirWords()
         {
             Village(() => { User.enemyCollectionActives[3] = true; User.SaveData(SaveType.EnemyCollection); });
