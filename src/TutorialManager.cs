@@ -621,11 +621,11 @@ public class TutorialManager : baseui
             trainingPopup.toggles[0].interactable = true;
             SingletonObj<UserData>.instence.tutorial_PlayCheck[2] = true;
             BaseSave.SaveBinary<bool[]>("tutorial", SingletonObj<UserData>.instence.tutorial_PlayCheck);
-            TutorialCheckFunc = Tutorial_NextCheck;
+            Tutorial_NextCheck();
 
-            // Tutorial_NextCheck only reassigns TutorialCheckFunc and returns false, so this
-            // comparison sees the delegate it just set. The endless view opens only when no
-            // wear-item step is left to run.
+            // Tutorial_NextCheck sets the next predicate at once, so this comparison sees whether
+            // a wear-item step follows. The endless view opens only when no wear-item step is left
+            // to run.
             if(TutorialCheckFunc == Tutorial_End)
                 worldManager.EndlessShow(true);
         }

@@ -211,6 +211,8 @@ namespace Tests
             Do("click SurviveList/1/Training");
             Do("click Done");
             Assert.True(BaseSave.LoadBinary<bool[]>("tutorial")[2]);
+            // With no spare equipment to wear, no step follows: the endless mode is announced.
+            Assert.Contains("EndlessOpenPopup/Text: " + Words.uiWord[107], Do("show"));
             Do("wait 0.1");
             Assert.False(Active("TutorialManager"));
         }
