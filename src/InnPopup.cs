@@ -418,10 +418,10 @@ public class InnPopup : baseui
 
                             getQuest.SetQuest(_num);
                         }
-                        // Set even when WorldSystem refused the quest, so the next OK proceeds to
-                        // close the talk.
-                        questOn = true;
                     }
+                    // Set even when no quest was available or WorldSystem refused it, so the next
+                    // OK proceeds to close the talk.
+                    questOn = true;
                 }
                 else if(questOn || !useInn)
                 {

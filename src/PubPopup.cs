@@ -114,8 +114,8 @@ public class PubPopup : baseui {
 							}
 							getQuest.SetQuest(dragonQ);
 						}
-						questOn=true;
 					}
+					questOn=true;
 				}
 
 				// Right after the forced offer, save that the first quest talk is done and wait
@@ -275,7 +275,7 @@ public class PubPopup : baseui {
 		{
 			SingletonObj<UserData>.instence.QuestCheck();
 			int num=Singleton<DataManager>.instence.questData.GetAbleQuestNumber();
-			// When no quest is available, nothing is shown and activeToQuestOn is left unchanged.
+			// When no quest is available, the drink's result is shown as without the roll.
 			if(num>-1)
 			{
 				if(SingletonObj<WorldSystem>.instence.OnQuest(num))
@@ -295,6 +295,12 @@ public class PubPopup : baseui {
 					activeToQuestOn=2;
 					exp.SetActive(true);
 				}
+			}
+			else
+			{
+				SetContents(Singleton<DataManager>.instence.eventData.eventInfos[19], 0, 0, 2);
+				activeToQuestOn=2;
+				exp.SetActive(true);
 			}
 		}
 		else
@@ -334,6 +340,12 @@ public class PubPopup : baseui {
 					activeToQuestOn=2;
 					exp.SetActive(true);
 				}
+			}
+			else
+			{
+				SetContents(Singleton<DataManager>.instence.eventData.eventInfos[19], 0, 0, 2);
+				activeToQuestOn=2;
+				exp.SetActive(true);
 			}
 		}
 		else
