@@ -126,7 +126,7 @@ public class OptionPopup : baseui
                                      sliders[2].value);
         }
         // Alt+Enter or F4 toggles screen mode even while the popup is closed; switchOn false means
-        // 0.7 scale.
+        // 0.7 scale. Only the full options layout has the screen-mode label.
         if((Input.GetKey(KeyCode.LeftAlt) &&
             Input.GetKeyDown(KeyCode.Return)) ||
             Input.GetKeyDown(KeyCode.F4))
@@ -135,12 +135,14 @@ public class OptionPopup : baseui
             if (!Singleton<GameData>.instence.switchOn)
             {
                 Singleton<GameData>.instence.SetResolution(0.7f, 0.7f);
-                texts[14].text = "Full Screen";
+                if (texts.Length > 14)
+                    texts[14].text = "Full Screen";
             }
             else
             {
                 Singleton<GameData>.instence.SetResolution(1, 1);
-                texts[14].text = "Windows Screen";
+                if (texts.Length > 14)
+                    texts[14].text = "Windows Screen";
             }
         }
 
