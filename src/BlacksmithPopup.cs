@@ -214,8 +214,8 @@ public class BlacksmithPopup : baseui
         int make = 0;
 
         float delay = 0f;
-        // If the price check fails, nothing is made and the forge animation is not turned off in
-        // this branch.
+        // If the price check fails, nothing is made; the forge animation, the production lock and
+        // the enter button are released in the else branch.
         if (SingletonObj<UserData>.instence.GetPriceMenu(0))
         {
             while (check)
@@ -279,6 +279,9 @@ public class BlacksmithPopup : baseui
         else
         {
             SingletonObj<SoundSystem>.instence.PlayUISound("button2");
+            aniImage.SetMyActive(false);
+            product = false;
+            SingletonObj<ConvenientFunction>.instence.DelLastEnterButtonFunc(btns[0]);
         }
     }
 
