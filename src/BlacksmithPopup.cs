@@ -458,12 +458,12 @@ public class BlacksmithPopup : baseui
             texts[10].text = str = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
             // The text shows the bonus before and after the merge as a change, with the new value
             // in red.
-            texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + tierPlus + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
+            texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
         }
         else
         {
             texts[10].text = str = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
-            texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + tierPlus + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
+            texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
         }
 
         SingletonObj<UserData>.instence.SaveData(SaveType.User);
