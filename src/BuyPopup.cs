@@ -156,6 +156,9 @@ public class BuyPopup : baseui
                     SingletonObj<UserData>.instence.AddItem(choiceBuyItem.itemInfo);
                     allPrice -= (int)choiceBuyItem.itemPrice.pricevalue;
                     texts[8].text = allPrice.ToString();
+                    // BuyMySelf's result is removed from the scroll before Reset clears the
+                    // selection.
+                    DelScrollSlot(choiceBuyItem.BuyMySelf());
                     // The buy-all button is enabled only when gold covers slot 0, taken as the
                     // cheapest remaining item.
                     if (scrollslots.Count > 0)
@@ -177,9 +180,6 @@ public class BuyPopup : baseui
                         btns[2].interactable = false;
                     }
 
-                    // BuyMySelf's result is removed from the scroll before Reset clears the
-                    // selection.
-                    DelScrollSlot(choiceBuyItem.BuyMySelf());
                     Reset();
                     Singleton<GlobalData>.instence.FindObjectScript<WorldManager>("WorldManager").SetLvGoldString();
 
@@ -431,7 +431,7 @@ public class BuyPopup : baseui
         {
             items[i].itemName = Singleton<GlobalData>.instence.itemArmorWord[c % 1000] + "+" + (tmpTier+1).ToString();
         }
-        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tmpTier + 1) * 10).ToString();
+        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tmpTier + 1) * (index < 1000 ? 10 : 3)).ToString();
         items[i].tier = tmpTier;
         items[i].currentStateItemNum = -1;
         // Six image variants per item index, one per tier, e.g. index 3 tier 2 gives 20.
