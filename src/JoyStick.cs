@@ -167,6 +167,10 @@ public class JoyStick : SingletonObj<JoyStick> {
                 }
             }
         }
+        else {
+            checkButton = null;
+            checkEventTrigger = null;
+        }
 
         if(currentButton != null && currentButton  != checkButton) {
             currentButton.OnPointerExit(muose);
