@@ -29,8 +29,9 @@ public class ResultUnit : baseui
         {
             textObj.SetCallBack(LvEffectOn);
         }
-        // The gain value is written only when the unit's level is below the player's level.
-        if (SingletonObj<UserData>.instence.unitInfos[unitNumber].lv < SingletonObj<UserData>.instence.userInfo.lv)
+        // The gain value is written only when the unit gained experience: its level was below the
+        // player's level, which a level-up shows even when it has now reached that level.
+        if (lvUP || SingletonObj<UserData>.instence.unitInfos[unitNumber].lv < SingletonObj<UserData>.instence.userInfo.lv)
         {
             textObj.GetComponent<Text>().text = "+ " + ((int)Singleton<GameData>.instence.exp).ToString();
         }
