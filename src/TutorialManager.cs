@@ -491,9 +491,9 @@ public class TutorialManager : baseui
 
             unitSlot = myUnitPopup.GetNotEnterUnit();
 
-            // Clearing result here does not stop the lines below. If GetNotEnterUnit returns null,
-            // the position read on the next line throws before the step can advance.
-            if (unitSlot == null) result = false;
+            // If GetNotEnterUnit returns null, the marker stays where it was and Tutorial_4_2 asks
+            // for the slot again.
+            if (unitSlot == null) return false;
 
             Vector3 pos = unitSlot.GetComponent<RectTransform>().position;
             pos.z = images[0].rectTransform.position.z;
@@ -512,9 +512,9 @@ public class TutorialManager : baseui
             unitSlot = myUnitPopup.GetNotEnterUnit();
         }
         
-        // unitSlot is fetched again when null, but if GetNotEnterUnit still returns null this line
-        // throws on every frame.
-        if (unitSlot.toggles[0].isOn)
+        // unitSlot is fetched again when null; while GetNotEnterUnit still returns null the step
+        // waits.
+        if (unitSlot != null && unitSlot.toggles[0].isOn)
         {
             SetActiveTutoImage(false);
             SetClosePopUp(0);
