@@ -214,8 +214,8 @@ public class BlacksmithPopup : baseui
         int make = 0;
 
         float delay = 0f;
-        // If the price check fails, nothing is made and the forge animation is not turned off in
-        // this branch.
+        // If the price check fails, nothing is made; the forge animation, the production lock and
+        // the enter button are released in the else branch.
         if (SingletonObj<UserData>.instence.GetPriceMenu(0))
         {
             while (check)
@@ -279,6 +279,9 @@ public class BlacksmithPopup : baseui
         else
         {
             SingletonObj<SoundSystem>.instence.PlayUISound("button2");
+            aniImage.SetMyActive(false);
+            product = false;
+            SingletonObj<ConvenientFunction>.instence.DelLastEnterButtonFunc(btns[0]);
         }
     }
 
@@ -378,6 +381,7 @@ public class BlacksmithPopup : baseui
                     // result list.
                     succesItems.Add(ableItemNumber[ableCount].itemIndex * 6 + ableItemNumber[ableCount].tier + 1);
                     SingletonObj<UserData>.instence.SaveData(SaveType.User);
+                    SingletonObj<UserData>.instence.SaveData(SaveType.Goods);
                 }
                 
                 ableCount++;
@@ -454,12 +458,12 @@ public class BlacksmithPopup : baseui
             texts[10].text = str = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
             // The text shows the bonus before and after the merge as a change, with the new value
             // in red.
-            texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + tierPlus + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
+            texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
         }
         else
         {
             texts[10].text = str = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
-            texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + tierPlus + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
+            texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
         }
 
         SingletonObj<UserData>.instence.SaveData(SaveType.User);

@@ -491,9 +491,9 @@ public class TutorialManager : baseui
 
             unitSlot = myUnitPopup.GetNotEnterUnit();
 
-            // Clearing result here does not stop the lines below. If GetNotEnterUnit returns null,
-            // the position read on the next line throws before the step can advance.
-            if (unitSlot == null) result = false;
+            // If GetNotEnterUnit returns null, the marker stays where it was and Tutorial_4_2 asks
+            // for the slot again.
+            if (unitSlot == null) return false;
 
             Vector3 pos = unitSlot.GetComponent<RectTransform>().position;
             pos.z = images[0].rectTransform.position.z;
@@ -512,9 +512,9 @@ public class TutorialManager : baseui
             unitSlot = myUnitPopup.GetNotEnterUnit();
         }
         
-        // unitSlot is fetched again when null, but if GetNotEnterUnit still returns null this line
-        // throws on every frame.
-        if (unitSlot.toggles[0].isOn)
+        // unitSlot is fetched again when null; while GetNotEnterUnit still returns null the step
+        // waits.
+        if (unitSlot != null && unitSlot.toggles[0].isOn)
         {
             SetActiveTutoImage(false);
             SetClosePopUp(0);
@@ -621,11 +621,11 @@ public class TutorialManager : baseui
             trainingPopup.toggles[0].interactable = true;
             SingletonObj<UserData>.instence.tutorial_PlayCheck[2] = true;
             BaseSave.SaveBinary<bool[]>("tutorial", SingletonObj<UserData>.instence.tutorial_PlayCheck);
-            TutorialCheckFunc = Tutorial_NextCheck;
+            Tutorial_NextCheck();
 
-            // Tutorial_NextCheck only reassigns TutorialCheckFunc and returns false, so this
-            // comparison sees the delegate it just set. The endless view opens only when no
-            // wear-item step is left to run.
+            // Tutorial_NextCheck sets the next predicate at once, so this comparison sees whether
+            // a wear-item step follows. The endless view opens only when no wear-item step is left
+            // to run.
             if(TutorialCheckFunc == Tutorial_End)
                 worldManager.EndlessShow(true);
         }

@@ -217,6 +217,8 @@ namespace Tests
             Do("click SurviveList/1/Training");
             Do("click Done");
             Assert.True(BaseSave.LoadBinary<bool[]>("tutorial")[2]);
+            // With no spare equipment to wear, no step follows: the endless mode is announced.
+            Assert.Contains("EndlessOpenPopup/Text: " + Words.uiWord[107], Do("show"));
             Do("wait 0.1");
             Assert.False(Active("TutorialManager"));
         }
@@ -417,6 +419,23 @@ namespace Tests
             Assert.StartsWith("455_", BaseSave.LoadBinary<string>("goods"));
             Assert.True(Game.fastMoveOn);
             Assert.Equal(tile, Game.worldInfo.Last().GetMyArrNum());
+        }
+
+        [Fact]
+        public void AHeroTooTiredToEnterStaysOutWhenTheHeroesCalledToEnterFillTheCap()
+        {
+            // Hero 0 and 1 are called to enter (the cap of 2 drops the second call); hero 2 is too tired.
+            Village(() =>
+            {
+                User.AddUnit(2);
+                User.unitInfos[0].thisEnterGame = User.unitInfos[1].thisEnterGame = 1;
+                User.unitInfos[2].thisEnterGame = -1;
+                for (int u = 0; u < 3; u++) User.SaveData(SaveType.Unit, u);
+            });
+            Rest();
+            Do("click Bubble356");
+            Do("toggle Units/2");
+            Assert.Equal(new[] { 0, -1 }, Game.unitNumber.Take(2));
         }
 
         [Fact]
