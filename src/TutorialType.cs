@@ -1,8 +1,9 @@
 /// <summary>
-/// Indices into the saved "tutorial" flags. RESULT is flag 4, the equipment tutorial, whose end
-/// shows the endless-mode panel (TutorialManager.Tutorial_7_4).
+/// Indices into the saved "tutorial" flags. RESULT is flag 2, the training tutorial that follows
+/// the first trip's result; its end announces endless mode (TutorialManager.Tutorial_5_5) unless
+/// the equipment step follows.
 /// </summary>
 public enum TutorialType
 {
-    RESULT = 4,
+    RESULT = 2,
 }

@@ -175,7 +175,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WithNoQuestLeftToOfferThePubPutsNoneOnTheMap()
+        public void WithNoQuestLeftToOfferThePubAndTheInnPutNoneOnTheMapAndCloseTheirTalk()
         {
             Village(() =>
             {
@@ -183,7 +183,11 @@ namespace Tests
                 SingletonObj<CreateDataFile>.instence.SaveData();
             });
             Do("toggle Pub");
-            Talk();
+            Assert.InRange(Talk(), 1, 3);
+            Assert.Contains("PubPopup/Panel/Menu/Drink/Label", Do("show"));
+            Do("toggle Inn");
+            Assert.InRange(Talk(), 1, 3);
+            Assert.Contains("InnPopup/Panel/Menu/Kind: " + Words.uiWord[10], Do("show"));
             Assert.Empty(User.quest);
         }
 

@@ -221,6 +221,9 @@ namespace Tests
             Assert.Contains("EndlessOpenPopup/Text: " + Words.uiWord[107], Do("show"));
             Do("wait 0.1");
             Assert.False(Active("TutorialManager"));
+            // And the title's endless tower is open.
+            Do("click BackTittle");
+            Assert.Contains("scene: EndlessChoiceScene", Do("click EndlessTower"));
         }
 
         [Fact]
