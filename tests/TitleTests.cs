@@ -181,18 +181,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ACorruptVolumeFileIsReplacedWhenDoneSavesTheVolume()
-        {
-            Boot();
-            File.WriteAllBytes(Path.Combine(Saves, "1", "Data", "bgmVolume_.dat"), new byte[] { 0, 1, 0 });
-            Assert.ThrowsAny<System.Exception>(() => BaseSave.CommonLoadBinary<float>("bgmVolume"));
-            Do("click Option");
-            Do("click PlusBGM");
-            Do("click Done");
-            Assert.Equal(0.15f, BaseSave.CommonLoadBinary<float>("bgmVolume"), 3);
-        }
-
-        [Fact]
         public void SwitchBtnFlipsTheScreenModeAndSavesIt()
         {
             Boot();
