@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using System.Runtime.InteropServices.ComTypes;
 
 /// <summary>
 /// Created as an asset via the Create menu; instances share one sprite list.
