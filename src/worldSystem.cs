@@ -20,7 +20,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
     private float WORLDGAP;
     public List<WorldPiece> worldPieces;
 
-    List<TestInt> pos_Case;
+    List<WorldFloor> pos_Case;
 
     public PointQuestPool pointQuestPool;
     public RectTransform userImage;
@@ -122,7 +122,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
         WORLD_YPOS = 1040 - WORLDGAP * 0.5f;
         pt = new Vector2(-1019.2f, 1019.2f); // (WORLD_XPOS - (xPos + 1) * WORLDGAP, WORLD_YPOS + (yPos + 1) * WORLDGAP)
 
-        pos_Case = new List<TestInt>();
+        pos_Case = new List<WorldFloor>();
         // Builds a random ordering of 0..399 by inserting each index at a random slot, the end
         // included (Random.Range with ints excludes the upper bound).
         for (int i = 0; i < 400; i++)
@@ -132,8 +132,8 @@ public class WorldSystem : SingletonObj<WorldSystem>
 
         for (int i = 0; i < 20; i++)
         {
-            TestInt testInt = new TestInt();
-            pos_Case.Add(testInt);
+            WorldFloor worldFloor = new WorldFloor();
+            pos_Case.Add(worldFloor);
         }
 
         for (int i = 0; i < 20; i++)
@@ -662,7 +662,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
     /// Takes the entry at num out of one row list and drops the row once it is empty. This shifts
     /// the indices of later rows.
     /// </summary>
-    private int GetRandNum(List<TestInt> worldSizeCase, int count, int num)
+    private int GetRandNum(List<WorldFloor> worldSizeCase, int count, int num)
     {
         int cheackNum = worldSizeCase[count].arr[num];
         worldSizeCase[count].arr.RemoveAt(num);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// This is serializable, so it can be saved with its floor number and list of integers.
 /// </summary>
 [System.Serializable]
-public class TestInt
+public class WorldFloor
 {
     public int floor;
     public List<int> arr = new List<int>();
