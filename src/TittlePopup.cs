@@ -65,12 +65,12 @@ public class TittlePopup : baseui
                 string[] array = text.Split('_');
                 text = "Lv " + array[0];
             }
-            string text2 = "";
+            string clearMark = "";
             if (BaseSave.FileExist("TLOTP"))
             {
-                text2 = ((BaseSave.LoadBinary<int>("TLOTP") != 0) ? "★" : "");
+                clearMark = ((BaseSave.LoadBinary<int>("TLOTP") != 0) ? "★" : "");
             }
-            texts[i].text = slotDays[i] + " " + text + " " + text2;
+            texts[i].text = slotDays[i] + " " + text + " " + clearMark;
         }
         base.Start();
         // -1 means no slot is selected after the labels have been built.

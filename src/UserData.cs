@@ -815,8 +815,8 @@ public class UserData : SingletonObj<UserData>
     private string SetEnemyCollectionDataStringEncoding()
     {
         string strValues = "";
-        int villageTalkSize = enemyCollectionActives.Length;
-        for (int i = 0; i < villageTalkSize; i++)
+        int enemyCollectionSize = enemyCollectionActives.Length;
+        for (int i = 0; i < enemyCollectionSize; i++)
         {
             strValues += enemyCollectionActives[i].ToString() + "_";
         }
@@ -1102,22 +1102,22 @@ public class UserData : SingletonObj<UserData>
 
     public int ChangeUnitItem(int currentUnit, MyItemSlot _myItemSlot, ItemType itemType)
     {
-        int swordIndex = -1;
+        int wornItemIndex = -1;
         int changeItemIndex = -1;
         int delItemIndex = -1;
         
         if(itemType == ItemType.Sword)
         {
-            swordIndex = unitInfos[currentUnit].swordItemIndex;
+            wornItemIndex = unitInfos[currentUnit].swordItemIndex;
         }
         else if(itemType == ItemType.Armor)
         {
-            swordIndex = unitInfos[currentUnit].armorItemIndex;
+            wornItemIndex = unitInfos[currentUnit].armorItemIndex;
         }
 
         for (int i = 0; i < myItems.Count; i++)
         {
-            if (myItems[i].myIndex == swordIndex)
+            if (myItems[i].myIndex == wornItemIndex)
             {
                 myItems[i].currentStateItemNum = -1;
                 delItemIndex = i;
