@@ -67,13 +67,13 @@ public class AutoNextFade : MonoBehaviour
         if (delay <= fadeTime)
         {
             delay += Time.deltaTime;
-            fadeColor.a = (float)(delay / fadeTime * fadeValue);
+            fadeColor.a = delay / fadeTime * fadeValue;
             fadeImage.color = fadeColor;
         }
         else
         {
             delay = fadeTime;
-            fadeColor.a = (float)(delay / fadeTime * fadeValue);
+            fadeColor.a = delay / fadeTime * fadeValue;
             fadeImage.color = fadeColor;
             delay = 0.0f;
             callBack = this.PlayFadeOut;
