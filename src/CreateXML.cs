@@ -168,7 +168,7 @@ public class CreateXML : MonoBehaviour
                 {
                     case XMLDATANUMBER.Player:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[0])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Player])
                         {
                             GetPlayerData(node, nodeNum);
                         }
@@ -181,7 +181,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Skille:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[1])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Skille])
                         {
                             GetSkilleData(node, nodeNum);
                         }
@@ -194,7 +194,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Enemy:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[2])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Enemy])
                         {
                             GetEnemyData(node, nodeNum);
                         }
@@ -207,7 +207,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.World:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[3])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.World])
                         {
                             GetWorldData(node, nodeNum);
                         }
@@ -220,7 +220,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.ComposeItem:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[4])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.ComposeItem])
                         {
                             GetComposeItemData(node, nodeNum);
                         }
@@ -233,7 +233,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Item:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[5])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Item])
                         {
                             GetItemData(node, nodeNum);
                         }
@@ -246,7 +246,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.ItemPrice:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[6])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.ItemPrice])
                         {
                             GetItemPriceData(node, nodeNum);
                         }
@@ -259,7 +259,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.QuestData:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[7])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.QuestData])
                         {
                             GetQuestData(node, nodeNum);
                         }
@@ -271,7 +271,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.QuestWarData:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[8])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.QuestWarData])
                         {
                             GetQuestWarData(node, nodeNum);
                         }
@@ -292,7 +292,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Training:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[10])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Training])
                         {
                             GetTrainingData(node, nodeNum);
                         }
@@ -305,7 +305,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Rescue:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[11])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Rescue])
                         {
                             GetRescueTierData(node, nodeNum);
                         }
@@ -317,7 +317,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.PlayerSound:
 
-                        if (!Singleton<DataManager>.instence.loadCheck[12])
+                        if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.PlayerSound])
                         {
                             GetPlayerSoundData(node, nodeNum);
                         }
@@ -330,7 +330,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.EnemySound:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[13])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.EnemySound])
                         {
                             GetEnemySoundData(node, nodeNum);
                         }
@@ -343,7 +343,7 @@ public class CreateXML : MonoBehaviour
 
                     case XMLDATANUMBER.Sound:
 
-                        if(!Singleton<DataManager>.instence.loadCheck[14])
+                        if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Sound])
                         {
                             GetSoundData(node, nodeNum);
                         }
@@ -416,7 +416,7 @@ public class CreateXML : MonoBehaviour
         {
             case XMLDATANUMBER.Player:
 
-                if (!Singleton<DataManager>.instence.loadCheck[0])
+                if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Player])
                 {
                     // Rows are later split into slot 0 or slot 1 by player index, so friendlyStat
                     // must have at least two entries.
@@ -430,7 +430,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.Skille:
 
-                if(!Singleton<DataManager>.instence.loadCheck[1])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Skille])
                 {
                     Singleton<DataManager>.instence.unitData.skilleStats = new List<SkilleStat>();
                 }
@@ -439,7 +439,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.Enemy:
 
-                if (!Singleton<DataManager>.instence.loadCheck[2])
+                if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Enemy])
                 {
                     // Each element is left null here. GetEnemyData creates the object for each
                     // row.
@@ -449,7 +449,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.World:
 
-                if(!Singleton<DataManager>.instence.loadCheck[3])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.World])
                 {
                     Singleton<DataManager>.instence.worldData.worldInfo = new WorldInfo[size];
 
@@ -462,7 +462,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.ComposeItem:
 
-                if(!Singleton<DataManager>.instence.loadCheck[4])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.ComposeItem])
                 {
                     Singleton<DataManager>.instence.itemData.composeItem = new Dictionary<int, ComposeItem>();
                 }
@@ -470,7 +470,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.Item:
 
-                if(!Singleton<DataManager>.instence.loadCheck[5])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Item])
                 {
                     Singleton<DataManager>.instence.itemData.itemInfo = new List<ItemInfo>();
                 }
@@ -478,7 +478,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.ItemPrice:
 
-                if(!Singleton<DataManager>.instence.loadCheck[6])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.ItemPrice])
                 {
                     Singleton<DataManager>.instence.itemData.itemPrice = new ItemPrice[size];
 
@@ -491,7 +491,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.QuestData:
 
-                if(!Singleton<DataManager>.instence.loadCheck[7])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.QuestData])
                 {
                     Singleton<DataManager>.instence.questData.questinfos = new Questinfos[size];
 
@@ -504,7 +504,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.QuestWarData:
 
-                if(!Singleton<DataManager>.instence.loadCheck[8])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.QuestWarData])
                 {
                     Singleton<DataManager>.instence.questData.questWarInfos = new QuestWarInfo[size];
 
@@ -517,7 +517,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.EventData:
 
-                if(!Singleton<DataManager>.instence.loadCheck[9])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.EventData])
                 {
                     Singleton<DataManager>.instence.eventData.eventInfos = new EventInfo[size];
 
@@ -530,7 +530,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.Training:
 
-                if (!Singleton<DataManager>.instence.loadCheck[10])
+                if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Training])
                 {
                     Singleton<DataManager>.instence.trainingData.trainingInfos = new TrainingInfo[size];
 
@@ -543,7 +543,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.Rescue:
 
-                if(!Singleton<DataManager>.instence.loadCheck[11])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.Rescue])
                 {
                     // One row for each file entry with five tier columns, matching the
                     // RescueTier_1 to RescueTier_5 tags read in GetRescueTierData.
@@ -553,7 +553,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.PlayerSound:
 
-                if (!Singleton<DataManager>.instence.loadCheck[12])
+                if (!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.PlayerSound])
                 {
                     Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos = new List<SoundNameInfo>();
                 }
@@ -562,7 +562,7 @@ public class CreateXML : MonoBehaviour
 
             case XMLDATANUMBER.EnemySound:
 
-                if(!Singleton<DataManager>.instence.loadCheck[13])
+                if(!Singleton<DataManager>.instence.loadCheck[(int)XMLDATANUMBER.EnemySound])
                 {
                     Singleton<DataManager>.instence.enemySoundInfo.soundNameInfos = new List<SoundNameInfo>();
                 }
