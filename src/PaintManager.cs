@@ -35,7 +35,7 @@ public class PaintManager : MonoBehaviour
         attack.SetAttackInfo(playerBase, dir, 1, LayerName.Player);
         SetSkilleAttack(playerBase, attack);
         attack.KnockBack(playerBase.playerStat.knockBack * playerBase.skilleStat.knockBack);
-        attack.SetSoundName(playerBase.soundName[1], playerBase.soundName[2]);
+        attack.SetSoundName(playerBase.soundName[(int)SoundSet.Effect], playerBase.soundName[(int)SoundSet.Damaged]);
         attack.SetPiercing(piercingOn);
         attack.SetStatus(status);
         // Pooled attacks come back for reuse, so each is tracked only once.
