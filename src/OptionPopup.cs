@@ -166,7 +166,7 @@ public class OptionPopup : baseui
                     toggles[0].isOn = true;
                 break;
 
-            case 1:
+            case (int)ControlMode.JOYSTICK:
                 // Mode 1 is applied only when a joystick is connected; otherwise nothing changes,
                 // including the cursor.
                 if (Input.GetJoystickNames().Length != 0)
@@ -248,7 +248,7 @@ public class OptionPopup : baseui
                 break;
             case "TipButton":
                 Tip.SetActive(true);
-                if(Singleton<GameData>.instence.controlMode == 1)
+                if(Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
                 {
                     SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
                 }
@@ -319,7 +319,7 @@ public class OptionPopup : baseui
                 {
                     if (ison)
                     {
-                        Singleton<GameData>.instence.controlMode = 1;
+                        Singleton<GameData>.instence.controlMode = (int)ControlMode.JOYSTICK;
                         BaseSave.CommonSaveBinary("ControlMode", Singleton<GameData>.instence.controlMode);
                         SetControl(Singleton<GameData>.instence.controlMode);
                     }
@@ -364,7 +364,7 @@ public class OptionPopup : baseui
         openOption = false;
         // Always unpauses, even when the popup was opened outside the pause flow.
         Time.timeScale = 1;
-        if (Singleton<GameData>.instence.controlMode == 1)
+        if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             if (Singleton<GameData>.instence.sceneName == "InGameScene" ||
                 Singleton<GameData>.instence.sceneName == "EndlessScene")
@@ -387,7 +387,7 @@ public class OptionPopup : baseui
 
             // Pauses the game while the menu is open; Resume, Retreat and close all restore 1.
             Time.timeScale = 0;
-            if (Singleton<GameData>.instence.controlMode == 1)
+            if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
             {
                 if (Singleton<GameData>.instence.sceneName == "InGameScene" ||
                     Singleton<GameData>.instence.sceneName == "EndlessScene")
