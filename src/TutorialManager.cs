@@ -80,7 +80,7 @@ public class TutorialManager : baseui
 
             worldManager.SetOffToggle(0);
         }
-        else if (!SingletonObj<UserData>.instence.tutorial_PlayCheck[2] && Singleton<DataManager>.instence.questData.conditionData.moveWorldCount > 0) //훈련
+        else if (!SingletonObj<UserData>.instence.tutorial_PlayCheck[(int)TutorialType.RESULT] && Singleton<DataManager>.instence.questData.conditionData.moveWorldCount > 0) //훈련
         {
             tutoCount = 8;
             TutorialCheckFunc = Tutorial_5;
@@ -619,7 +619,7 @@ public class TutorialManager : baseui
         {
             worldManager.SetToggleState(true);
             trainingPopup.toggles[0].interactable = true;
-            SingletonObj<UserData>.instence.tutorial_PlayCheck[2] = true;
+            SingletonObj<UserData>.instence.tutorial_PlayCheck[(int)TutorialType.RESULT] = true;
             BaseSave.SaveBinary<bool[]>("tutorial", SingletonObj<UserData>.instence.tutorial_PlayCheck);
             Tutorial_NextCheck();
 
