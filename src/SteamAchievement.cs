@@ -125,21 +125,21 @@ public class SteamAchievement : Singleton<SteamAchievement>
 
         switch (species)
         {
-            case 2:
+            case (int)EnemyType.Goblin:
                 if (Singleton<DataManager>.instence.questData.conditionData.killThe_GoblinSpecies >= 500)
                 {
                     Steamworks.SteamUserStats.GetAchievement("LOP_Goblin_Slayer", out isSuccess);
                     if (!isSuccess) UnlockSteamAchievement("LOP_Goblin_Slayer");
                 }
                 break;
-            case 3:
+            case (int)EnemyType.Orc:
                 if (Singleton<DataManager>.instence.questData.conditionData.killThe_OrcSpecies >= 500)
                 {
                     Steamworks.SteamUserStats.GetAchievement("LOP_Ork_Hunter", out isSuccess);
                     if (!isSuccess) UnlockSteamAchievement("LOP_Ork_Hunter");
                 }
                 break;
-            case 8:
+            case (int)EnemyType.Etc:
                 if (enemyIndex == 14)
                 {
                     Steamworks.SteamUserStats.GetAchievement("LOP_Dragon_Slayer", out isSuccess);
@@ -161,21 +161,21 @@ public class SteamAchievement : Singleton<SteamAchievement>
 
         switch (num)
         {
-            case 0:
+            case (int)TrainingName.MoveDis:
                 Steamworks.SteamUserStats.GetAchievement("LOP_Marathon_runner", out isSuccess);
                 if (!isSuccess)
                 {
                     if (lv >= 5) UnlockSteamAchievement("LOP_Marathon_runner");
                 }
                 break;
-            case 3:
+            case (int)TrainingName.BlackSmithLv:
                 Steamworks.SteamUserStats.GetAchievement("LOP_Blacksmith", out isSuccess);
                 if (!isSuccess)
                 {
                     if (lv >= 5) UnlockSteamAchievement("LOP_Blacksmith");
                 }
                 break;
-            case 5:
+            case (int)TrainingName.PlusEnterHeroUnit:
                 Steamworks.SteamUserStats.GetAchievement("LOP_Full_Party", out isSuccess);
                 if (!isSuccess)
                 {

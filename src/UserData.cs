@@ -1191,7 +1191,7 @@ public class UserData : SingletonObj<UserData>
             }
         }
         // Adds 1 if any owned unit can do metallurgy, plus the training level at index 3.
-        return smith + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(3);
+        return smith + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.BlackSmithLv);
     }
 
     public int GetUnitImageNum(int num)
@@ -1203,7 +1203,7 @@ public class UserData : SingletonObj<UserData>
     public int UserMoveDis()
     {
         // The base move distance plus the training level at index 0.
-        return userInfo.moveAbleDis + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(0);
+        return userInfo.moveAbleDis + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.MoveDis);
     }
 
     public void QuestCheck()
