@@ -43,7 +43,7 @@ public class CreateXML : MonoBehaviour
 
         // Reads the 12 word lists by casting the counter to GlobalData.WORDNAME, so that enum's
         // first 12 values must name files under Data/XML.
-        while (wordNum < 12)
+        while (wordNum < (int)GlobalData.WORDNAME.END)
         {
             GlobalData.WORDNAME wordName = (GlobalData.WORDNAME)wordNum;
             // The list is cleared first so that running this again, for example after a language
