@@ -188,11 +188,3 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) => Json.Write(obj, prettyPrint);
     }
 }
-
-namespace UnityEngine
-{
-    /// <summary>Only named by a `using static` in the game; nothing of it is used.</summary>
-    public sealed class GraphicsBuffer
-    {
-    }
-}
