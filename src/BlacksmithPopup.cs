@@ -321,7 +321,7 @@ public class BlacksmithPopup : baseui
                 || myItemList[i].currentStateItemNum == -1 && myItemList[i].tier <= Mathf.Min(userSmithLv, 4))
             {
                 // Armor indexes start at 1000, so armor 1000 maps to row 22.
-                int itemNum = (int)myItemList[i].itemType == 0 ? myItemList[i].itemIndex : myItemList[i].itemIndex - 1000 + 22;
+                int itemNum = myItemList[i].itemType == ItemType.Sword ? myItemList[i].itemIndex : myItemList[i].itemIndex - 1000 + 22;
                 ableItems[itemNum, myItemList[i].tier]++;
                 // An entry is added on every third match, so seven copies of an item give two
                 // merges.
