@@ -452,17 +452,16 @@ public class BlacksmithPopup : baseui
         StartCoroutine(WaitAniTime(2f));
         texts[12].text = Singleton<GlobalData>.instence.tipsWord[UnityEngine.Random.Range(0, 40)];
 
-        string str;
         if (index < 1000)
         {
-            texts[10].text = str = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
+            texts[10].text = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
             // The text shows the bonus before and after the merge as a change, with the new value
             // in red.
             texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
         }
         else
         {
-            texts[10].text = str = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
+            texts[10].text = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
             texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
         }
 
