@@ -101,8 +101,7 @@ public class BuyPopup : baseui
         if (dataStr.Length == 0)
             return;
 
-        char sep = '_';
-        string[] data = dataStr.Split(sep);
+        string[] data = dataStr.Split('_');
 
 
         itemCount = int.Parse(data[0]);
