@@ -410,9 +410,8 @@ public class BuyPopup : baseui
 
     }
 
-    void SetItem(int i, int t, int index)
+    void SetItem(int i, int tier, int index)
     {
-        int tmpTier = t;
         items[i] = new ItemInfo(null);
         items[i].myIndex = i;
         items[i].itemIndex = index;
@@ -421,17 +420,16 @@ public class BuyPopup : baseui
         else
             items[i].itemType = ItemType.Armor;
 
-        int c = index;
-        if (c < 1000)
+        if (index < 1000)
         {
-            items[i].itemName = Singleton<GlobalData>.instence.itemWeaponWord[c] + "+" + (tmpTier + 1).ToString();
+            items[i].itemName = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + 1).ToString();
         }
         else
         {
-            items[i].itemName = Singleton<GlobalData>.instence.itemArmorWord[c % 1000] + "+" + (tmpTier+1).ToString();
+            items[i].itemName = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier+1).ToString();
         }
-        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tmpTier + 1) * (index < 1000 ? 10 : 3)).ToString();
-        items[i].tier = tmpTier;
+        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tier + 1) * (index < 1000 ? 10 : 3)).ToString();
+        items[i].tier = tier;
         items[i].currentStateItemNum = -1;
         // Six image variants per item index, one per tier, e.g. index 3 tier 2 gives 20.
         items[i].itemImageNum = items[i].itemIndex * 6 + items[i].tier;
