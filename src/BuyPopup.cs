@@ -310,15 +310,15 @@ public class BuyPopup : baseui
 
         texts[2].text = buyItem.itemInfo.itemName;
         texts[3].text = buyItem.itemInfo.itemInfo;
-        int i = buyItem.itemInfo.itemIndex;
-        if (i < 1000)
+        int itemIndex = buyItem.itemInfo.itemIndex;
+        if (itemIndex < 1000)
         {
-            texts[5].text = Singleton<GlobalData>.instence.itemWeaponWord[i] + "+" + (buyItem.itemInfo.tier + 1).ToString();
+            texts[5].text = Singleton<GlobalData>.instence.itemWeaponWord[itemIndex] + "+" + (buyItem.itemInfo.tier + 1).ToString();
             texts[6].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((buyItem.itemInfo.tier + 1) * 10).ToString() + "%";
         }
         else
         {
-            texts[5].text = Singleton<GlobalData>.instence.itemArmorWord[i % 1000] + "+" + (buyItem.itemInfo.tier+1).ToString();
+            texts[5].text = Singleton<GlobalData>.instence.itemArmorWord[itemIndex % 1000] + "+" + (buyItem.itemInfo.tier+1).ToString();
             texts[6].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((buyItem.itemInfo.tier + 1) * 3).ToString() + "%";
         }
 

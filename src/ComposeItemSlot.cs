@@ -119,15 +119,15 @@ public class ComposeItemSlot : baseui
             }
         }
         
-        int c = itemInfo.itemIndex;
-        if (c < 1000)
+        int itemIndex = itemInfo.itemIndex;
+        if (itemIndex < 1000)
         {
-            texts[0].text = Singleton<GlobalData>.instence.itemWeaponWord[c] + "+" + (itemInfo.tier + 1).ToString();
+            texts[0].text = Singleton<GlobalData>.instence.itemWeaponWord[itemIndex] + "+" + (itemInfo.tier + 1).ToString();
             texts[1].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((itemInfo.tier + 1) * 10).ToString() + "%";
         }
         else
         {
-            texts[0].text = Singleton<GlobalData>.instence.itemArmorWord[c % 1000] + "+" + (itemInfo.tier+1).ToString();
+            texts[0].text = Singleton<GlobalData>.instence.itemArmorWord[itemIndex % 1000] + "+" + (itemInfo.tier+1).ToString();
             texts[1].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((itemInfo.tier + 1) * 3).ToString() + "%";
         }
     }
