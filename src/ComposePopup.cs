@@ -65,7 +65,7 @@ public class ComposePopup : baseui
 		btns[1].gameObject.SetActive(false);
 		ClearScollSlot();
 		currentItem = itemImageIndex;
-		int a = 0;
+		int sameItemCount = 0;
 		for (int i = 0, c= SingletonObj<UserData>.instence.myItems.Count;i< c; i++)
         {
 			ItemInfo item = SingletonObj<UserData>.instence.myItems[i];
@@ -78,8 +78,8 @@ public class ComposePopup : baseui
 			{
 				AddScrollSlot(10);
 				scrollslots[scrollslots.Count - 1].GetComponent<ComposeItemSlot>().SetComposeSlot(scrollRect, this, itemIndex < 1000 ? Singleton<UIImageZip>.instence.itemWeapon[itemIndex] : Singleton<UIImageZip>.instence.itemArmor[itemIndex % 1000], 
-					SingletonObj<UserData>.instence.myItems[i], a, userSmith);
-				a++;
+					SingletonObj<UserData>.instence.myItems[i], sameItemCount, userSmith);
+				sameItemCount++;
 			}
         }
 		// Only on the first pick (all slots empty) is the first listed item auto-selected and the
@@ -95,7 +95,7 @@ public class ComposePopup : baseui
 			texts[0].text = (100 * (tier + 1) * (tier + 1)).ToString();
 			// The button is enabled only when at least three matching items exist and gold covers
 			// the cost.
-			if(a>=3&& SingletonObj<UserData>.instence.myGoods.gold >= 100 * (tier+1) * (tier + 1))
+			if(sameItemCount>=3&& SingletonObj<UserData>.instence.myGoods.gold >= 100 * (tier+1) * (tier + 1))
             {
 				btns[0].interactable = true;
 				btns[0].image.sprite = pics[2];
