@@ -26,8 +26,7 @@ public class PointQuestPool : MonoBehaviour
     {
         for(int i = 0; i < size; i++)
         {
-            PointQuest tempObj = Instantiate(pointObj, pointZip);
-            PushPointsPool(tempObj);
+            PushPointsPool(Instantiate(pointObj, pointZip));
         }
     }
     void PushPointsPool(PointQuest pointQuest)
@@ -61,8 +60,7 @@ public class PointQuestPool : MonoBehaviour
     {
         for(int i = 0; i < size; i++)
         {
-            QuestButton tempObj = Instantiate(showObj, worldMap);
-            PushShowQuest(tempObj);
+            PushShowQuest(Instantiate(showObj, worldMap));
         }
     }
     void PushShowQuest(QuestButton questButton)
