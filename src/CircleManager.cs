@@ -95,9 +95,9 @@ public class CircleManager : MonoBehaviour
 
         // Slots are spaced 60 degrees apart (360 / 6 is integer 60), so slot 2 sits at 120
         // degrees; radius grows 0.2 per roster unit, e.g. 5 units gives 3.0.
-        float dots1 = Mathf.Cos(Mathf.Deg2Rad * (segmentCount * (360 / 6))) * (2 + playerZip.Count * 0.2f);// 방패개수에 맞는 좌표값 계산
-        float dots2 = Mathf.Sin(Mathf.Deg2Rad * (segmentCount * (360 / 6))) * (2 + playerZip.Count * 0.2f);// 방패개수에 맞는 좌표값 계산
-        angleRotation.Set(dots1, dots2, 0);
+        float x = Mathf.Cos(Mathf.Deg2Rad * (segmentCount * (360 / 6))) * (2 + playerZip.Count * 0.2f);// 방패개수에 맞는 좌표값 계산
+        float y = Mathf.Sin(Mathf.Deg2Rad * (segmentCount * (360 / 6))) * (2 + playerZip.Count * 0.2f);// 방패개수에 맞는 좌표값 계산
+        angleRotation.Set(x, y, 0);
 
         // Written as a world position, not relative to this transform.
         attack.transform.position = angleRotation;
