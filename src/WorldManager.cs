@@ -31,7 +31,7 @@ public class WorldManager : baseui
     TutorialManager tutorialManager;
     int day;
     public bool guideOn;
-    bool popUpOn;
+    bool mapMoveOn;
 
     protected override void SetLanguage()
     {
@@ -90,14 +90,14 @@ public class WorldManager : baseui
     {
         if(Input.GetKeyDown(KeyCode.Escape))
         {
-            // Despite its name, popUpOn mirrors the last value passed to SetMoveOn, so Escape
-            // opens the options popup while map dragging is on and closes it otherwise.
-            if (popUpOn)
+            // mapMoveOn mirrors the last value passed to SetMoveOn, so Escape opens the options
+            // popup while map dragging is on and closes it otherwise.
+            if (mapMoveOn)
             {
                 Singleton<GlobalData>.instence.FindObjectScript<OptionPopup>("OptionPopup").SetOpenPopUp();
                 SetMoveOn(false);
             }
-            else if(!popUpOn)
+            else if(!mapMoveOn)
             {
                 Singleton<GlobalData>.instence.FindObjectScript<OptionPopup>("OptionPopup").SetClosePopUp();
             }
@@ -106,14 +106,14 @@ public class WorldManager : baseui
     }
 
     /// <summary>
-    /// On day 0 this does nothing, so neither map dragging nor popUpOn can change through it then.
+    /// On day 0 this does nothing, so neither map dragging nor mapMoveOn can change through it then.
     /// </summary>
     public void SetMoveOn(bool on)
     {
         if(day > 0)
         {
             worldMove.moveOn = on;
-            popUpOn = on;
+            mapMoveOn = on;
         }
         
     }
