@@ -428,9 +428,9 @@ public class WorldSystem : SingletonObj<WorldSystem>
         UserData userData = SingletonObj<UserData>.instence;
         int unitCount = userData.userInfo.myOwnUnit.Count;
         int unitCountMax = unitCount;
-        int checkUnitImageNum;
-        int worldUnitProbability = userData.quest.Count;
-        int userDestination = userData.userInfo.GetUserPosition();
+        int worldArrNum;
+        int questCount = userData.quest.Count;
+        int userPosition = userData.userInfo.GetUserPosition();
         List<int> isUseRandCeck = new List<int>();
         List<int> worldRandCheck = new List<int>();
         List<int> isWorldRandCheck = new List<int>();
@@ -465,16 +465,16 @@ public class WorldSystem : SingletonObj<WorldSystem>
 
         for (int j = 0; j < moveAbleWorld.Count; j++)
         {
-            checkUnitImageNum = moveAbleWorld[isWorldRandCheck[j]].GetMyArrNum();
+            worldArrNum = moveAbleWorld[isWorldRandCheck[j]].GetMyArrNum();
 
             // The user's own tile never gets a target.
-            if (checkUnitImageNum != userDestination)
+            if (worldArrNum != userPosition)
             {
-                for (int k = 0; k < worldUnitProbability; k++)
+                for (int k = 0; k < questCount; k++)
                 {
-                    if (checkUnitImageNum == userData.quest[k].questPositionArr && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
+                    if (worldArrNum == userData.quest[k].questPositionArr && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                     {
-                        ShowInfos showInfos = new ShowInfos(1, userData.quest[k].questNumber, checkUnitImageNum, -1, false);
+                        ShowInfos showInfos = new ShowInfos(1, userData.quest[k].questNumber, worldArrNum, -1, false);
                         userData.showInfos.Add(showInfos);
                         // 자동 퀘스트
                         moveAbleWorld[isWorldRandCheck[j]].questinfos = Singleton<DataManager>.instence.questData.questinfos[userData.quest[k].questNumber];
@@ -486,13 +486,13 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 // the tile.
                 if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useInn && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(2, -1, checkUnitImageNum, -1, false);
+                    ShowInfos showInfos = new ShowInfos(2, -1, worldArrNum, -1, false);
                     userData.showInfos.Add(showInfos);
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
                 else if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useDunGeon && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(3, -1, checkUnitImageNum, -1, false);
+                    ShowInfos showInfos = new ShowInfos(3, -1, worldArrNum, -1, false);
                     userData.showInfos.Add(showInfos);
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
