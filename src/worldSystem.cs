@@ -474,8 +474,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 {
                     if (worldArrNum == userData.quest[k].questPositionArr && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                     {
-                        ShowInfos showInfos = new ShowInfos(1, userData.quest[k].questNumber, worldArrNum, -1, false);
-                        userData.showInfos.Add(showInfos);
+                        userData.showInfos.Add(new ShowInfos(1, userData.quest[k].questNumber, worldArrNum, -1, false));
                         // 자동 퀘스트
                         moveAbleWorld[isWorldRandCheck[j]].questinfos = Singleton<DataManager>.instence.questData.questinfos[userData.quest[k].questNumber];
                         moveAbleWorld[isWorldRandCheck[j]].questWarInfo = Singleton<DataManager>.instence.questData.questWarInfos[moveAbleWorld[isWorldRandCheck[j]].questinfos.warNumber];
@@ -486,14 +485,12 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 // the tile.
                 if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useInn && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(2, -1, worldArrNum, -1, false);
-                    userData.showInfos.Add(showInfos);
+                    userData.showInfos.Add(new ShowInfos(2, -1, worldArrNum, -1, false));
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
                 else if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useDunGeon && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(3, -1, worldArrNum, -1, false);
-                    userData.showInfos.Add(showInfos);
+                    userData.showInfos.Add(new ShowInfos(3, -1, worldArrNum, -1, false));
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
             }
@@ -526,8 +523,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 {
                     if (calTargetPos < 400 && calTargetPos >= 0 && !worldPieces[calTargetPos].moveTargetOn)
                     {
-                        ShowInfos showInfos = new ShowInfos(4, -1, calTargetPos, -1, false);
-                        userData.showInfos.Add(showInfos);
+                        userData.showInfos.Add(new ShowInfos(4, -1, calTargetPos, -1, false));
                         worldPieces[calTargetPos].moveTargetOn = true;
                     }
                 }
