@@ -407,16 +407,16 @@ public class InnPopup : baseui
                             // acceptEvent is 1-based, hence the -1 when indexing eventInfos.
                             SetContents(Singleton<DataManager>.instence.eventData.eventInfos[Singleton<DataManager>.instence.questData.questinfos[_questNum].acceptEvent - 1], 8, 4, 1);
 
-                            int _num = SingletonObj<UserData>.instence.QuestTypeCheck(_questNum);
+                            int questType = SingletonObj<UserData>.instence.QuestTypeCheck(_questNum);
 
                             // Quest type 0 starts the guide quest only when it has not been
                             // started.
-                            if (_num == 0 && SingletonObj<UserData>.instence.guideQuest == 0)
+                            if (questType == 0 && SingletonObj<UserData>.instence.guideQuest == 0)
                             {
                                 SingletonObj<UserData>.instence.guideQuest = 1;
                             }
 
-                            getQuest.SetQuest(_num);
+                            getQuest.SetQuest(questType);
                         }
                     }
                     // Set even when no quest was available or WorldSystem refused it, so the next

@@ -107,12 +107,12 @@ public class PubPopup : baseui {
 						if(SingletonObj<WorldSystem>.instence.OnQuest(num))
 						{
 							SetContents(Singleton<DataManager>.instence.eventData.eventInfos[Singleton<DataManager>.instence.questData.questinfos[num].acceptEvent-1], 0, 0, 2);
-							int dragonQ=SingletonObj<UserData>.instence.QuestTypeCheck(num);
-							if(dragonQ==0&&SingletonObj<UserData>.instence.guideQuest==0)
+							int questType=SingletonObj<UserData>.instence.QuestTypeCheck(num);
+							if(questType==0&&SingletonObj<UserData>.instence.guideQuest==0)
 							{
 								SingletonObj<UserData>.instence.guideQuest=1;
 							}
-							getQuest.SetQuest(dragonQ);
+							getQuest.SetQuest(questType);
 						}
 					}
 					questOn=true;
@@ -281,12 +281,12 @@ public class PubPopup : baseui {
 				if(SingletonObj<WorldSystem>.instence.OnQuest(num))
 				{
 					SetContents(Singleton<DataManager>.instence.eventData.eventInfos[Singleton<DataManager>.instence.questData.questinfos[num].acceptEvent-1], 0, 0, 2);
-					int dragonQ=SingletonObj<UserData>.instence.QuestTypeCheck(num);
-					if(dragonQ==0&&SingletonObj<UserData>.instence.guideQuest==0)
+					int questType=SingletonObj<UserData>.instence.QuestTypeCheck(num);
+					if(questType==0&&SingletonObj<UserData>.instence.guideQuest==0)
 					{
 						SingletonObj<UserData>.instence.guideQuest=1;
 					}
-					getQuest.SetQuest(dragonQ);
+					getQuest.SetQuest(questType);
 					activeToQuestOn=1;
 				}
 				else
@@ -326,12 +326,12 @@ public class PubPopup : baseui {
 				if(SingletonObj<WorldSystem>.instence.OnQuest(num))
 				{
 					SetContents(Singleton<DataManager>.instence.eventData.eventInfos[Singleton<DataManager>.instence.questData.questinfos[num].acceptEvent-1], 0, 0, 2);
-					int dragonQ=SingletonObj<UserData>.instence.QuestTypeCheck(num);
-					if(dragonQ==0&&SingletonObj<UserData>.instence.guideQuest==0)
+					int questType=SingletonObj<UserData>.instence.QuestTypeCheck(num);
+					if(questType==0&&SingletonObj<UserData>.instence.guideQuest==0)
 					{
 						SingletonObj<UserData>.instence.guideQuest=1;
 					}
-					getQuest.SetQuest(dragonQ);
+					getQuest.SetQuest(questType);
 					activeToQuestOn=1;
 				}
 				else
