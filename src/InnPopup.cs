@@ -507,22 +507,22 @@ public class InnPopup : baseui
 
                     // Element 0 is -1 unless a party-wide level up occurred; each later element is
                     // a unit that levelled.
-                    List<int> _expint = SingletonObj<UserData>.instence.GetMyOwnCharExp(_exp);
+                    List<int> unitNumbers = SingletonObj<UserData>.instence.GetMyOwnCharExp(_exp);
                     
                     partyLvUp.SetLvUpType(1);
-                    for (int x = 1; x < _expint.Count; x++)
+                    for (int x = 1; x < unitNumbers.Count; x++)
                     {
-                        UnitInfo unitInfo = SingletonObj<UserData>.instence.GetUnitToIndexInfo(_expint[x]);
+                        UnitInfo unitInfo = SingletonObj<UserData>.instence.GetUnitToIndexInfo(unitNumbers[x]);
                         partyLvUp.SetUnitLvUp((unitInfo.unitIndex * 6) + unitInfo.tier);
                     }
 
-                    if(_expint[0] != -1)
+                    if(unitNumbers[0] != -1)
                     {
                         partyLvUp.SetLvUpType(0);
                         partyLvUp.gameObject.SetActive(true);
                     }
 
-                    if (_expint.Count > 1)
+                    if (unitNumbers.Count > 1)
                         partyLvUp.gameObject.SetActive(true);
 
                     
