@@ -8,11 +8,11 @@ public class ScrollMap : MonoBehaviour
 {
     float limitDis;
     Vector3 startPosition;
-    bool off;
+    bool changeOn;
     SpriteRenderer[] spriteRenderers;
     MapManager mapManager;
     public Transform frontScroll;
-    int num;
+    int mapKind;
 
     void Awake()
     {
@@ -38,7 +38,7 @@ public class ScrollMap : MonoBehaviour
 
             // The flag is never cleared here, so the tile reapplies the same images on every later
             // wrap as well.
-            if(off)
+            if(changeOn)
             {
                 ChageImage();
             }
@@ -62,20 +62,20 @@ public class ScrollMap : MonoBehaviour
 
     public void SetChange(bool on,int kind)
     {
-        off = on;
-        num = kind;
+        changeOn = on;
+        mapKind = kind;
     }
 
     public void ChageImage()
     {
         // Each map kind uses four consecutive images: kind 2 uses 8 and 9 for the first child pair
         // and 10 and 11 for the other three.
-        spriteRenderers[0].sprite = mapManager.mapImages[num * 4];
-        spriteRenderers[4].sprite = mapManager.mapImages[1 + num * 4];
+        spriteRenderers[0].sprite = mapManager.mapImages[mapKind * 4];
+        spriteRenderers[4].sprite = mapManager.mapImages[1 + mapKind * 4];
         for (int i = 1; i < 4; i++)
         {
-            spriteRenderers[i].sprite = mapManager.mapImages[2 + num * 4];
-            spriteRenderers[i+4].sprite = mapManager.mapImages[3 + num * 4];
+            spriteRenderers[i].sprite = mapManager.mapImages[2 + mapKind * 4];
+            spriteRenderers[i+4].sprite = mapManager.mapImages[3 + mapKind * 4];
         }
     }
 }
