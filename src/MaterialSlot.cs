@@ -14,7 +14,7 @@ public class MaterialSlot : baseui
 	int[] makeCount = new int[5];
 	int productCount;
 	UnityEngine.UI.ScrollRect scrollRect;
-	int num;
+	int materialImageCount;
 	int itemIndex;
 	protected override void SetLanguage()
 	{
@@ -122,8 +122,8 @@ public class MaterialSlot : baseui
 		return result;
 	}
 	/// <summary>
-	/// num is a field and is not reset here, so material icons keep going from where earlier calls
-	/// left off.
+	/// materialImageCount is a field and is not reset here, so material icons keep going from where
+	/// earlier calls left off.
 	/// </summary>
 	public void SetMaterialSlot(UnityEngine.UI.ScrollRect scroll, Sprite[] mate, int[] _makecount)
 	{
@@ -138,8 +138,8 @@ public class MaterialSlot : baseui
 				// 0 and 1 of material 3 fills three images.
 				for (int j = 0; j < makeCount[i]; j++)
 				{
-					images[num].sprite = mate[i];
-					num++;
+					images[materialImageCount].sprite = mate[i];
+					materialImageCount++;
 				}
 			}
 		}
