@@ -350,7 +350,7 @@ public class MyUnitPopup : baseui
             Singleton<GameData>.instence.unitNumber[i] = -1;
         }
         UnitEnterGameCheck();
-        var tempCount = 0;
+        var flaggedCount = 0;
         for (int i = 0; i < unitSize; i++)
         {
             // 20 is the height of each unit box.
@@ -360,8 +360,8 @@ public class MyUnitPopup : baseui
             // Counts units flagged for entry; from the one that reaches the cap onward, the flag
             // is dropped, e.g. with cap 3 the third and later flagged units start unpicked.
             if (unitEnter[i] == 1)
-                tempCount++;
-            if (unitEnter[i] == 1 && tempCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
+                flaggedCount++;
+            if (unitEnter[i] == 1 && flaggedCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
             {
                 unitEnter[i] = 0;
             }
