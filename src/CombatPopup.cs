@@ -9,21 +9,21 @@ public class CombatPopup : baseui
 {
     public Sprite[] combats;
     public GameObject combatScroll;
-    private List<int> ableCombatTrainingCount;
+    private List<int> ableTrainings;
     protected override void Start()
     {
         // The available list must be built before the scroll view is created, because it sets the
         // row count.
         CheckAbleTraining();
         base.Start();
-        CreateScrollView(SCROLLTYPE.vritical_scroll, base.gameObject, ableCombatTrainingCount.Count);
+        CreateScrollView(SCROLLTYPE.vritical_scroll, base.gameObject, ableTrainings.Count);
         SetTrainingView();
     }
 
     private void CheckAbleTraining()
     {
         int num = 0;
-        ableCombatTrainingCount = new List<int>();
+        ableTrainings = new List<int>();
         for (int i = 0; i < 4; i++)
         {
             // Trainings at max level are skipped. Trainings 0-2 need the player's level; training
@@ -35,7 +35,7 @@ public class CombatPopup : baseui
             num = Singleton<DataManager>.instence.trainingData.GetAbleTrainingLv(i);
             if ((SingletonObj<UserData>.instence.userInfo.lv >= num && i != 3) || (i == 3 && SingletonObj<UserData>.instence.RandMetallurgyUnit() != -1))
             {
-                ableCombatTrainingCount.Add(i);
+                ableTrainings.Add(i);
             }
         }
     }
@@ -45,14 +45,14 @@ public class CombatPopup : baseui
         // Rebuilt on every call so the rows match the current training levels.
         ClearScollSlot();
         CheckAbleTraining();
-        if (ableCombatTrainingCount.Count > 0)
+        if (ableTrainings.Count > 0)
         {
             Singleton<GlobalData>.instence.FindObjectScript<WorldManager>("WorldManager").SetAbleGuade(1, 1);
         }
-        for (int i = 0; i < ableCombatTrainingCount.Count; i++)
+        for (int i = 0; i < ableTrainings.Count; i++)
         {
             AddScrollSlot();
-            scrollslots[scrollslots.Count - 1].GetComponent<TrainingKind>().SetTraingInfo(combats[ableCombatTrainingCount[i]], ableCombatTrainingCount[i]);
+            scrollslots[scrollslots.Count - 1].GetComponent<TrainingKind>().SetTraingInfo(combats[ableTrainings[i]], ableTrainings[i]);
         }
     }
 }

@@ -5,7 +5,7 @@ public class SurviverPopup : baseui
 {
     public Sprite[] combats;
     //가능한 훈련 전체 개수
-    List<int> ableCombatTrainingCount;
+    List<int> ableTrainings;
 
 
     protected override void Start()
@@ -16,7 +16,7 @@ public class SurviverPopup : baseui
 
         
         base.Start();
-        CreateScrollView(SCROLLTYPE.vritical_scroll, gameObject, ableCombatTrainingCount.Count, 1, 10f, 10f, 10f);
+        CreateScrollView(SCROLLTYPE.vritical_scroll, gameObject, ableTrainings.Count, 1, 10f, 10f, 10f);
         SetTrainingView();
     }
     
@@ -24,7 +24,7 @@ public class SurviverPopup : baseui
     {
         int ableLvUpLv = 0;
         //생존
-        ableCombatTrainingCount = new List<int>();
+        ableTrainings = new List<int>();
         // Survival training occupies data indices 4-8; the list stores 0-4, so every lookup adds 4
         // back.
         for (int i = 0; i < 5; i++)
@@ -35,7 +35,7 @@ public class SurviverPopup : baseui
                 ableLvUpLv = Singleton<DataManager>.instence.trainingData.GetAbleTrainingLv(i + 4);
                 if (SingletonObj<UserData>.instence.userInfo.lv >= ableLvUpLv)
                 {
-                    ableCombatTrainingCount.Add(i);
+                    ableTrainings.Add(i);
                 }
             }
         }
@@ -47,15 +47,15 @@ public class SurviverPopup : baseui
         // Rebuilt on every refresh so trainings that hit max level or newly unlock after a
         // purchase drop in or out.
         CheckAbleTraining();
-        if (ableCombatTrainingCount.Count > 0)
+        if (ableTrainings.Count > 0)
         {
             Singleton<GlobalData>.instence.FindObjectScript<WorldManager>("WorldManager").SetAbleGuade(1, 1, false);
         }
-        for (int i = 0; i < ableCombatTrainingCount.Count; i++)
+        for (int i = 0; i < ableTrainings.Count; i++)
         {
             AddScrollSlot(10f);
             // The sprite array is indexed by data index, so it must hold at least 9 entries.
-            scrollslots[scrollslots.Count - 1].GetComponent<TrainingKind>().SetTraingInfo(combats[ableCombatTrainingCount[i] + 4], ableCombatTrainingCount[i] + 4);
+            scrollslots[scrollslots.Count - 1].GetComponent<TrainingKind>().SetTraingInfo(combats[ableTrainings[i] + 4], ableTrainings[i] + 4);
         }
     }
 }
