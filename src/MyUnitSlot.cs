@@ -143,47 +143,47 @@ public class MyUnitSlot : baseui
             enterAble = false;
             unitTalkCount = 2;
             eventTrigger.enabled = true;
-            EventTrigger.Entry entry = new EventTrigger.Entry();
-            entry.eventID = EventTriggerType.PointerEnter;
-            entry.callback.AddListener((data) => { ShowUnitInfo(); });
-            eventTrigger.triggers.Add(entry);
+            EventTrigger.Entry pointerEnterEntry = new EventTrigger.Entry();
+            pointerEnterEntry.eventID = EventTriggerType.PointerEnter;
+            pointerEnterEntry.callback.AddListener((data) => { ShowUnitInfo(); });
+            eventTrigger.triggers.Add(pointerEnterEntry);
 
-            EventTrigger.Entry entry2 = new EventTrigger.Entry();
-            entry2.eventID = EventTriggerType.PointerExit;
-            entry2.callback.AddListener((data) => { CloseUnitInfo(); });
-            eventTrigger.triggers.Add(entry2);
+            EventTrigger.Entry pointerExitEntry = new EventTrigger.Entry();
+            pointerExitEntry.eventID = EventTriggerType.PointerExit;
+            pointerExitEntry.callback.AddListener((data) => { CloseUnitInfo(); });
+            eventTrigger.triggers.Add(pointerExitEntry);
         }
         // Drag and scroll events are forwarded to the scroll view so dragging over a slot still
         // scrolls the list.
-        EventTrigger.Entry _entry = new EventTrigger.Entry();
-        _entry.eventID = EventTriggerType.Scroll;
-        eventTrigger.triggers.Add(_entry);
+        EventTrigger.Entry emptyScrollEntry = new EventTrigger.Entry();
+        emptyScrollEntry.eventID = EventTriggerType.Scroll;
+        eventTrigger.triggers.Add(emptyScrollEntry);
 
 
-        EventTrigger.Entry drag = new EventTrigger.Entry();
-        drag.eventID = EventTriggerType.BeginDrag;
-        drag.callback.AddListener((data) => { scrollRect.OnBeginDrag((PointerEventData)data); });
-        eventTrigger.triggers.Add(drag);
+        EventTrigger.Entry beginDragEntry = new EventTrigger.Entry();
+        beginDragEntry.eventID = EventTriggerType.BeginDrag;
+        beginDragEntry.callback.AddListener((data) => { scrollRect.OnBeginDrag((PointerEventData)data); });
+        eventTrigger.triggers.Add(beginDragEntry);
 
-        EventTrigger.Entry drag2 = new EventTrigger.Entry();
-        drag2.eventID = EventTriggerType.Drag;
-        drag2.callback.AddListener((data) => { scrollRect.OnDrag((PointerEventData)data); });
-        eventTrigger.triggers.Add(drag2);
+        EventTrigger.Entry dragEntry = new EventTrigger.Entry();
+        dragEntry.eventID = EventTriggerType.Drag;
+        dragEntry.callback.AddListener((data) => { scrollRect.OnDrag((PointerEventData)data); });
+        eventTrigger.triggers.Add(dragEntry);
 
-        EventTrigger.Entry drag3 = new EventTrigger.Entry();
-        drag3.eventID = EventTriggerType.EndDrag;
-        drag3.callback.AddListener((data) => { scrollRect.OnEndDrag((PointerEventData)data); });
-        eventTrigger.triggers.Add(drag3);
+        EventTrigger.Entry endDragEntry = new EventTrigger.Entry();
+        endDragEntry.eventID = EventTriggerType.EndDrag;
+        endDragEntry.callback.AddListener((data) => { scrollRect.OnEndDrag((PointerEventData)data); });
+        eventTrigger.triggers.Add(endDragEntry);
 
-        EventTrigger.Entry drag4 = new EventTrigger.Entry();
-        drag4.eventID = EventTriggerType.InitializePotentialDrag;
-        drag4.callback.AddListener((data) => { scrollRect.OnInitializePotentialDrag((PointerEventData)data); });
-        eventTrigger.triggers.Add(drag4);
+        EventTrigger.Entry initializePotentialDragEntry = new EventTrigger.Entry();
+        initializePotentialDragEntry.eventID = EventTriggerType.InitializePotentialDrag;
+        initializePotentialDragEntry.callback.AddListener((data) => { scrollRect.OnInitializePotentialDrag((PointerEventData)data); });
+        eventTrigger.triggers.Add(initializePotentialDragEntry);
 
-        EventTrigger.Entry entry3 = new EventTrigger.Entry();
-        entry3.eventID = EventTriggerType.Scroll;
-        entry3.callback.AddListener((data) => { scrollRect.OnScroll((PointerEventData)data); });
-        eventTrigger.triggers.Add(entry3);
+        EventTrigger.Entry scrollEntry = new EventTrigger.Entry();
+        scrollEntry.eventID = EventTriggerType.Scroll;
+        scrollEntry.callback.AddListener((data) => { scrollRect.OnScroll((PointerEventData)data); });
+        eventTrigger.triggers.Add(scrollEntry);
     }
 	
     void ShowUnitInfo()
