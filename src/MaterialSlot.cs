@@ -33,33 +33,33 @@ public class MaterialSlot : baseui
 		entryExit.callback.AddListener((data) => { CloseItemInfo(); });
 		trigger.triggers.Add(entryExit);
 
-		EventTrigger.Entry entryscroll2 = new EventTrigger.Entry();
-		entryscroll2.eventID = EventTriggerType.Scroll;
+		EventTrigger.Entry emptyScrollEntry = new EventTrigger.Entry();
+		emptyScrollEntry.eventID = EventTriggerType.Scroll;
 		// This Scroll entry has no listener; scrolling is forwarded by the Scroll entry added
 		// below.
-		trigger.triggers.Add(entryscroll2);
-		EventTrigger.Entry entryscroll = new EventTrigger.Entry();
+		trigger.triggers.Add(emptyScrollEntry);
+		EventTrigger.Entry beginDragEntry = new EventTrigger.Entry();
 		// The EventTrigger catches drag and scroll events, so they are passed on to the ScrollRect
 		// by hand to keep the list scrollable over this row.
-		entryscroll.eventID = EventTriggerType.BeginDrag;
-		entryscroll.callback.AddListener((data) => { scrollRect.OnBeginDrag((PointerEventData)data); });
-		trigger.triggers.Add(entryscroll);
-		EventTrigger.Entry entryscrollD = new EventTrigger.Entry();
-		entryscrollD.eventID = EventTriggerType.Drag;
-		entryscrollD.callback.AddListener((data) => { scrollRect.OnDrag((PointerEventData)data); });
-		trigger.triggers.Add(entryscrollD);
-		EventTrigger.Entry entryscrollE = new EventTrigger.Entry();
-		entryscrollE.eventID = EventTriggerType.EndDrag;
-		entryscrollE.callback.AddListener((data) => { scrollRect.OnEndDrag((PointerEventData)data); });
-		trigger.triggers.Add(entryscrollE);
-		EventTrigger.Entry entryscrollO = new EventTrigger.Entry();
-		entryscrollO.eventID = EventTriggerType.InitializePotentialDrag;
-		entryscrollO.callback.AddListener((data) => { scrollRect.OnInitializePotentialDrag((PointerEventData)data); });
-		trigger.triggers.Add(entryscrollO);
-		EventTrigger.Entry entryscrollS = new EventTrigger.Entry();
-		entryscrollS.eventID = EventTriggerType.Scroll;
-		entryscrollS.callback.AddListener((data) => { scrollRect.OnScroll((PointerEventData)data); });
-		trigger.triggers.Add(entryscrollS);
+		beginDragEntry.eventID = EventTriggerType.BeginDrag;
+		beginDragEntry.callback.AddListener((data) => { scrollRect.OnBeginDrag((PointerEventData)data); });
+		trigger.triggers.Add(beginDragEntry);
+		EventTrigger.Entry dragEntry = new EventTrigger.Entry();
+		dragEntry.eventID = EventTriggerType.Drag;
+		dragEntry.callback.AddListener((data) => { scrollRect.OnDrag((PointerEventData)data); });
+		trigger.triggers.Add(dragEntry);
+		EventTrigger.Entry endDragEntry = new EventTrigger.Entry();
+		endDragEntry.eventID = EventTriggerType.EndDrag;
+		endDragEntry.callback.AddListener((data) => { scrollRect.OnEndDrag((PointerEventData)data); });
+		trigger.triggers.Add(endDragEntry);
+		EventTrigger.Entry initializePotentialDragEntry = new EventTrigger.Entry();
+		initializePotentialDragEntry.eventID = EventTriggerType.InitializePotentialDrag;
+		initializePotentialDragEntry.callback.AddListener((data) => { scrollRect.OnInitializePotentialDrag((PointerEventData)data); });
+		trigger.triggers.Add(initializePotentialDragEntry);
+		EventTrigger.Entry scrollEntry = new EventTrigger.Entry();
+		scrollEntry.eventID = EventTriggerType.Scroll;
+		scrollEntry.callback.AddListener((data) => { scrollRect.OnScroll((PointerEventData)data); });
+		trigger.triggers.Add(scrollEntry);
 	}
 	void ShowItemInfo()
 	{
