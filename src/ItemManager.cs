@@ -53,8 +53,8 @@ public class ItemManager : MonoBehaviour
         if (playersObj.PlayerCheck)
         {
             float dis = 0;
-            float tempDis = -1;
-            int min = -1;
+            float nearestDis = -1;
+            int nearestHero = -1;
 
             // Walks backward because entries are removed during the loop.
             for (int i = dropItems.Count-1; i >= 0; i--)
@@ -74,21 +74,21 @@ public class ItemManager : MonoBehaviour
 
                     if (getDropDis > dis)
                     {
-                        if (dis < tempDis || tempDis == -1)
+                        if (dis < nearestDis || nearestDis == -1)
                         {
-                            min = s;
-                            tempDis = dis;
+                            nearestHero = s;
+                            nearestDis = dis;
                         }
                     }
                 }
 
                 // Once an item is handed to a hero, it leaves the list, so it is never reassigned.
-                if (min != -1)
+                if (nearestHero != -1)
                 {
-                    dropItems[i].SetMoveGetItem(unitManager.GetPlayerZip()[min]);
+                    dropItems[i].SetMoveGetItem(unitManager.GetPlayerZip()[nearestHero]);
                     DeleteItem(dropItems[i]);
-                    min = -1;
-                    tempDis = -1;
+                    nearestHero = -1;
+                    nearestDis = -1;
                 }
             }
         }
