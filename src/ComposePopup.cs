@@ -111,9 +111,9 @@ public class ComposePopup : baseui
         {
 			for (int i = 1; i < 3; i++)
 			{
-				ComposeItemSlot slot2 = scrollslots[i].GetComponent<ComposeItemSlot>();
-				SetChangeSlot(slot2);
-				slot2.toggles[0].isOn = true;
+				ComposeItemSlot slot = scrollslots[i].GetComponent<ComposeItemSlot>();
+				SetChangeSlot(slot);
+				slot.toggles[0].isOn = true;
 			}
 		}
     }

@@ -97,9 +97,9 @@ public class JoyStick : SingletonObj<JoyStick> {
                 // With no pad left, control falls back to mode 0 and the option popup is updated
                 // to match.
                 Singleton<GameData>.instence.controlMode = 0;
-                OptionPopup tempPopup = Singleton<GlobalData>.instence.FindObjectScriptCheck<OptionPopup>("OptionPopup");
-                if(tempPopup != null) {
-                    tempPopup.SetControl(0);
+                OptionPopup optionPopup = Singleton<GlobalData>.instence.FindObjectScriptCheck<OptionPopup>("OptionPopup");
+                if(optionPopup != null) {
+                    optionPopup.SetControl(0);
                 }
                 gameObject.SetActive(false);
             }

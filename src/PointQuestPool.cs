@@ -43,9 +43,9 @@ public class PointQuestPool : MonoBehaviour
             if (!pointQuest_Case[i].gameObject.activeInHierarchy && 
                 !pointQuest_Case[i].use)
             {
-                PointQuest tempQuest = pointQuest_Case[i];
-                tempQuest.use = true;
-                return tempQuest;
+                PointQuest freeQuest = pointQuest_Case[i];
+                freeQuest.use = true;
+                return freeQuest;
             }
         }
 
