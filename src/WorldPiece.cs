@@ -141,10 +141,10 @@ public class WorldPiece : baseui
             }
 
             // This click handler is added for every num above -1, quest or not.
-            EventTrigger.Entry MoveEvEndEvent = new EventTrigger.Entry();
-            MoveEvEndEvent.eventID = EventTriggerType.PointerClick;
-            MoveEvEndEvent.callback.AddListener((data) => { ShowNotMovePiece(); });
-            trigger.triggers.Add(MoveEvEndEvent);
+            EventTrigger.Entry clickEvent = new EventTrigger.Entry();
+            clickEvent.eventID = EventTriggerType.PointerClick;
+            clickEvent.callback.AddListener((data) => { ShowNotMovePiece(); });
+            trigger.triggers.Add(clickEvent);
         }
     }
 
