@@ -41,7 +41,7 @@ public class EnemyCollectionPopup : baseui
     public override void SetOpenPopUp()
     {
         base.SetOpenPopUp();
-        if(Singleton<GameData>.instence.controlMode == 1)
+        if(Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
         }

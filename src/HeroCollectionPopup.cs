@@ -55,7 +55,7 @@ public class HeroCollectionPopup : baseui
         base.SetOpenPopUp();
         // Rebuilt on every open so ownership changes show.
         SetCollection();
-        if (Singleton<GameData>.instence.controlMode == 1)
+        if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
         }

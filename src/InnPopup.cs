@@ -142,7 +142,7 @@ public class InnPopup : baseui
         base.SetOpenPopUp();
         btns[0].interactable = true;
         // In control mode 1 the joystick scrolls this popup's item list.
-        if (Singleton<GameData>.instence.controlMode == 1)
+        if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
         }

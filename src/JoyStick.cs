@@ -62,7 +62,7 @@ public class JoyStick : SingletonObj<JoyStick> {
         // The cursor is only needed in pad mode outside the gameplay scenes, so it disables itself
         // otherwise.
         if (Singleton<GameData>.instence.controlMode == 0 || 
-            (Singleton<GameData>.instence.controlMode == 1 && ( 
+            (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK && ( 
             Singleton<GameData>.instence.sceneName == "InGameScene" || Singleton<GameData>.instence.sceneName == "EndlessScene"))) {
             gameObject.SetActive(false);
         }

@@ -67,7 +67,7 @@ public class ProductPopup : baseui
 	public override void SetOpenPopUp()
 	{
 		base.SetOpenPopUp();
-		if (Singleton<GameData>.instence.controlMode == 1)
+		if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
 		{
 			SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
 		}

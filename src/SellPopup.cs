@@ -33,7 +33,7 @@ public class SellPopup : baseui
 	{
 		base.SetOpenPopUp();
 		ClearScollSlot();
-		if (Singleton<GameData>.instence.controlMode == 1)
+		if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
 		{
 			SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
 		}
