@@ -231,7 +231,7 @@ public class BlacksmithPopup : baseui
                     }
                     // The chance of making the higher tier equals the training level as a percent;
                     // at level 30, a roll of 1-29 succeeds.
-                    tierNum = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(1) > Random.Range(1, 101) ? 1 : 0;
+                    tierNum = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.ProductionProbablilty) > Random.Range(1, 101) ? 1 : 0;
                     SingletonObj<UserData>.instence.AddItem(-1, itemIndex, tierNum);
                     make++;
                 }
@@ -438,7 +438,7 @@ public class BlacksmithPopup : baseui
     {
         SingletonObj<ConvenientFunction>.instence.AddEnterButtonFunc(btns[0]);
 
-        int tierPlus = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(2) > Random.Range(1, 101) ? 1 : 0;
+        int tierPlus = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.ComposeProbability) > Random.Range(1, 101) ? 1 : 0;
         // Caps the result at tier 5; from tier 4 a bonus roll still gives only tier 5.
         tierPlus = tier + 1 + tierPlus > 5 ? 5-tier-1 : tierPlus;
         SingletonObj<UserData>.instence.AddItem(-1, index, tier + 1 + tierPlus);

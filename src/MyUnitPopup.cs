@@ -54,7 +54,7 @@ public class MyUnitPopup : baseui
         SetToggleFuntion("0");
 
         // Shown as picked/limit, e.g. 2 picked with training level 4 reads "2/4".
-        texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5).ToString();
+        texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit).ToString();
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public class MyUnitPopup : baseui
     /// </summary>
     public void SetChangeSlot(MyUnitSlot _myUnitSlot)
     {
-        if (enterUnitCount < Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
+        if (enterUnitCount < Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit))
         {
             // CheckChoice(-1) sets count to the first empty entry; with no empty entry nothing is
             // picked.
@@ -162,7 +162,7 @@ public class MyUnitPopup : baseui
             {
                 Singleton<GameData>.instence.unitNumber[count] = _myUnitSlot.myIndex;
                 enterUnitCount++;
-                texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5).ToString();
+                texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit).ToString();
             }
         }
     }
@@ -175,7 +175,7 @@ public class MyUnitPopup : baseui
         {
             Singleton<GameData>.instence.unitNumber[count] = -1;
             enterUnitCount--;
-            texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5).ToString();
+            texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit).ToString();
         }
     }
     protected override void ButtonFuntion(string btnname, string tagname)
@@ -361,7 +361,7 @@ public class MyUnitPopup : baseui
             // is dropped, e.g. with cap 3 the third and later flagged units start unpicked.
             if (unitEnter[i] == 1)
                 flaggedCount++;
-            if (unitEnter[i] == 1 && flaggedCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
+            if (unitEnter[i] == 1 && flaggedCount >= Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit))
             {
                 unitEnter[i] = 0;
             }
@@ -413,12 +413,12 @@ public class MyUnitPopup : baseui
                 return;
             }
         }
-        if (enterUnitCount < Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5))
+        if (enterUnitCount < Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit))
         {
             Singleton<GameData>.instence.unitNumber[count] = index;
             count++;
             enterUnitCount++;
-            texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(5).ToString();
+            texts[5].text = enterUnitCount.ToString() + "/" + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.PlusEnterHeroUnit).ToString();
         }
     }
 

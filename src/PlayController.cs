@@ -45,7 +45,7 @@ public class PlayController : MonoBehaviour
         // The gauge is 100 plus the training-level bonus from slot 7. Recharge is 3% of that max
         // per tenth of a second: for example, 100 max gives 3 per unit × 10 = 30 per second, about
         // 3.3 s to refill.
-        maxDashGauge = 100 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(7) * Singleton<DataManager>.instence.trainingData.trainingInfos[7].TrainingAddValue;
+        maxDashGauge = 100 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.DashGuage) * Singleton<DataManager>.instence.trainingData.trainingInfos[(int)TrainingName.DashGuage].TrainingAddValue;
         currentDashGauge = maxDashGauge;
 
         gaugePercent = maxDashGauge * 0.01f * 3f;
@@ -178,7 +178,7 @@ public class PlayController : MonoBehaviour
         dir.Set(h, 0, 0);
         // Sideways speed is base speed plus 1% per training level in slot 6, plus the endless-mode
         // bonus, all scaled by the global side speed.
-        this.transform.position += Time.deltaTime * dir * ((moveSpeed * (1 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(6) * 0.01f)) + sideSpeed) * SingletonObj<InGameData>.instence.sideSpeed;
+        this.transform.position += Time.deltaTime * dir * ((moveSpeed * (1 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.SideMoveSpeed) * 0.01f)) + sideSpeed) * SingletonObj<InGameData>.instence.sideSpeed;
 
         centerLine[0] = this.transform.position;
 
@@ -201,7 +201,7 @@ public class PlayController : MonoBehaviour
     /// </summary>
     public void SetEndlessSpeed(float boost, float side)
     {
-        maxDashGauge = boost + 100 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(7) * Singleton<DataManager>.instence.trainingData.trainingInfos[7].TrainingAddValue;
+        maxDashGauge = boost + 100 + Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.DashGuage) * Singleton<DataManager>.instence.trainingData.trainingInfos[(int)TrainingName.DashGuage].TrainingAddValue;
         currentDashGauge = maxDashGauge;
         gaugePercent = maxDashGauge * 0.01f * 3f;
         busterGauge.fillAmount = currentDashGauge / maxDashGauge;
