@@ -292,7 +292,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
         // fall out of range lose their indicator.
         for (int i = 0; i < moveAbleWorld.Count; i++)
         {
-            moveAbleWorld[i].QuestOff(0);
+            moveAbleWorld[i].QuestOff((int)QuestButton.WorldTargetButtonType.Move);
         }
 
         moveAbleWorld.Clear();
@@ -314,7 +314,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 if (!moveAbleWorld.Contains(worldPieces[arrayPos]))
                 {
                     worldPieces[arrayPos].gameObject.SetActive(true);
-                    worldPieces[arrayPos].QuestOn(0);
+                    worldPieces[arrayPos].QuestOn((int)QuestButton.WorldTargetButtonType.Move);
                     moveAbleWorld.Add(worldPieces[arrayPos]);
                 }
             }
