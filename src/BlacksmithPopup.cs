@@ -231,7 +231,7 @@ public class BlacksmithPopup : baseui
                     }
                     // The chance of making the higher tier equals the training level as a percent;
                     // at level 30, a roll of 1-29 succeeds.
-                    tierNum = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(1) > Random.Range(1, 101) ? 1 : 0;
+                    tierNum = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.ProductionProbablilty) > Random.Range(1, 101) ? 1 : 0;
                     SingletonObj<UserData>.instence.AddItem(-1, itemIndex, tierNum);
                     make++;
                 }
@@ -321,7 +321,7 @@ public class BlacksmithPopup : baseui
                 || myItemList[i].currentStateItemNum == -1 && myItemList[i].tier <= Mathf.Min(userSmithLv, 4))
             {
                 // Armor indexes start at 1000, so armor 1000 maps to row 22.
-                int itemNum = (int)myItemList[i].itemType == 0 ? myItemList[i].itemIndex : myItemList[i].itemIndex - 1000 + 22;
+                int itemNum = myItemList[i].itemType == ItemType.Sword ? myItemList[i].itemIndex : myItemList[i].itemIndex - 1000 + 22;
                 ableItems[itemNum, myItemList[i].tier]++;
                 // An entry is added on every third match, so seven copies of an item give two
                 // merges.
@@ -438,7 +438,7 @@ public class BlacksmithPopup : baseui
     {
         SingletonObj<ConvenientFunction>.instence.AddEnterButtonFunc(btns[0]);
 
-        int tierPlus = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv(2) > Random.Range(1, 101) ? 1 : 0;
+        int tierPlus = Singleton<DataManager>.instence.trainingData.GetCurrentTrainingLv((int)TrainingName.ComposeProbability) > Random.Range(1, 101) ? 1 : 0;
         // Caps the result at tier 5; from tier 4 a bonus roll still gives only tier 5.
         tierPlus = tier + 1 + tierPlus > 5 ? 5-tier-1 : tierPlus;
         SingletonObj<UserData>.instence.AddItem(-1, index, tier + 1 + tierPlus);
@@ -452,17 +452,16 @@ public class BlacksmithPopup : baseui
         StartCoroutine(WaitAniTime(2f));
         texts[12].text = Singleton<GlobalData>.instence.tipsWord[UnityEngine.Random.Range(0, 40)];
 
-        string str;
         if (index < 1000)
         {
-            texts[10].text = str = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
+            texts[10].text = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + tierPlus + 2);
             // The text shows the bonus before and after the merge as a change, with the new value
             // in red.
             texts[9].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((tier + 1) * 10) + "% > <color=#d80000>" + ((tier + tierPlus + 2) * 10) + "%</color>";
         }
         else
         {
-            texts[10].text = str = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
+            texts[10].text = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier + tierPlus + 2);
             texts[9].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((tier + 1) * 3) + "% > <color=#d80000>" + ((tier + tierPlus + 2)*3) + "%</color>";
         }
 

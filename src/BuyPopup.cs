@@ -101,8 +101,7 @@ public class BuyPopup : baseui
         if (dataStr.Length == 0)
             return;
 
-        char sep = '_';
-        string[] data = dataStr.Split(sep);
+        string[] data = dataStr.Split('_');
 
 
         itemCount = int.Parse(data[0]);
@@ -311,15 +310,15 @@ public class BuyPopup : baseui
 
         texts[2].text = buyItem.itemInfo.itemName;
         texts[3].text = buyItem.itemInfo.itemInfo;
-        int i = buyItem.itemInfo.itemIndex;
-        if (i < 1000)
+        int itemIndex = buyItem.itemInfo.itemIndex;
+        if (itemIndex < 1000)
         {
-            texts[5].text = Singleton<GlobalData>.instence.itemWeaponWord[i] + "+" + (buyItem.itemInfo.tier + 1).ToString();
+            texts[5].text = Singleton<GlobalData>.instence.itemWeaponWord[itemIndex] + "+" + (buyItem.itemInfo.tier + 1).ToString();
             texts[6].text = Singleton<GlobalData>.instence.uiWord[45] + "\n" + ((buyItem.itemInfo.tier + 1) * 10).ToString() + "%";
         }
         else
         {
-            texts[5].text = Singleton<GlobalData>.instence.itemArmorWord[i % 1000] + "+" + (buyItem.itemInfo.tier+1).ToString();
+            texts[5].text = Singleton<GlobalData>.instence.itemArmorWord[itemIndex % 1000] + "+" + (buyItem.itemInfo.tier+1).ToString();
             texts[6].text = Singleton<GlobalData>.instence.uiWord[46] + "\n" + ((buyItem.itemInfo.tier + 1) * 3).ToString() + "%";
         }
 
@@ -411,9 +410,8 @@ public class BuyPopup : baseui
 
     }
 
-    void SetItem(int i, int t, int index)
+    void SetItem(int i, int tier, int index)
     {
-        int tmpTier = t;
         items[i] = new ItemInfo(null);
         items[i].myIndex = i;
         items[i].itemIndex = index;
@@ -422,17 +420,16 @@ public class BuyPopup : baseui
         else
             items[i].itemType = ItemType.Armor;
 
-        int c = index;
-        if (c < 1000)
+        if (index < 1000)
         {
-            items[i].itemName = Singleton<GlobalData>.instence.itemWeaponWord[c] + "+" + (tmpTier + 1).ToString();
+            items[i].itemName = Singleton<GlobalData>.instence.itemWeaponWord[index] + "+" + (tier + 1).ToString();
         }
         else
         {
-            items[i].itemName = Singleton<GlobalData>.instence.itemArmorWord[c % 1000] + "+" + (tmpTier+1).ToString();
+            items[i].itemName = Singleton<GlobalData>.instence.itemArmorWord[index % 1000] + "+" + (tier+1).ToString();
         }
-        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tmpTier + 1) * (index < 1000 ? 10 : 3)).ToString();
-        items[i].tier = tmpTier;
+        items[i].itemInfo = Singleton<GlobalData>.instence.uiWord[index < 1000 ? 45 : 46]  + ((tier + 1) * (index < 1000 ? 10 : 3)).ToString();
+        items[i].tier = tier;
         items[i].currentStateItemNum = -1;
         // Six image variants per item index, one per tier, e.g. index 3 tier 2 gives 20.
         items[i].itemImageNum = items[i].itemIndex * 6 + items[i].tier;

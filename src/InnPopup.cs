@@ -142,7 +142,7 @@ public class InnPopup : baseui
         base.SetOpenPopUp();
         btns[0].interactable = true;
         // In control mode 1 the joystick scrolls this popup's item list.
-        if (Singleton<GameData>.instence.controlMode == 1)
+        if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
         }
@@ -407,16 +407,16 @@ public class InnPopup : baseui
                             // acceptEvent is 1-based, hence the -1 when indexing eventInfos.
                             SetContents(Singleton<DataManager>.instence.eventData.eventInfos[Singleton<DataManager>.instence.questData.questinfos[_questNum].acceptEvent - 1], 8, 4, 1);
 
-                            int _num = SingletonObj<UserData>.instence.QuestTypeCheck(_questNum);
+                            int questType = SingletonObj<UserData>.instence.QuestTypeCheck(_questNum);
 
                             // Quest type 0 starts the guide quest only when it has not been
                             // started.
-                            if (_num == 0 && SingletonObj<UserData>.instence.guideQuest == 0)
+                            if (questType == 0 && SingletonObj<UserData>.instence.guideQuest == 0)
                             {
                                 SingletonObj<UserData>.instence.guideQuest = 1;
                             }
 
-                            getQuest.SetQuest(_num);
+                            getQuest.SetQuest(questType);
                         }
                     }
                     // Set even when no quest was available or WorldSystem refused it, so the next
@@ -507,22 +507,22 @@ public class InnPopup : baseui
 
                     // Element 0 is -1 unless a party-wide level up occurred; each later element is
                     // a unit that levelled.
-                    List<int> _expint = SingletonObj<UserData>.instence.GetMyOwnCharExp(_exp);
+                    List<int> unitNumbers = SingletonObj<UserData>.instence.GetMyOwnCharExp(_exp);
                     
                     partyLvUp.SetLvUpType(1);
-                    for (int x = 1; x < _expint.Count; x++)
+                    for (int x = 1; x < unitNumbers.Count; x++)
                     {
-                        UnitInfo unitInfo = SingletonObj<UserData>.instence.GetUnitToIndexInfo(_expint[x]);
+                        UnitInfo unitInfo = SingletonObj<UserData>.instence.GetUnitToIndexInfo(unitNumbers[x]);
                         partyLvUp.SetUnitLvUp((unitInfo.unitIndex * 6) + unitInfo.tier);
                     }
 
-                    if(_expint[0] != -1)
+                    if(unitNumbers[0] != -1)
                     {
                         partyLvUp.SetLvUpType(0);
                         partyLvUp.gameObject.SetActive(true);
                     }
 
-                    if (_expint.Count > 1)
+                    if (unitNumbers.Count > 1)
                         partyLvUp.gameObject.SetActive(true);
 
                     

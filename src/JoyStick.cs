@@ -62,7 +62,7 @@ public class JoyStick : SingletonObj<JoyStick> {
         // The cursor is only needed in pad mode outside the gameplay scenes, so it disables itself
         // otherwise.
         if (Singleton<GameData>.instence.controlMode == 0 || 
-            (Singleton<GameData>.instence.controlMode == 1 && ( 
+            (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK && ( 
             Singleton<GameData>.instence.sceneName == "InGameScene" || Singleton<GameData>.instence.sceneName == "EndlessScene"))) {
             gameObject.SetActive(false);
         }
@@ -97,9 +97,9 @@ public class JoyStick : SingletonObj<JoyStick> {
                 // With no pad left, control falls back to mode 0 and the option popup is updated
                 // to match.
                 Singleton<GameData>.instence.controlMode = 0;
-                OptionPopup tempPopup = Singleton<GlobalData>.instence.FindObjectScriptCheck<OptionPopup>("OptionPopup");
-                if(tempPopup != null) {
-                    tempPopup.SetControl(0);
+                OptionPopup optionPopup = Singleton<GlobalData>.instence.FindObjectScriptCheck<OptionPopup>("OptionPopup");
+                if(optionPopup != null) {
+                    optionPopup.SetControl(0);
                 }
                 gameObject.SetActive(false);
             }

@@ -26,8 +26,7 @@ public class PointQuestPool : MonoBehaviour
     {
         for(int i = 0; i < size; i++)
         {
-            PointQuest tempObj = Instantiate(pointObj, pointZip);
-            PushPointsPool(tempObj);
+            PushPointsPool(Instantiate(pointObj, pointZip));
         }
     }
     void PushPointsPool(PointQuest pointQuest)
@@ -44,9 +43,9 @@ public class PointQuestPool : MonoBehaviour
             if (!pointQuest_Case[i].gameObject.activeInHierarchy && 
                 !pointQuest_Case[i].use)
             {
-                PointQuest tempQuest = pointQuest_Case[i];
-                tempQuest.use = true;
-                return tempQuest;
+                PointQuest freeQuest = pointQuest_Case[i];
+                freeQuest.use = true;
+                return freeQuest;
             }
         }
 
@@ -61,8 +60,7 @@ public class PointQuestPool : MonoBehaviour
     {
         for(int i = 0; i < size; i++)
         {
-            QuestButton tempObj = Instantiate(showObj, worldMap);
-            PushShowQuest(tempObj);
+            PushShowQuest(Instantiate(showObj, worldMap));
         }
     }
     void PushShowQuest(QuestButton questButton)

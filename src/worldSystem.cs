@@ -292,7 +292,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
         // fall out of range lose their indicator.
         for (int i = 0; i < moveAbleWorld.Count; i++)
         {
-            moveAbleWorld[i].QuestOff(0);
+            moveAbleWorld[i].QuestOff((int)QuestButton.WorldTargetButtonType.Move);
         }
 
         moveAbleWorld.Clear();
@@ -314,7 +314,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 if (!moveAbleWorld.Contains(worldPieces[arrayPos]))
                 {
                     worldPieces[arrayPos].gameObject.SetActive(true);
-                    worldPieces[arrayPos].QuestOn(0);
+                    worldPieces[arrayPos].QuestOn((int)QuestButton.WorldTargetButtonType.Move);
                     moveAbleWorld.Add(worldPieces[arrayPos]);
                 }
             }
@@ -428,9 +428,9 @@ public class WorldSystem : SingletonObj<WorldSystem>
         UserData userData = SingletonObj<UserData>.instence;
         int unitCount = userData.userInfo.myOwnUnit.Count;
         int unitCountMax = unitCount;
-        int checkUnitImageNum;
-        int worldUnitProbability = userData.quest.Count;
-        int userDestination = userData.userInfo.GetUserPosition();
+        int worldArrNum;
+        int questCount = userData.quest.Count;
+        int userPosition = userData.userInfo.GetUserPosition();
         List<int> isUseRandCeck = new List<int>();
         List<int> worldRandCheck = new List<int>();
         List<int> isWorldRandCheck = new List<int>();
@@ -465,17 +465,16 @@ public class WorldSystem : SingletonObj<WorldSystem>
 
         for (int j = 0; j < moveAbleWorld.Count; j++)
         {
-            checkUnitImageNum = moveAbleWorld[isWorldRandCheck[j]].GetMyArrNum();
+            worldArrNum = moveAbleWorld[isWorldRandCheck[j]].GetMyArrNum();
 
             // The user's own tile never gets a target.
-            if (checkUnitImageNum != userDestination)
+            if (worldArrNum != userPosition)
             {
-                for (int k = 0; k < worldUnitProbability; k++)
+                for (int k = 0; k < questCount; k++)
                 {
-                    if (checkUnitImageNum == userData.quest[k].questPositionArr && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
+                    if (worldArrNum == userData.quest[k].questPositionArr && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                     {
-                        ShowInfos showInfos = new ShowInfos(1, userData.quest[k].questNumber, checkUnitImageNum, -1, false);
-                        userData.showInfos.Add(showInfos);
+                        userData.showInfos.Add(new ShowInfos(1, userData.quest[k].questNumber, worldArrNum, -1, false));
                         // 자동 퀘스트
                         moveAbleWorld[isWorldRandCheck[j]].questinfos = Singleton<DataManager>.instence.questData.questinfos[userData.quest[k].questNumber];
                         moveAbleWorld[isWorldRandCheck[j]].questWarInfo = Singleton<DataManager>.instence.questData.questWarInfos[moveAbleWorld[isWorldRandCheck[j]].questinfos.warNumber];
@@ -486,14 +485,12 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 // the tile.
                 if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useInn && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(2, -1, checkUnitImageNum, -1, false);
-                    userData.showInfos.Add(showInfos);
+                    userData.showInfos.Add(new ShowInfos(2, -1, worldArrNum, -1, false));
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
                 else if (moveAbleWorld[isWorldRandCheck[j]].worldInfo.useDunGeon && !moveAbleWorld[isWorldRandCheck[j]].moveTargetOn)
                 {
-                    ShowInfos showInfos = new ShowInfos(3, -1, checkUnitImageNum, -1, false);
-                    userData.showInfos.Add(showInfos);
+                    userData.showInfos.Add(new ShowInfos(3, -1, worldArrNum, -1, false));
                     moveAbleWorld[isWorldRandCheck[j]].moveTargetOn = true;
                 }
             }
@@ -526,8 +523,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
                 {
                     if (calTargetPos < 400 && calTargetPos >= 0 && !worldPieces[calTargetPos].moveTargetOn)
                     {
-                        ShowInfos showInfos = new ShowInfos(4, -1, calTargetPos, -1, false);
-                        userData.showInfos.Add(showInfos);
+                        userData.showInfos.Add(new ShowInfos(4, -1, calTargetPos, -1, false));
                         worldPieces[calTargetPos].moveTargetOn = true;
                     }
                 }
