@@ -1,5 +1,4 @@
 using CallBack;
-using GameDatabase.Enums;
 using UnityEngine;
 
 /// <summary>
