@@ -50,7 +50,7 @@ public class BuffSystem : MonoBehaviour
         switch (num)
         {
             case 9:
-                this.speedNum = (int)Mathf.RoundToInt(speedNum +d);
+                this.speedNum = Mathf.RoundToInt(speedNum +d);
                 
                 if(speedNum <= 0)
                 {
@@ -83,7 +83,7 @@ public class BuffSystem : MonoBehaviour
                 this.buffTexts[0].text = "Speed\n" + (100f + (100f - buffSpeed)).ToString("F0") + "%";
                 break;
             case 10:
-                this.rangeNum = (int)Mathf.RoundToInt(rangeNum + d);
+                this.rangeNum = Mathf.RoundToInt(rangeNum + d);
                 if (rangeNum <= 0)
                 {
                     rangeNum = 0;
@@ -111,7 +111,7 @@ public class BuffSystem : MonoBehaviour
                 this.buffTexts[1].text = "Range\n" + (buffRange).ToString("F0") + "%";
                 break;
             case 11:
-                this.damageNum = (int)Mathf.RoundToInt(damageNum + d);
+                this.damageNum = Mathf.RoundToInt(damageNum + d);
                 if (damageNum <= 0)
                 {
                     damageNum = 0;
@@ -143,8 +143,8 @@ public class BuffSystem : MonoBehaviour
             case 12:
                 // The factor 0.6*10*0.1 comes to 0.6 per unit of d. If either dlc stack reaches
                 // zero, both are cleared together.
-                this.dlcBuffSpeed = (int)Mathf.RoundToInt(dlcBuffSpeed + d * 0.6f*10*0.1f);
-                this.dlcBuffDamage = (int)Mathf.RoundToInt(dlcBuffDamage + d * 0.6f * 10 * 0.1f); 
+                this.dlcBuffSpeed = Mathf.RoundToInt(dlcBuffSpeed + d * 0.6f*10*0.1f);
+                this.dlcBuffDamage = Mathf.RoundToInt(dlcBuffDamage + d * 0.6f * 10 * 0.1f); 
                 if (dlcBuffSpeed <= 0 || dlcBuffDamage <= 0)
                 {
                     dlcBuffSpeed = 0;

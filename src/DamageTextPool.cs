@@ -33,7 +33,7 @@ public class DamageTextPool : MonoBehaviour
         for (int i = 0; i < 50; i++)
         {
             //프리팹을 이용해 텍스트 instance 생성
-            Text _obj = Instantiate(obj_text) as Text;
+            Text _obj = Instantiate(obj_text);
 
             //list에 추가
             Push_DamageText(_obj);

@@ -143,8 +143,8 @@ public class MainGameManager : SingletonObj<MainGameManager>
             {
                 // Boss kill needs exact equality with clearNumber. Every other kind clears at
                 // greater or equal.
-                if (((clearKind != (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] >= Singleton<GameData>.instence.questWarInfo.clearNumber) ||
-                    (clearKind == (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] == Singleton<GameData>.instence.questWarInfo.clearNumber)))
+                if (((clearKind != (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[clearKind] >= Singleton<GameData>.instence.questWarInfo.clearNumber) ||
+                    (clearKind == (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[clearKind] == Singleton<GameData>.instence.questWarInfo.clearNumber)))
                 {
                     PlayOver(true);
                     Singleton<DataManager>.instence.questData.conditionData.questState[Singleton<GameData>.instence.questinfos.questNumber]
@@ -204,7 +204,7 @@ public class MainGameManager : SingletonObj<MainGameManager>
 
         if (Singleton<GameData>.instence.questCheck)
         {
-            SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] = Singleton<GameData>.instence.questWarInfo.clearNumber;
+            SingletonObj<InGameData>.instence.clearConditions[clearKind] = Singleton<GameData>.instence.questWarInfo.clearNumber;
         }
 
         // Village defense ends through PlayOver(false), which PlayOver turns into a clear.

@@ -71,7 +71,7 @@ public class Player_Action
             // Charge time in frame units (skilleDelay grows by 60 per second). buffSpeed is a
             // percentage, so 100 leaves it unchanged; for example, attackDelay 120, buffSpeed 50
             // and skill factor 1 give 60, about one second.
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -89,7 +89,7 @@ public class Player_Action
                 obj.skilleDelay = 0;
                 // Recomputed after each firing so that a buff change made during the charge
                 // applies to the next cycle.
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                 // The voice line plays only when GetSkilleCoolTime returns true; slot 8 is the
                 // skill voice and the suffix runs from 1 to 5.
@@ -144,7 +144,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -156,7 +156,7 @@ public class Player_Action
             {
                 obj.attackTypesZip.GetSkilleType(obj);
                 obj.skilleDelay = 0;
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                 if (obj.GetSkilleCoolTime())
                 {
@@ -190,7 +190,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -213,7 +213,7 @@ public class Player_Action
                     obj.attackTypesZip.OffEnemyTarget();
                     obj.skilleDelay = 0;
                     count = 0;
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                     if (obj.GetSkilleCoolTime())
                     {
@@ -244,7 +244,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -263,7 +263,7 @@ public class Player_Action
                 {
                     obj.attackTypesZip.GetSkilleType(obj);
                     obj.skilleDelay = 0;
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                     if (obj.GetSkilleCoolTime())
                     {
@@ -291,7 +291,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -309,7 +309,7 @@ public class Player_Action
                 {
                     obj.skilleDelay = 0;
                     count = 0;
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                     if (obj.GetSkilleCoolTime())
                     {
@@ -337,7 +337,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -349,7 +349,7 @@ public class Player_Action
             {
                 obj.attackTypesZip.GetSkilleType(obj);
                 obj.skilleDelay = 0;
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                 if (obj.GetSkilleCoolTime())
                 {
@@ -379,7 +379,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -397,7 +397,7 @@ public class Player_Action
                     SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8] 
                      + Random.Range(1, 6));
                 }
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                 if (obj.skilleStat.attackType == 0)
                 {
@@ -422,7 +422,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -447,7 +447,7 @@ public class Player_Action
                         SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8]
                          + Random.Range(1, 6));
                     }
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
                 }
 
                 if (obj.skilleStat.attackType == 0)
@@ -474,7 +474,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -499,7 +499,7 @@ public class Player_Action
                         SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8]
                           + Random.Range(1, 6));
                     }
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
                 }
 
                 if (obj.skilleStat.attackType == 0)
@@ -524,7 +524,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -546,7 +546,7 @@ public class Player_Action
                         SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8] 
                         + Random.Range(1, 6));
                     }
-                    skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                    skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
 
                     // Sets one shield charge so that the gauge stops until the shield is used up.
                     if (obj.shieldCount == 0)
@@ -570,7 +570,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -588,7 +588,7 @@ public class Player_Action
                     SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8]
                      + Random.Range(1, 6));
                 }
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
             }
         }
 
@@ -604,7 +604,7 @@ public class Player_Action
 
         public override void Start(PlayerBase obj)
         {
-            skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+            skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
         }
 
         public override void Update(PlayerBase obj)
@@ -622,7 +622,7 @@ public class Player_Action
                     SingletonObj<SoundSystem>.instence.PlayVoiceSound(Singleton<DataManager>.instence.playerSoundInfo.soundNameInfos[obj.playerStat.playerIndex].soundName[8]
                      + Random.Range(1, 6));
                 }
-                skilleTime = obj.playerStat.attackDelay * ((float)obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
+                skilleTime = obj.playerStat.attackDelay * (obj.Buff().buffSpeed * 0.01f) * obj.skilleStat.attackDelay;
             }
         }
 
