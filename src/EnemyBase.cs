@@ -200,9 +200,7 @@ public class EnemyBase : CharBase
         if (enemyStat.enemyIndex == 45)
         {
             // Toggles the child: an active child is switched off, an inactive one on.
-            bool p = addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true;
-
-            addObjs.GetChild(value).gameObject.SetActive(p);
+            addObjs.GetChild(value).gameObject.SetActive(addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true);
         }
     }
 
@@ -216,9 +214,7 @@ public class EnemyBase : CharBase
     {
         if (enemyStat.enemyIndex == 45)
         {
-            bool p = addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true;
-
-            addObjs.GetChild(value).gameObject.SetActive(p);
+            addObjs.GetChild(value).gameObject.SetActive(addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true);
 
             // Only for index 45; other enemies leave the attack's target untouched.
             attackBase.target = addObjs.GetChild(value);
@@ -613,8 +609,7 @@ public class EnemyBase : CharBase
         if (!jumpOn && transform.position.y < -4)
         {
             // Lands at a random x across the field, near the top of the screen.
-            Vector3 pt = new Vector3(Random.Range(-4.0f, 4.0f), 2.4f, 0);
-            ChangeJump(pt);
+            ChangeJump(new Vector3(Random.Range(-4.0f, 4.0f), 2.4f, 0));
         }
     }
 
@@ -1161,9 +1156,8 @@ public class EnemyBase : CharBase
             moveOn = false;
         }
 
-        Vector3 target = (targetPosition - transform.position).normalized;
         // Moves toward the item at scroll speed plus 0.5 per second.
-        transform.position += target * Time.deltaTime * (scrollSpeed + 0.5f);
+        transform.position += (targetPosition - transform.position).normalized * Time.deltaTime * (scrollSpeed + 0.5f);
     }
     #endregion
 

@@ -262,8 +262,7 @@ public class MainGameManager : SingletonObj<MainGameManager>
             {
                 Singleton<GameData>.instence.currentGroundCount = maxWorldCount;
             }
-            int index = gameClear ? 0 : 1;
-            resultImage.sprite = gameResultSprite[index];
+            resultImage.sprite = gameResultSprite[gameClear ? 0 : 1];
             resultImage.gameObject.SetActive(true);
 
             SingletonObj<UserData>.instence.myGoods.gold += SingletonObj<InGameData>.instence.gold;
