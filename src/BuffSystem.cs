@@ -49,7 +49,7 @@ public class BuffSystem : MonoBehaviour
     {
         switch (num)
         {
-            case 9:
+            case (int)UnitEffect.Speed:
                 this.speedNum = Mathf.RoundToInt(speedNum +d);
                 
                 if(speedNum <= 0)
@@ -82,7 +82,7 @@ public class BuffSystem : MonoBehaviour
 
                 this.buffTexts[0].text = "Speed\n" + (100f + (100f - buffSpeed)).ToString("F0") + "%";
                 break;
-            case 10:
+            case (int)UnitEffect.Range:
                 this.rangeNum = Mathf.RoundToInt(rangeNum + d);
                 if (rangeNum <= 0)
                 {
@@ -110,7 +110,7 @@ public class BuffSystem : MonoBehaviour
                 }
                 this.buffTexts[1].text = "Range\n" + (buffRange).ToString("F0") + "%";
                 break;
-            case 11:
+            case (int)UnitEffect.Damage:
                 this.damageNum = Mathf.RoundToInt(damageNum + d);
                 if (damageNum <= 0)
                 {
@@ -140,7 +140,7 @@ public class BuffSystem : MonoBehaviour
                   (buffDamage) .ToString("F0") + "%";
             
                 break;
-            case 12:
+            case (int)UnitEffect.DLC:
                 // The factor 0.6*10*0.1 comes to 0.6 per unit of d. If either dlc stack reaches
                 // zero, both are cleared together.
                 this.dlcBuffSpeed = Mathf.RoundToInt(dlcBuffSpeed + d * 0.6f*10*0.1f);

@@ -117,8 +117,8 @@ public class CreateEnemy : MonoBehaviour
         {
             if (check.playerZip[i].playerStat.playerIndex >= 1000)
             {
-                check.playerZip[i].soundName[0] = "x";
-                check.playerZip[i].soundName[1] = "x";
+                check.playerZip[i].soundName[(int)SoundSet.Attack] = "x";
+                check.playerZip[i].soundName[(int)SoundSet.Effect] = "x";
 
                 check.playerZip[i].BreakawayArmy();
 

@@ -96,7 +96,7 @@ public class Enemy : EnemyBase
     {
         if (!GetDie())
         {
-            if (collision.gameObject.layer == 8)
+            if (collision.gameObject.layer == (int)LayerName.Player)
             {
                 if (collision.CompareTag("Attack"))
                 {

@@ -148,7 +148,7 @@ public class EnemyAttackTypes : AttackTypes
         attack.SetAttackInfo(enemyBase, dir, 0, LayerName.Enemy);
         attack.SetAttackType(enemyBase.transform, enemyBase.enemyStat.attackType[attackTypeNumber], 0, 1);
         attack.SetPiercing(piercingOn);
-        attack.SetSoundName(enemyBase.soundName[1], enemyBase.soundName[2]);
+        attack.SetSoundName(enemyBase.soundName[(int)SoundSet.Effect], enemyBase.soundName[(int)SoundSet.Damaged]);
         
     }
 

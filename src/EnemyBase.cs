@@ -851,7 +851,7 @@ public class EnemyBase : CharBase
     {
         attackZip.GetEnemyAttackType(this, currentAttackTypeNum);
 
-        SingletonObj<SoundSystem>.instence.PlayEffectSound(soundName[0], transform);
+        SingletonObj<SoundSystem>.instence.PlayEffectSound(soundName[(int)SoundSet.Attack], transform);
     }
 
     /// <summary>
@@ -1294,7 +1294,7 @@ public class EnemyBase : CharBase
                     if (!Singleton<GameData>.instence.infiniteMode)
                     {
                         if (Singleton<GameData>.instence.questCheck
-                            && Singleton<GameData>.instence.questWarInfo.clearCondition == 0
+                            && Singleton<GameData>.instence.questWarInfo.clearCondition == (int)ClearKind.Boss_Kill
                             && Singleton<GameData>.instence.questWarInfo.clearNumber == enemyStat.enemyIndex)
                         {
                             SingletonObj<InGameData>.instence.clearConditions[0] = enemyStat.enemyIndex;

@@ -160,7 +160,7 @@ public class Enemy_Action1 : Enemy_Action
             attackOn = true;
             // Attack type 2 needs a found target; without one the enemy goes back to Idle, but the
             // state setup below still runs.
-            if(obj.shootTarget == Vector3.zero && obj.enemyStat.attackType[obj.GetCurremtAttackType()] == 2)
+            if(obj.shootTarget == Vector3.zero && obj.enemyStat.attackType[obj.GetCurremtAttackType()] == (int)EnemyAttackType.target)
             {
                 obj.SetState(-1);
             }
@@ -293,7 +293,7 @@ public class Enemy_Action1 : Enemy_Action
             obj.StartAttack();
             obj.Ani().SetInteger("Attack", obj.GetCurremtAttackType() + 1);
 
-            if(obj.enemyStat.attackType[obj.GetCurremtAttackType()] == 10)
+            if(obj.enemyStat.attackType[obj.GetCurremtAttackType()] == (int)EnemyAttackType.PiercingRush)
             {
                 // Type 10 is the piercing variant of the rush; End clears the flag so a reused
                 // enemy does not keep it.

@@ -30,7 +30,7 @@ public class InGameUI : baseui
         {
             currentQuestNum = Singleton<GameData>.instence.questWarInfo.clearCondition;
             // 0 is the boss-kill kind, which also shows the boss portrait.
-            if (currentQuestNum == 0)
+            if (currentQuestNum == (int)ClearKind.Boss_Kill)
             {
                 images[1].sprite = pics[Singleton<DataManager>.instence.GetBossIndexNum(Singleton<GameData>.instence.questWarInfo.clearNumber)];
                 texts[3].text = Singleton<GlobalData>.instence.uiWord[47] + " " + Singleton<GlobalData>.instence.monsterWord[Singleton<GameData>.instence.questWarInfo.clearNumber];

@@ -217,28 +217,28 @@ public class PlayerBase : CharBase
             // For attack types 9 to 11, the buff applies a shared effect to every unit plus an
             // extra one on units of that same type. Type 12 shows either its own pair or the
             // shared pair, never both.
-            case 9:
+            case (int)UnitEffect.Speed:
                 if (playerStat.attackType == num)
                 {
                     buffObj[5].SetActive(on);
                 }
                 buffObj[0].SetActive(on);
                 break;
-            case 10:
+            case (int)UnitEffect.Range:
                 if (playerStat.attackType == num)
                 {
                     buffObj[6].SetActive(on);
                 }
                 buffObj[1].SetActive(on);
                 break;
-            case 11:
+            case (int)UnitEffect.Damage:
                 if (playerStat.attackType == num)
                 {
                     buffObj[7].SetActive(on);
                 }
                 buffObj[2].SetActive(on);
                 break;
-            case 12:
+            case (int)UnitEffect.DLC:
                 if (playerStat.attackType == num)
                 {
                     buffObj[8].SetActive(on);
@@ -345,10 +345,10 @@ public class PlayerBase : CharBase
             attack.SetActiveOff();
         }
 
-        BuffEffect(9, false);
-        BuffEffect(10, false);
-        BuffEffect(11, false);
-        BuffEffect(12, false);
+        BuffEffect((int)UnitEffect.Speed, false);
+        BuffEffect((int)UnitEffect.Range, false);
+        BuffEffect((int)UnitEffect.Damage, false);
+        BuffEffect((int)UnitEffect.DLC, false);
         CapsulCol().enabled = false;
         gauge.SetActive(false);
 
@@ -369,10 +369,10 @@ public class PlayerBase : CharBase
             characterManager.DieUnit(this);
             stateMachine.ChangeState(action.GetState(-1));
             MySprite().sortingOrder = 2;
-            BuffEffect(9, false);
-            BuffEffect(10, false);
-            BuffEffect(11, false);
-            BuffEffect(12, false);
+            BuffEffect((int)UnitEffect.Speed, false);
+            BuffEffect((int)UnitEffect.Range, false);
+            BuffEffect((int)UnitEffect.Damage, false);
+            BuffEffect((int)UnitEffect.DLC, false);
             CapsulCol().enabled = false;
             SetDustEffect(false);
             gauge.SetActive(false);
@@ -402,10 +402,10 @@ public class PlayerBase : CharBase
             characterManager.DieUnit(this);
             stateMachine.ChangeState(action.GetState(-1));
             MySprite().sortingOrder = 2;
-            BuffEffect(9, false);
-            BuffEffect(10, false);
-            BuffEffect(11, false);
-            BuffEffect(12, false);
+            BuffEffect((int)UnitEffect.Speed, false);
+            BuffEffect((int)UnitEffect.Range, false);
+            BuffEffect((int)UnitEffect.Damage, false);
+            BuffEffect((int)UnitEffect.DLC, false);
             CapsulCol().enabled = false;
             SetDustEffect(false);
             gauge.SetActive(false);
@@ -445,7 +445,7 @@ public class PlayerBase : CharBase
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-       if(collision.gameObject.layer == 9 && collision.CompareTag("Attack"))
+       if(collision.gameObject.layer == (int)LayerName.Enemy && collision.CompareTag("Attack"))
         {
             AttackBase attackBase;
             attackBase = collision.GetComponent<AttackBase>();

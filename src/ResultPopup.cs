@@ -288,7 +288,7 @@ public class ResultPopup : baseui
                     // Clearing the quest with clear condition 0 and clear number 14 adds to the
                     // TLOTP count, which the title screen shows as a star, and moves to the ending
                     // scene.
-                    if (Singleton<GameData>.instence.questCheck && Singleton<GameData>.instence.gameClearCheck && Singleton<GameData>.instence.questWarInfo.clearCondition == 0 && Singleton<GameData>.instence.questWarInfo.clearNumber == 14)
+                    if (Singleton<GameData>.instence.questCheck && Singleton<GameData>.instence.gameClearCheck && Singleton<GameData>.instence.questWarInfo.clearCondition == (int)ClearKind.Boss_Kill && Singleton<GameData>.instence.questWarInfo.clearNumber == 14)
                     {
                         SingletonObj<UserData>.instence.the_Load_Of_The_Parties_Clear++;
                         BaseSave.SaveBinary("TLOTP", SingletonObj<UserData>.instence.the_Load_Of_The_Parties_Clear);

@@ -472,7 +472,7 @@ public class SpectialAttack
                 {
                     int addTargetMuti = attackBase.attackPlayer.skilleStat.bulletCount;
                     //특수공격 배치        
-                    attackBase.attackPlayer.skilleStat.attackType = 14;
+                    attackBase.attackPlayer.skilleStat.attackType = (int)SkilleAttackType.PaintTankBoom;
                     Vector3 t = Vector3.up;
                     for (int i = 0; i < addTargetMuti; i++)
                     {
@@ -499,7 +499,7 @@ public class SpectialAttack
                         attackBase.attackPlayer.CreateChoiceAttack(attackBase.transform.position, t, attackBase.attackPlayer.skilleStat.bulletImageType + 1, AttackKind.Invincibility);
                     }
                     attackBase.state = 3;
-                    attackBase.attackPlayer.skilleStat.attackType = 13;
+                    attackBase.attackPlayer.skilleStat.attackType = (int)SkilleAttackType.PaintTank;
                     delay = 0;
                 }
                 break;
