@@ -109,20 +109,20 @@ public class CreateEnemy : MonoBehaviour
 
         enemyZip[0].soundName[3] = "x";
 
-        CharacterManager check = Singleton<GlobalData>.instence.FindObjectScript<CharacterManager>("Characters");
+        CharacterManager characterManager = Singleton<GlobalData>.instence.FindObjectScript<CharacterManager>("Characters");
 
-        check.ActiveOnPlayer(1000, pt - Vector3.up * 2.5f);
+        characterManager.ActiveOnPlayer(1000, pt - Vector3.up * 2.5f);
 
-        for (int i = 0; i < check.playerZip.Count; i++)
+        for (int i = 0; i < characterManager.playerZip.Count; i++)
         {
-            if (check.playerZip[i].playerStat.playerIndex >= 1000)
+            if (characterManager.playerZip[i].playerStat.playerIndex >= 1000)
             {
-                check.playerZip[i].soundName[(int)SoundSet.Attack] = "x";
-                check.playerZip[i].soundName[(int)SoundSet.Effect] = "x";
+                characterManager.playerZip[i].soundName[(int)SoundSet.Attack] = "x";
+                characterManager.playerZip[i].soundName[(int)SoundSet.Effect] = "x";
 
-                check.playerZip[i].BreakawayArmy();
+                characterManager.playerZip[i].BreakawayArmy();
 
-                check.playerZip.Remove(check.playerZip[i]);
+                characterManager.playerZip.Remove(characterManager.playerZip[i]);
                 break;
             }
         }

@@ -1102,7 +1102,7 @@ public class EnemyBase : CharBase
             angle = 15;
         }
 
-        int tmp = 0;
+        int inViewCount = 0;
 
         lookDis = -1;
 
@@ -1119,7 +1119,7 @@ public class EnemyBase : CharBase
         {
             if (Mathf.Abs(SingletonObj<UnitManager>.instence.GetPlayerZip()[i].transform.position.y - transform.position.y) < viewDis)
             {
-                tmp++;
+                inViewCount++;
 
                 dot = Vector2.Dot((SingletonObj<UnitManager>.instence.GetPlayerZip()[i].transform.position - transform.position).normalized,
                 (-transform.up));
@@ -1446,7 +1446,7 @@ public class EnemyBase : CharBase
     {
         // Weights sum; with all zero, Range(1,1) returns 1 and pattern 0 is used.
         int randValue = 0;
-        int patten, count;
+        int patten, index;
 
         for (int i = 0; i < attackTypes.Length; i++)
         {
@@ -1454,7 +1454,7 @@ public class EnemyBase : CharBase
         }
 
         patten = 0;
-        count = 0;
+        index = 0;
 
         patten = Random.Range(1, randValue + 1);
 
@@ -1466,7 +1466,7 @@ public class EnemyBase : CharBase
                 // times in three.
                 if (patten <= attackTypes[i])
                 {
-                    count = i;
+                    index = i;
                     break;
                 }
                 else
@@ -1475,6 +1475,6 @@ public class EnemyBase : CharBase
                 }
             }
         }
-        return count;
+        return index;
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class EnemyJump : MonoBehaviour
 {
-    private float d;                    //점프 경과 시간
+    private float jumpTime;             //점프 경과 시간
     private float limitDis;             //바닥 위치
     private float g = -0.6f;            //중력
 
@@ -37,7 +37,7 @@ public class EnemyJump : MonoBehaviour
     {
         currentMoveSpeed += g * Time.deltaTime;
 
-        d += Time.deltaTime;
+        jumpTime += Time.deltaTime;
 
         // currentMoveSpeed is a step per 60th of a second, scaled by time so the jump keeps its
         // height at any frame rate.
