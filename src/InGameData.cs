@@ -81,11 +81,11 @@ public class InGameData : SingletonObj<InGameData> {
         return check;
     }
 
-    public void SetBooster( int a) {
+    public void SetBooster( int speed) {
         if (!fastCheck) {
-            scrollSpeed = a;
+            scrollSpeed = speed;
             // Speed 2 gives full player dash movement; any other value gives half.
-            dashPlayerMove = (a == 2) ? 1f : 0.5f;
+            dashPlayerMove = (speed == 2) ? 1f : 0.5f;
         }
     }
     int blizzardMonsterCount;

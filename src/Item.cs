@@ -88,25 +88,25 @@ public class Item : MonoBehaviour
     /// <summary>
     /// Starts homing only when active, because a coroutine can't start on an inactive object.
     /// </summary>
-    public void SetMoveGetItem(PlayerBase t)
+    public void SetMoveGetItem(PlayerBase player)
     {
         autoGetOn = true;
         if(gameObject.activeInHierarchy)
-            StartCoroutine(TargetMove(t));
+            StartCoroutine(TargetMove(player));
     }
 
-    IEnumerator TargetMove(PlayerBase t)
+    IEnumerator TargetMove(PlayerBase player)
     {
         Vector3 dir = Vector3.zero;
         float disSpeed = 0;
-        Transform tt = t.transform;
+        Transform playerTransform = player.transform;
 
-        while (autoGetOn && !t.Die)
+        while (autoGetOn && !player.Die)
         {
-            dir = (tt.position - transform.position).normalized;
+            dir = (playerTransform.position - transform.position).normalized;
             // Speed grows with distance plus scroll speed plus 3, so the item keeps closing in
             // even while the stage scrolls.
-            disSpeed = Vector2.Distance(tt.position, transform.position) + SingletonObj<InGameData>.instence.scrollSpeed + 3;
+            disSpeed = Vector2.Distance(playerTransform.position, transform.position) + SingletonObj<InGameData>.instence.scrollSpeed + 3;
             transform.position += Time.deltaTime * dir * disSpeed;
 
             yield return null;

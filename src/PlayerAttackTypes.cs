@@ -82,12 +82,12 @@ public class PlayerAttackTypes : AttackTypes
     /// </summary>
     public void GetPlayerAttackType(PlayerBase playerBase)
     {
-        var attack = playerBase.playerStat.attackType;
-        if (attack == (int)PlayerAttack.NONE)
+        var attackType = playerBase.playerStat.attackType;
+        if (attackType == (int)PlayerAttack.NONE)
             return;
 
         var piercingOn = false;
-        switch (attack)
+        switch (attackType)
         {
             case (int)PlayerAttack.BakoAll: //일반 90도 수직으로 전범위 관통
                 CreateAttack(playerBase, Vector3.zero, true, 0);
@@ -192,7 +192,7 @@ public class PlayerAttackTypes : AttackTypes
         var range = playerBase.playerStat.bulletLength + playerBase.Buff().buffRange;
         var destroyParticle = playerBase.playerStat.bulletEffectImageDestroy;
         var damageEffect = playerBase.playerStat.bulletEffectImageDamage;
-        var transform = playerBase.myAttackPoint.position;
+        var position = playerBase.myAttackPoint.position;
         var knockbackPower = playerBase.playerStat.knockBack;
 
         switch (attackType)
@@ -207,7 +207,7 @@ public class PlayerAttackTypes : AttackTypes
                 attack.attackted = true;
                 // Spawns above the player at twice the range so the shot comes down; range 300
                 // gives an offset of 6 units.
-                transform.y += range * 0.01f * 2;
+                position.y += range * 0.01f * 2;
                 speed = 30f;
                 break;
             case (int)PlayerAttack.Roketgauntlet:
@@ -218,7 +218,7 @@ public class PlayerAttackTypes : AttackTypes
                 // offset.
                 float x = Mathf.Cos(Mathf.PI * -1.5f) * range;
                 float y = Mathf.Sin(Mathf.PI * -1.5f) * range;
-                transform += new Vector3(x, y, 0);
+                position += new Vector3(x, y, 0);
                 break;
             case (int)PlayerAttack.HandMonzakGun:
                 attack.targetPosition = CloseTargetPosition(playerBase.myAttackPoint.position, range * 0.01f, 2);
@@ -227,8 +227,8 @@ public class PlayerAttackTypes : AttackTypes
                 if (attack.targetPosition == Vector3.up)
                     attack.targetPosition = playerBase.myAttackPoint.position + range * 0.01f * Vector3.up;
                 attack.targetPosition += Vector3.down * Random.Range(0.3f, 0.7f);
-                attack.targetDis = Vector2.Distance(attack.targetPosition, transform);
-                attack.trickPosition = Vector2.Lerp(transform, attack.targetPosition, 0.5f);
+                attack.targetDis = Vector2.Distance(attack.targetPosition, position);
+                attack.trickPosition = Vector2.Lerp(position, attack.targetPosition, 0.5f);
                 // Control point for an arc, set 5 units above the midpoint between spawn and
                 // target.
                 attack.trickPosition.y += 5f;
@@ -241,7 +241,7 @@ public class PlayerAttackTypes : AttackTypes
                 attack.transform.up = attack.dir;
                 break;
             case (int)PlayerAttack.HealingAttack:
-                transform += new Vector3(Mathf.Cos(Mathf.Deg2Rad * Random.Range(0, 360)) * 1.2f, Mathf.Sin(Mathf.Deg2Rad * Random.Range(0, 360)) * 1.2f);
+                position += new Vector3(Mathf.Cos(Mathf.Deg2Rad * Random.Range(0, 360)) * 1.2f, Mathf.Sin(Mathf.Deg2Rad * Random.Range(0, 360)) * 1.2f);
                 break;
             case (int)PlayerAttack.AHeavyNewGun:
                 attack.attackImageType = playerBase.playerStat.bulletImageType;
@@ -273,12 +273,12 @@ public class PlayerAttackTypes : AttackTypes
                     range = ((2 * range) / (40f + range) - 1.1f);
                     float xx = Mathf.Cos(Mathf.PI * -1.5f) * range;
                     float yy = Mathf.Sin(Mathf.PI * -1.5f) * range;
-                    transform += new Vector3(xx, yy, 0);
+                    position += new Vector3(xx, yy, 0);
                 }
                 break;
         }
         attack.SetAttackData(damage, speed, range, destroyParticle, damageEffect);
-        attack.SetPosition(transform);
+        attack.SetPosition(position);
         attack.KnockBack(knockbackPower);
     }
 
@@ -375,22 +375,22 @@ public class PlayerAttackTypes : AttackTypes
                 CreateSkilleAttack(playerBase, Vector3.zero, Vector3.zero, true);
                 break;
             case (int)PlayerSkilleDetail.ThreeDefenseMissile:
-                Vector3 pl = CloseTargetPosition(playerBase.transform.position, 10f, 0f);
+                Vector3 targetPt = CloseTargetPosition(playerBase.transform.position, 10f, 0f);
 
-                Vector3 dd = new Vector3(Mathf.Cos(Mathf.Deg2Rad * Random.Range(0, 360)) * 2f, Mathf.Sin(Mathf.Deg2Rad * Random.Range(0, 360)) * 2f, 0);
+                Vector3 spawnPt = new Vector3(Mathf.Cos(Mathf.Deg2Rad * Random.Range(0, 360)) * 2f, Mathf.Sin(Mathf.Deg2Rad * Random.Range(0, 360)) * 2f, 0);
 
                 // Any point other than Vector3.up is a found enemy, so the missile spawns 2 units
                 // from it on a ring and flies toward it.
-                if (pl != Vector3.up)
-                    dd += pl;
+                if (targetPt != Vector3.up)
+                    spawnPt += targetPt;
                 else
                 {
-                    dd = playerBase.transform.position;
-                    pl = playerBase.transform.position + Vector3.up;
+                    spawnPt = playerBase.transform.position;
+                    targetPt = playerBase.transform.position + Vector3.up;
                 }
-                Vector3 diri = (pl - dd).normalized;
+                Vector3 dir = (targetPt - spawnPt).normalized;
 
-                CreateSkilleAttack(playerBase, dd, diri, true);
+                CreateSkilleAttack(playerBase, spawnPt, dir, true);
                 break;
             case (int)PlayerSkilleDetail.HinorisBullet: //유도
                 if (!check)

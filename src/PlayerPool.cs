@@ -17,21 +17,21 @@ public class PlayerPool : MonoBehaviour
     /// </summary>
     public void Player_Create(List<PlayerBase> player_case, int num)
     {
-        PlayerBase tmp;
+        PlayerBase player;
 
         for (int i = 0; i < num; i++)
         {
-            tmp = Instantiate(obj_Player);
-            tmp.gameObject.SetActive(false);
-            tmp.transform.SetParent(transform);
-            tmp.SetCharacterManager(characterManager);
-            tmp.attackTypesZip = attackTypesZip;
+            player = Instantiate(obj_Player);
+            player.gameObject.SetActive(false);
+            player.transform.SetParent(transform);
+            player.SetCharacterManager(characterManager);
+            player.attackTypesZip = attackTypesZip;
             // Each unit gets its own gauge under the canvas. The gauge's first child holds the
             // fill Image.
-            GameObject gaugeTmp = Instantiate(gaugeObj, canvas);
-            tmp.SetGauge(gaugeTmp,gaugeTmp.transform.GetChild(0).GetComponent<Image>());
-            tmp.gameObject.SetActive(false);
-            player_case.Add(tmp);
+            GameObject gauge = Instantiate(gaugeObj, canvas);
+            player.SetGauge(gauge,gauge.transform.GetChild(0).GetComponent<Image>());
+            player.gameObject.SetActive(false);
+            player_case.Add(player);
         }
     }
     /// <summary>
