@@ -222,23 +222,23 @@ public class ResultPopup : baseui
                 {
                     // A coin flip between a weapon (0-14) and an armor (1000-1002), both at grade
                     // 1. Random.Range with ints excludes the upper bound.
-                    int num3 = UnityEngine.Random.Range(0, 2);
-                    int num4 = 1;
-                    if (num3 == 0)
+                    int coin = UnityEngine.Random.Range(0, 2);
+                    int tier = 1;
+                    if (coin == 0)
                     {
                         num2 = UnityEngine.Random.Range(0, 15);
-                        images[2].sprite = Singleton<UIImageZip>.instence.itemWeapon[num2 * 6 + num4];
+                        images[2].sprite = Singleton<UIImageZip>.instence.itemWeapon[num2 * 6 + tier];
                     }
                     else
                     {
                         num2 = UnityEngine.Random.Range(1000, 1003);
                         // The armor number is multiplied before the modulo, e.g. 1002*6+1 = 6013,
                         // which gives armor sprite 13.
-                        images[2].sprite = Singleton<UIImageZip>.instence.itemArmor[(num2 * 6 + num4) % 1000];
+                        images[2].sprite = Singleton<UIImageZip>.instence.itemArmor[(num2 * 6 + tier) % 1000];
                     }
                     images[2].SetNativeSize();
                     images[3].gameObject.SetActive(value: true);
-                    SingletonObj<UserData>.instence.AddItem(-1, num2, num4);
+                    SingletonObj<UserData>.instence.AddItem(-1, num2, tier);
                     SingletonObj<UserData>.instence.SaveData(SaveType.User);
                     break;
                 }
@@ -387,11 +387,11 @@ public class ResultPopup : baseui
         on = true;
         // Instantiating the cards has already applied their experience, so every owned unit's data
         // is saved here.
-        for (int num2 = 0; num2 < SingletonObj<UserData>.instence.unitInfos.Length; num2++)
+        for (int i = 0; i < SingletonObj<UserData>.instence.unitInfos.Length; i++)
         {
-            if (SingletonObj<UserData>.instence.unitInfos[num2].ownCheck)
+            if (SingletonObj<UserData>.instence.unitInfos[i].ownCheck)
             {
-                SingletonObj<UserData>.instence.SaveData(SaveType.Unit, num2);
+                SingletonObj<UserData>.instence.SaveData(SaveType.Unit, i);
             }
         }
     }
