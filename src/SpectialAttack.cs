@@ -473,7 +473,7 @@ public class SpectialAttack
                     int addTargetMuti = attackBase.attackPlayer.skilleStat.bulletCount;
                     //특수공격 배치        
                     attackBase.attackPlayer.skilleStat.attackType = (int)SkilleAttackType.PaintTankBoom;
-                    Vector3 t = Vector3.up;
+                    Vector3 shotDir = Vector3.up;
                     for (int i = 0; i < addTargetMuti; i++)
                     {
                         // Only counts 1 to 3 get placed spreads; any other count reuses the last
@@ -481,22 +481,22 @@ public class SpectialAttack
                         switch (addTargetMuti)
                         {
                             case 1:
-                                t.x = 0;
+                                shotDir.x = 0;
                                 break;
                             case 2:
-                                t.x = 0.7f * (i == 0 ? 1 : -1);
+                                shotDir.x = 0.7f * (i == 0 ? 1 : -1);
                                 break;
                             case 3:
-                                t.x = (i - 1) * 0.6f;
+                                shotDir.x = (i - 1) * 0.6f;
                                 // For three, the middle one sits higher, making a shallow arrow
                                 // shape.
                                 if (i == 1)
-                                    t.y = 1.2f;
+                                    shotDir.y = 1.2f;
                                 else
-                                    t.y = 1f;
+                                    shotDir.y = 1f;
                                 break;
                         }
-                        attackBase.attackPlayer.CreateChoiceAttack(attackBase.transform.position, t, attackBase.attackPlayer.skilleStat.bulletImageType + 1, AttackKind.Invincibility);
+                        attackBase.attackPlayer.CreateChoiceAttack(attackBase.transform.position, shotDir, attackBase.attackPlayer.skilleStat.bulletImageType + 1, AttackKind.Invincibility);
                     }
                     attackBase.state = 3;
                     attackBase.attackPlayer.skilleStat.attackType = (int)SkilleAttackType.PaintTank;
