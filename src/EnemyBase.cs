@@ -200,9 +200,7 @@ public class EnemyBase : CharBase
         if (enemyStat.enemyIndex == 45)
         {
             // Toggles the child: an active child is switched off, an inactive one on.
-            bool p = addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true;
-
-            addObjs.GetChild(value).gameObject.SetActive(p);
+            addObjs.GetChild(value).gameObject.SetActive(addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true);
         }
     }
 
@@ -216,9 +214,7 @@ public class EnemyBase : CharBase
     {
         if (enemyStat.enemyIndex == 45)
         {
-            bool p = addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true;
-
-            addObjs.GetChild(value).gameObject.SetActive(p);
+            addObjs.GetChild(value).gameObject.SetActive(addObjs.GetChild(value).gameObject.activeInHierarchy ? false : true);
 
             // Only for index 45; other enemies leave the attack's target untouched.
             attackBase.target = addObjs.GetChild(value);
@@ -613,8 +609,7 @@ public class EnemyBase : CharBase
         if (!jumpOn && transform.position.y < -4)
         {
             // Lands at a random x across the field, near the top of the screen.
-            Vector3 pt = new Vector3(Random.Range(-4.0f, 4.0f), 2.4f, 0);
-            ChangeJump(pt);
+            ChangeJump(new Vector3(Random.Range(-4.0f, 4.0f), 2.4f, 0));
         }
     }
 
@@ -856,7 +851,7 @@ public class EnemyBase : CharBase
     {
         attackZip.GetEnemyAttackType(this, currentAttackTypeNum);
 
-        SingletonObj<SoundSystem>.instence.PlayEffectSound(soundName[0], transform);
+        SingletonObj<SoundSystem>.instence.PlayEffectSound(soundName[(int)SoundSet.Attack], transform);
     }
 
     /// <summary>
@@ -1107,7 +1102,7 @@ public class EnemyBase : CharBase
             angle = 15;
         }
 
-        int tmp = 0;
+        int inViewCount = 0;
 
         lookDis = -1;
 
@@ -1124,7 +1119,7 @@ public class EnemyBase : CharBase
         {
             if (Mathf.Abs(SingletonObj<UnitManager>.instence.GetPlayerZip()[i].transform.position.y - transform.position.y) < viewDis)
             {
-                tmp++;
+                inViewCount++;
 
                 dot = Vector2.Dot((SingletonObj<UnitManager>.instence.GetPlayerZip()[i].transform.position - transform.position).normalized,
                 (-transform.up));
@@ -1161,9 +1156,8 @@ public class EnemyBase : CharBase
             moveOn = false;
         }
 
-        Vector3 target = (targetPosition - transform.position).normalized;
         // Moves toward the item at scroll speed plus 0.5 per second.
-        transform.position += target * Time.deltaTime * (scrollSpeed + 0.5f);
+        transform.position += (targetPosition - transform.position).normalized * Time.deltaTime * (scrollSpeed + 0.5f);
     }
     #endregion
 
@@ -1300,7 +1294,7 @@ public class EnemyBase : CharBase
                     if (!Singleton<GameData>.instence.infiniteMode)
                     {
                         if (Singleton<GameData>.instence.questCheck
-                            && Singleton<GameData>.instence.questWarInfo.clearCondition == 0
+                            && Singleton<GameData>.instence.questWarInfo.clearCondition == (int)ClearKind.Boss_Kill
                             && Singleton<GameData>.instence.questWarInfo.clearNumber == enemyStat.enemyIndex)
                         {
                             SingletonObj<InGameData>.instence.clearConditions[0] = enemyStat.enemyIndex;
@@ -1452,7 +1446,7 @@ public class EnemyBase : CharBase
     {
         // Weights sum; with all zero, Range(1,1) returns 1 and pattern 0 is used.
         int randValue = 0;
-        int patten, count;
+        int patten, index;
 
         for (int i = 0; i < attackTypes.Length; i++)
         {
@@ -1460,7 +1454,7 @@ public class EnemyBase : CharBase
         }
 
         patten = 0;
-        count = 0;
+        index = 0;
 
         patten = Random.Range(1, randValue + 1);
 
@@ -1472,7 +1466,7 @@ public class EnemyBase : CharBase
                 // times in three.
                 if (patten <= attackTypes[i])
                 {
-                    count = i;
+                    index = i;
                     break;
                 }
                 else
@@ -1481,6 +1475,6 @@ public class EnemyBase : CharBase
                 }
             }
         }
-        return count;
+        return index;
     }
 }

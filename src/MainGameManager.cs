@@ -143,8 +143,8 @@ public class MainGameManager : SingletonObj<MainGameManager>
             {
                 // Boss kill needs exact equality with clearNumber. Every other kind clears at
                 // greater or equal.
-                if (((clearKind != (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] >= Singleton<GameData>.instence.questWarInfo.clearNumber) ||
-                    (clearKind == (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] == Singleton<GameData>.instence.questWarInfo.clearNumber)))
+                if (((clearKind != (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[clearKind] >= Singleton<GameData>.instence.questWarInfo.clearNumber) ||
+                    (clearKind == (int)ClearKind.Boss_Kill && SingletonObj<InGameData>.instence.clearConditions[clearKind] == Singleton<GameData>.instence.questWarInfo.clearNumber)))
                 {
                     PlayOver(true);
                     Singleton<DataManager>.instence.questData.conditionData.questState[Singleton<GameData>.instence.questinfos.questNumber]
@@ -204,7 +204,7 @@ public class MainGameManager : SingletonObj<MainGameManager>
 
         if (Singleton<GameData>.instence.questCheck)
         {
-            SingletonObj<InGameData>.instence.clearConditions[(int)clearKind] = Singleton<GameData>.instence.questWarInfo.clearNumber;
+            SingletonObj<InGameData>.instence.clearConditions[clearKind] = Singleton<GameData>.instence.questWarInfo.clearNumber;
         }
 
         // Village defense ends through PlayOver(false), which PlayOver turns into a clear.
@@ -262,8 +262,7 @@ public class MainGameManager : SingletonObj<MainGameManager>
             {
                 Singleton<GameData>.instence.currentGroundCount = maxWorldCount;
             }
-            int index = gameClear ? 0 : 1;
-            resultImage.sprite = gameResultSprite[index];
+            resultImage.sprite = gameResultSprite[gameClear ? 0 : 1];
             resultImage.gameObject.SetActive(true);
 
             SingletonObj<UserData>.instence.myGoods.gold += SingletonObj<InGameData>.instence.gold;
