@@ -12,7 +12,7 @@ public class EndlessScorePopup : baseui
         CreateScrollView(SCROLLTYPE.vritical_scroll, gameObject, 10, 1, -10, 10, 10);
         // Control mode 1 routes the scroll view to the joystick so it can be moved without a
         // mouse.
-        if (Singleton<GameData>.instence.controlMode == 1)
+        if (Singleton<GameData>.instence.controlMode == (int)ControlMode.JOYSTICK)
         {
             SingletonObj<JoyStick>.instence.SetScroll(scrollcontent);
         }
