@@ -25,9 +25,8 @@ public class EndlessScore : MonoBehaviour
     {
         // Font grows with score toward 40. For example score 100 gives 25/5+15=20 and score 400
         // gives 27. A score of 0 divides by zero here.
-        int size = (int)(25f / ((400f + (float)score) / (float)score) + 15); //Size
+        text.fontSize = (int)(25f / ((400f + score) / score) + 15); //Size
 
-        text.fontSize = size;
         Color c; 
         ColorUtility.TryParseHtmlString("#ffd400", out c);
         float delay = 0;
