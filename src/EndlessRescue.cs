@@ -106,7 +106,7 @@ public class EndlessRescue : RescueBase
         int partyCount = 0;
         for (int i = 0; i < useDataSize; i++)
         {
-            if (type == (int)UnitType.HERO)
+            if (type == UnitType.HERO)
             {
                 // Heroes have playerIndex below 1000 and normal units 1000 and above.
                 if (playerZip[i].playerStat.playerIndex < 1000) //Party Number
