@@ -92,9 +92,9 @@ public class RescueManager : RescueBase
 
     public void CreateRescueArmy(float yPos = 10f)
     {
-        RescuePlayer comeEnemy = rescuePool.Pop_Rescue();
+        RescuePlayer rescue = rescuePool.Pop_Rescue();
 
-        if (comeEnemy == null)
+        if (rescue == null)
             return;
 
         pt.Set(UnityEngine.Random.Range(-5f, 5f), yPos, 0f);
@@ -106,9 +106,9 @@ public class RescueManager : RescueBase
         // Clamped to 5 to keep the index inside the controller and sprite arrays.
         randTier = randTier > 5 ? 5 : randTier;
 
-        comeEnemy.SetManager(this);
+        rescue.SetManager(this);
 
-        comeEnemy.SetInfo(pt, randNum, randTier, Singleton<DataManager>.instence.animationZips[1].animatorOverrideControllers[value].animatorOverrideControllers[randTier], tierSprites[randTier]);
+        rescue.SetInfo(pt, randNum, randTier, Singleton<DataManager>.instence.animationZips[1].animatorOverrideControllers[value].animatorOverrideControllers[randTier], tierSprites[randTier]);
 
         // Recomputed after every spawn so that the next interval reflects the current squad size
         // and distance.
