@@ -129,8 +129,8 @@ namespace Tests
         public void AUnitReachesTierFiveOnlyWithBothItemsAtTierFive()
         {
             UserData user = Slot();
-            MyItemSlot slot = Host.B.AddUI<MyItemSlot>("Item");
-            slot.images = new[] { Host.B.Image("Icon", slot.transform) };
+            MyItemSlot slot = Host.Build.AddUI<MyItemSlot>("Item");
+            slot.images = new[] { Host.Build.Image("Icon", slot.transform) };
             PlayerStat hero = Data.unitData.friendlyStat[0].playerStats[0];
 
             user.AddItem(-1, hero.useAbleAttItemIndex, 5);

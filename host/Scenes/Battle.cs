@@ -45,13 +45,13 @@ namespace Host
         public static BattleParts BattleObjects(Transform canvas)
         {
             BattleParts p = new BattleParts { canvas = canvas };
-            B.Basics();
-            p.worldCanvas = B.UI("WorldCanvas", null, typeof(Canvas)).transform;
+            Build.Basics();
+            p.worldCanvas = Build.UI("WorldCanvas", null, typeof(Canvas)).transform;
 
-            p.data = B.Add<InGameData>("InGameData");
+            p.data = Build.Add<InGameData>("InGameData");
             p.data.scrollSpeed = 2;
             p.data.sideSpeed = 1;
-            p.units = B.Add<UnitManager>("UnitManager");
+            p.units = Build.Add<UnitManager>("UnitManager");
 
             GameObject cam = GameObject.Find("Main Camera");
             cam.AddComponent<CameraFilterPack_3D_Snow>();
@@ -65,20 +65,20 @@ namespace Host
             p.map = MapObject();
 
             // Attacks and effects: AttackPool sits under AttackManager and reads its lists in Awake.
-            EffectManager effects = B.Add<EffectManager>("EffectManager");
+            EffectManager effects = Build.Add<EffectManager>("EffectManager");
             effects.effectDestroy = new[] { EffectTemplate("Destroy", false) };
             effects.effectDamage = new[] { EffectTemplate("Damage", true) };
             effects.effectETC = new ObjActiveOff[5];
-            for (int i = 0; i < 5; i++) effects.effectETC[i] = B.Prefab(Off("Spark" + i, 0.5f));
-            p.effectPool = B.Add<EffectPool>("EffectPool", effects.transform);
+            for (int i = 0; i < 5; i++) effects.effectETC[i] = Build.Prefab(Off("Spark" + i, 0.5f));
+            p.effectPool = Build.Add<EffectPool>("EffectPool", effects.transform);
             p.effectPool.effectManager = effects;
-            GameObject arrow = B.Obj("Arrow", null, typeof(SpriteRenderer));
-            p.effectPool.arrowEffect = B.Prefab(arrow.AddComponent<ArrowEffect>());
+            GameObject arrow = Build.Obj("Arrow", null, typeof(SpriteRenderer));
+            p.effectPool.arrowEffect = Build.Prefab(arrow.AddComponent<ArrowEffect>());
 
-            AttackManager attacks = B.Add<AttackManager>("AttackManager");
-            p.attackPool = B.Add<AttackPool>("AttackPool", attacks.transform);
-            B.Set(p.attackPool, "effectPool", p.effectPool);
-            B.Set(attacks, "attackPool", p.attackPool);
+            AttackManager attacks = Build.Add<AttackManager>("AttackManager");
+            p.attackPool = Build.Add<AttackPool>("AttackPool", attacks.transform);
+            Build.Set(p.attackPool, "effectPool", p.effectPool);
+            Build.Set(attacks, "attackPool", p.attackPool);
             // Player bullets: prefab 1 for all but hero 14 (prefab 0, whose child 0 holds its skill).
             attacks.playerAttackZip = new List<AttackBase> { AttackTemplate("Shot0", false, 1), AttackTemplate("Shot1", true, 0) };
             // Enemy bullets: the pool makes 19 kinds (0..18); the data fires kind 1.
@@ -90,104 +90,104 @@ namespace Host
             for (int i = 0; i < 17; i++) attacks.skillesZip.Add(AttackTemplate("Skill" + i, i == 16, i == 16 ? 3 : 1));
 
             // The party: CharacterManager's child 0 is its PlayerPool.
-            p.controller = B.Add<PlayController>("PlayController");
+            p.controller = Build.Add<PlayController>("PlayController");
             p.controller.transform.position = new Vector3(0, -3, 0);
             p.controller.moveSpeed = 5;
             CircleCollider2D body = p.controller.gameObject.AddComponent<CircleCollider2D>();
             body.isTrigger = true;
             body.radius = 0.2f;
-            p.controller.busterGauge = B.Image("DashGauge", canvas);
+            p.controller.busterGauge = Build.Image("DashGauge", canvas);
             p.option = OptionPopupObject(canvas, false);
-            p.joyStick = ((GameObject)B.Get(p.option, "joystick")).GetComponent<JoyStick>();
+            p.joyStick = ((GameObject)Build.Get(p.option, "joystick")).GetComponent<JoyStick>();
             p.controller.joyStick = p.joyStick;
 
-            GameObject chars = B.Obj("Characters");
+            GameObject chars = Build.Obj("Characters");
             p.characters = chars.AddComponent<CharacterManager>();
-            PlayerPool playerPool = B.Add<PlayerPool>("PlayerPool", chars.transform);
+            PlayerPool playerPool = Build.Add<PlayerPool>("PlayerPool", chars.transform);
             p.controller.characterManager = p.characters;
 
-            FomationManager formation = B.Add<FomationManager>("FomationManager", chars.transform);
+            FomationManager formation = Build.Add<FomationManager>("FomationManager", chars.transform);
             formation.fomationInfo = Formations();
             p.buffs = BuffHud(canvas);
-            p.circle = B.Add<CircleManager>("CircleManager", chars.transform);
-            B.Set(p.circle, "attackPool", p.attackPool);
+            p.circle = Build.Add<CircleManager>("CircleManager", chars.transform);
+            Build.Set(p.circle, "attackPool", p.attackPool);
             attacks.circleManager = p.circle;
 
-            PlayerAttackTypes playerShots = B.Add<PlayerAttackTypes>("PlayerAttackTypes", chars.transform);
-            B.Set(playerShots, "attackPool", p.attackPool);
-            B.Set(playerShots, "bakoAkine", B.Animators("bakoAkine", 6));
-            B.Set(playerShots, "ronaMetalic", B.Animators("ronaMetalic", 6));
+            PlayerAttackTypes playerShots = Build.Add<PlayerAttackTypes>("PlayerAttackTypes", chars.transform);
+            Build.Set(playerShots, "attackPool", p.attackPool);
+            Build.Set(playerShots, "bakoAkine", Build.Animators("bakoAkine", 6));
+            Build.Set(playerShots, "ronaMetalic", Build.Animators("ronaMetalic", 6));
             playerShots.circleManager = p.circle;
 
             playerPool.obj_Player = HeroTemplate();
             playerPool.characterManager = p.characters;
             playerPool.attackTypesZip = playerShots;
-            GameObject gauge = B.UI("Gauge");
-            B.Image("Fill", gauge.transform);
-            B.Set(playerPool, "gaugeObj", B.Prefab(gauge));
-            B.Set(playerPool, "canvas", p.worldCanvas);
+            GameObject gauge = Build.UI("Gauge");
+            Build.Image("Fill", gauge.transform);
+            Build.Set(playerPool, "gaugeObj", Build.Prefab(gauge));
+            Build.Set(playerPool, "canvas", p.worldCanvas);
 
             p.characters.fomationManager = formation;
             p.characters.playController = p.controller;
             p.characters.unitManager = p.units;
             p.characters.buffSystem = p.buffs;
-            ObjTargetMove merge = B.Add<ObjTargetMove>("MergeEffect", chars.transform);
+            ObjTargetMove merge = Build.Add<ObjTargetMove>("MergeEffect", chars.transform);
             merge.offTime = 1f;
             merge.gameObject.SetActive(false);
             p.characters.mergeEffect = merge;
-            B.Set(p.characters, "circleManager", p.circle);
-            GameObject carriage = B.Obj("Carriage", chars.transform, typeof(SpriteRenderer));
+            Build.Set(p.characters, "circleManager", p.circle);
+            GameObject carriage = Build.Obj("Carriage", chars.transform, typeof(SpriteRenderer));
             carriage.SetActive(false);
-            B.Set(p.characters, "carriage", carriage);
-            B.Set(p.characters, "mergeCont", 3);
+            Build.Set(p.characters, "carriage", carriage);
+            Build.Set(p.characters, "mergeCont", 3);
 
             // Loot and damage numbers.
-            p.items = B.Add<ItemManager>("ItemManager");
+            p.items = Build.Add<ItemManager>("ItemManager");
             p.items.goldValue = new[] { 1, 3, 5, 10, 20 };
             p.items.itemImage = new[]
             {
-                new ItemImageData { itemData = B.Sprites("gold", 5) },
-                new ItemImageData { itemData = B.Sprites("orb", 5) },
-                new ItemImageData { itemData = B.Sprites("treasure", 18) },
+                new ItemImageData { itemData = Build.Sprites("gold", 5) },
+                new ItemImageData { itemData = Build.Sprites("orb", 5) },
+                new ItemImageData { itemData = Build.Sprites("treasure", 18) },
             };
-            B.Set(p.items, "playersObj", p.characters);
-            ItemPool itemPool = B.Add<ItemPool>("ItemPool", p.items.transform);
+            Build.Set(p.items, "playersObj", p.characters);
+            ItemPool itemPool = Build.Add<ItemPool>("ItemPool", p.items.transform);
             itemPool.obj_Item = ItemTemplate();
 
-            p.damageTexts = B.Add<DamageTextPool>("DamageTextPool", p.worldCanvas);
-            Text number = B.Text("Damage", null);
+            p.damageTexts = Build.Add<DamageTextPool>("DamageTextPool", p.worldCanvas);
+            Text number = Build.Text("Damage", null);
             number.gameObject.AddComponent<DamageText>();
             number.gameObject.AddComponent<ObjActiveOff>().offTime = 0.6f;
-            p.damageTexts.obj_text = B.Prefab(number);
+            p.damageTexts.obj_text = Build.Prefab(number);
 
             // Enemies: CreateEnemy's parent carries EnemyManager.
-            GameObject enemyRoot = B.Obj("Enemy");
+            GameObject enemyRoot = Build.Obj("Enemy");
             p.enemies = enemyRoot.AddComponent<EnemyManager>();
             p.enemies.unitManager = p.units;
-            p.enemies.runtimeAnimator = B.Animators("enemy", EnemyCount);
-            p.createEnemy = B.Add<CreateEnemy>("CreateEnemy", enemyRoot.transform);
-            EnemyPool enemyPool = B.Add<EnemyPool>("EnemyPool", enemyRoot.transform);
-            EnemyActionZip actions = B.Add<EnemyActionZip>("EnemyActionZip", enemyRoot.transform);
-            EnemyAttackTypes enemyShots = B.Add<EnemyAttackTypes>("EnemyAttackTypes", enemyRoot.transform);
-            B.Set(enemyShots, "attackPool", p.attackPool);
+            p.enemies.runtimeAnimator = Build.Animators("enemy", EnemyCount);
+            p.createEnemy = Build.Add<CreateEnemy>("CreateEnemy", enemyRoot.transform);
+            EnemyPool enemyPool = Build.Add<EnemyPool>("EnemyPool", enemyRoot.transform);
+            EnemyActionZip actions = Build.Add<EnemyActionZip>("EnemyActionZip", enemyRoot.transform);
+            EnemyAttackTypes enemyShots = Build.Add<EnemyAttackTypes>("EnemyAttackTypes", enemyRoot.transform);
+            Build.Set(enemyShots, "attackPool", p.attackPool);
             p.createEnemy.enemyPool = enemyPool;
             p.createEnemy.enemyActionZip = actions;
             p.createEnemy.attackTypesZip = enemyShots;
-            GameObject special = B.Obj("SpecialBoss", enemyRoot.transform);
-            for (int i = 0; i < 4; i++) B.Obj("Part" + i, special.transform, typeof(SpriteRenderer)).SetActive(false);
+            GameObject special = Build.Obj("SpecialBoss", enemyRoot.transform);
+            for (int i = 0; i < 4; i++) Build.Obj("Part" + i, special.transform, typeof(SpriteRenderer)).SetActive(false);
             special.SetActive(false);
             p.createEnemy.spectialBossObjs = new[] { special };
             enemyPool.obj_Enemy = EnemyTemplate();
             enemyPool.createEnemy = p.createEnemy;
             enemyPool.effectPool = p.effectPool;
             enemyPool.itemPool = itemPool;
-            GameObject hp = B.UI("EnemyHp");
-            B.Image("Fill", hp.transform);
-            enemyPool.obj_EnemyHp = B.Prefab(hp).transform;
+            GameObject hp = Build.UI("EnemyHp");
+            Build.Image("Fill", hp.transform);
+            enemyPool.obj_EnemyHp = Build.Prefab(hp).transform;
             enemyPool.canvas = p.worldCanvas;
             enemyPool.damageTextPool = p.damageTexts;
 
-            Image fade = B.Image("Fade", canvas);
+            Image fade = Build.Image("Fade", canvas);
             p.fade = fade.gameObject.AddComponent<Fade>();
             p.fade.fadeTime = 1f;
             return p;
@@ -195,7 +195,7 @@ namespace Host
 
         static void Wall(string name, float x, float turn)
         {
-            GameObject w = B.Obj(name);
+            GameObject w = Build.Obj(name);
             w.tag = "Wall";
             w.transform.position = new Vector3(x, 0, 0);
             w.transform.eulerAngles = new Vector3(0, 0, turn);
@@ -205,22 +205,22 @@ namespace Host
         /// <summary>Three tiles of the route's map kind (four rows of art, each with an overlay) and the gate.</summary>
         static MapManager MapObject()
         {
-            MapManager map = B.Add<MapManager>("MapManager");
-            map.mapImages = B.Sprites("map", MapKinds * 4);
-            map.mapGates = B.Sprites("gate", MapKinds);
+            MapManager map = Build.Add<MapManager>("MapManager");
+            map.mapImages = Build.Sprites("map", MapKinds * 4);
+            map.mapGates = Build.Sprites("gate", MapKinds);
             map.maps = new ScrollMap[MapKinds];
             for (int k = 0; k < MapKinds; k++)
             {
-                GameObject tile = B.Obj("Map" + k);
+                GameObject tile = Build.Obj("Map" + k);
                 for (int i = 0; i < 4; i++)
                 {
-                    SpriteRenderer row = B.Add<SpriteRenderer>("Row" + i, tile.transform);
+                    SpriteRenderer row = Build.Add<SpriteRenderer>("Row" + i, tile.transform);
                     row.sprite = map.mapImages[k * 4 + (i == 0 ? 0 : 2)];
-                    B.Add<SpriteRenderer>("Overlay", row.transform).sprite = map.mapImages[k * 4 + (i == 0 ? 1 : 3)];
+                    Build.Add<SpriteRenderer>("Overlay", row.transform).sprite = map.mapImages[k * 4 + (i == 0 ? 1 : 3)];
                 }
-                map.maps[k] = B.Prefab(tile.AddComponent<ScrollMap>());
+                map.maps[k] = Build.Prefab(tile.AddComponent<ScrollMap>());
             }
-            GameObject gate = B.Obj("Gate", map.transform, typeof(SpriteRenderer));
+            GameObject gate = Build.Obj("Gate", map.transform, typeof(SpriteRenderer));
             map.gateMove = gate.AddComponent<MapScrollMove>();
             return map;
         }
@@ -228,20 +228,20 @@ namespace Host
         /// <summary>A shot: GeneralAttack with its trigger on the same object, tag "Attack", a sprite, an animator if asked, and children.</summary>
         static AttackBase AttackTemplate(string name, bool animated, int children)
         {
-            GameObject g = B.Obj(name, null, typeof(SpriteRenderer));
+            GameObject g = Build.Obj(name, null, typeof(SpriteRenderer));
             g.tag = "Attack";
             CircleCollider2D c = g.AddComponent<CircleCollider2D>();
             c.isTrigger = true;
             c.radius = 0.2f;
             if (animated) g.AddComponent<Animator>();
-            for (int i = 0; i < children; i++) B.Obj(name + "Part" + i, g.transform, typeof(SpriteRenderer));
-            return B.Prefab(g.AddComponent<GeneralAttack>());
+            for (int i = 0; i < children; i++) Build.Obj(name + "Part" + i, g.transform, typeof(SpriteRenderer));
+            return Build.Prefab(g.AddComponent<GeneralAttack>());
         }
 
         /// <summary>A hit or destroy effect: it turns itself off; the hit kind hurts what it overlaps.</summary>
         static EffectBase EffectTemplate(string name, bool hurts)
         {
-            GameObject g = B.Obj(name, null, typeof(SpriteRenderer));
+            GameObject g = Build.Obj(name, null, typeof(SpriteRenderer));
             if (hurts)
             {
                 g.tag = "Attack";
@@ -250,12 +250,12 @@ namespace Host
                 c.radius = 0.3f;
             }
             g.AddComponent<ObjActiveOff>().offTime = 0.3f;
-            return B.Prefab(g.AddComponent<EffectBase>());
+            return Build.Prefab(g.AddComponent<EffectBase>());
         }
 
         static ObjActiveOff Off(string name, float seconds)
         {
-            ObjActiveOff o = B.Add<ObjActiveOff>(name);
+            ObjActiveOff o = Build.Add<ObjActiveOff>(name);
             o.gameObject.AddComponent<SpriteRenderer>();
             o.offTime = seconds;
             return o;
@@ -267,28 +267,28 @@ namespace Host
         /// </summary>
         static PlayerBase HeroTemplate()
         {
-            GameObject g = B.Obj("Hero");
+            GameObject g = Build.Obj("Hero");
             g.tag = "Player";
             g.layer = (int)LayerName.Player;
             CapsuleCollider2D c = g.AddComponent<CapsuleCollider2D>();
             c.isTrigger = true;
             c.size = new Vector2(0.5f, 0.8f);
-            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
-            B.Obj("AttackPoint", g.transform).transform.localPosition = new Vector3(0, 0.4f, 0);
-            GameObject auras = B.Obj("Buffs", g.transform);
+            Build.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            Build.Obj("AttackPoint", g.transform).transform.localPosition = new Vector3(0, 0.4f, 0);
+            GameObject auras = Build.Obj("Buffs", g.transform);
             GameObject[] buffObj = new GameObject[10];
             for (int i = 0; i < 10; i++)
             {
-                buffObj[i] = B.Obj("Aura" + i, auras.transform, typeof(SpriteRenderer));
+                buffObj[i] = Build.Obj("Aura" + i, auras.transform, typeof(SpriteRenderer));
                 buffObj[i].SetActive(false);
             }
             Off("KnockBack", 0.3f).transform.SetParent(g.transform, false);
             g.transform.GetChild(3).gameObject.SetActive(false);
-            B.Obj("Dust", g.transform, typeof(ParticleSystem));
-            B.Obj("Resurrect", g.transform, typeof(SpriteRenderer)).SetActive(false);
+            Build.Obj("Dust", g.transform, typeof(ParticleSystem));
+            Build.Obj("Resurrect", g.transform, typeof(SpriteRenderer)).SetActive(false);
             PlayerBase pb = g.AddComponent<PlayerBase>();
-            B.Set(pb, "buffObj", buffObj);
-            return B.Prefab(pb);
+            Build.Set(pb, "buffObj", buffObj);
+            return Build.Prefab(pb);
         }
 
         /// <summary>
@@ -297,33 +297,33 @@ namespace Host
         /// </summary>
         static Enemy EnemyTemplate()
         {
-            GameObject g = B.Obj("Enemy");
+            GameObject g = Build.Obj("Enemy");
             g.AddComponent<CircleCollider2D>().isTrigger = true;
-            GameObject bodyObj = B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            GameObject bodyObj = Build.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
             bodyObj.AddComponent<EnemyJump>().enabled = false;
-            B.Obj("Dust", bodyObj.transform, typeof(ParticleSystem));
-            B.Obj("Reflector", bodyObj.transform, typeof(SpriteRenderer)).SetActive(false);
-            B.Obj("Guard", bodyObj.transform, typeof(SpriteRenderer)).SetActive(false);
-            B.Obj("Unused", g.transform);
-            B.Obj("Shadow", g.transform, typeof(SpriteRenderer)).SetActive(false);
-            GameObject status = B.Obj("Status", g.transform);
+            Build.Obj("Dust", bodyObj.transform, typeof(ParticleSystem));
+            Build.Obj("Reflector", bodyObj.transform, typeof(SpriteRenderer)).SetActive(false);
+            Build.Obj("Guard", bodyObj.transform, typeof(SpriteRenderer)).SetActive(false);
+            Build.Obj("Unused", g.transform);
+            Build.Obj("Shadow", g.transform, typeof(SpriteRenderer)).SetActive(false);
+            GameObject status = Build.Obj("Status", g.transform);
             for (int i = 0; i < 4; i++)
             {
-                GameObject s = B.Obj("Status" + i, status.transform, typeof(SpriteRenderer));
+                GameObject s = Build.Obj("Status" + i, status.transform, typeof(SpriteRenderer));
                 if (i == 2) s.AddComponent<ParticleSystem>();
                 else s.SetActive(false);
             }
-            return B.Prefab(g.AddComponent<Enemy>());
+            return Build.Prefab(g.AddComponent<Enemy>());
         }
 
         static Item ItemTemplate()
         {
-            GameObject g = B.Obj("Item");
+            GameObject g = Build.Obj("Item");
             CircleCollider2D c = g.AddComponent<CircleCollider2D>();
             c.isTrigger = true;
             c.radius = 0.3f;
-            B.Obj("Sprite", g.transform, typeof(SpriteRenderer));
-            return B.Prefab(g.AddComponent<Item>());
+            Build.Obj("Sprite", g.transform, typeof(SpriteRenderer));
+            return Build.Prefab(g.AddComponent<Item>());
         }
 
         /// <summary>
@@ -332,7 +332,7 @@ namespace Host
         /// </summary>
         static FomationInfo Formations()
         {
-            FomationInfo info = B.Asset<FomationInfo>("Fomation");
+            FomationInfo info = Build.Asset<FomationInfo>("Fomation");
             info.fomationDatas = new FomationData[10];
             for (int k = 0; k < 10; k++)
             {
@@ -351,46 +351,46 @@ namespace Host
         /// <summary>The three buff icons (speed, range, damage) with their texts, hidden until a buff unit joins.</summary>
         static BuffSystem BuffHud(Transform canvas)
         {
-            BuffSystem buffs = B.AddUI<BuffSystem>("BuffSystem", canvas);
+            BuffSystem buffs = Build.AddUI<BuffSystem>("BuffSystem", canvas);
             Image[] icons = new Image[3];
             Text[] texts = new Text[3];
             string[] names = { "SpeedBuff", "RangeBuff", "DamageBuff" };
             for (int i = 0; i < 3; i++)
             {
-                icons[i] = B.Image(names[i], buffs.transform);
-                texts[i] = B.Text("Text", icons[i].transform);
+                icons[i] = Build.Image(names[i], buffs.transform);
+                texts[i] = Build.Text("Text", icons[i].transform);
                 icons[i].gameObject.SetActive(false);
             }
-            B.Set(buffs, "buffs", icons);
-            B.Set(buffs, "buffTexts", texts);
+            Build.Set(buffs, "buffs", icons);
+            Build.Set(buffs, "buffTexts", texts);
             return buffs;
         }
         /// <summary>A soldier or hero to rescue: a trigger, child 0 the body (animator), the tier badge.</summary>
         static RescuePlayer RescueTemplate()
         {
-            GameObject g = B.Obj("Rescue");
+            GameObject g = Build.Obj("Rescue");
             CircleCollider2D c = g.AddComponent<CircleCollider2D>();
             c.isTrigger = true;
             c.radius = 0.4f;
-            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            Build.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
             RescuePlayer r = g.AddComponent<RescuePlayer>();
-            B.Set(r, "spriteRenderer", B.Add<SpriteRenderer>("Tier", g.transform));
-            return B.Prefab(r);
+            Build.Set(r, "spriteRenderer", Build.Add<SpriteRenderer>("Tier", g.transform));
+            return Build.Prefab(r);
         }
 
         /// <summary>A mission captive: a trigger, the body (animator), rope and cage, the "help" bubble.</summary>
         static RescueNPC CaptiveTemplate()
         {
-            GameObject g = B.Obj("Captive");
+            GameObject g = Build.Obj("Captive");
             CircleCollider2D c = g.AddComponent<CircleCollider2D>();
             c.isTrigger = true;
             c.radius = 0.4f;
-            B.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
-            B.Obj("Rope", g.transform, typeof(SpriteRenderer));
-            B.Obj("Cage", g.transform, typeof(SpriteRenderer));
+            Build.Obj("Body", g.transform, typeof(Animator), typeof(SpriteRenderer));
+            Build.Obj("Rope", g.transform, typeof(SpriteRenderer));
+            Build.Obj("Cage", g.transform, typeof(SpriteRenderer));
             RescueNPC npc = g.AddComponent<RescueNPC>();
-            B.Set(npc, "help", B.Obj("Help", g.transform, typeof(SpriteRenderer)));
-            return B.Prefab(npc);
+            Build.Set(npc, "help", Build.Obj("Help", g.transform, typeof(SpriteRenderer)));
+            return Build.Prefab(npc);
         }
     }
 }

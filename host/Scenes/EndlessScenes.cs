@@ -20,39 +20,39 @@ namespace Host
 
         static void EndlessChoiceScene()
         {
-            B.Basics();
+            Build.Basics();
             Transform canvas = Canvas();
 
             EndlessTowerPopup tower = Screen<EndlessTowerPopup>("EndlessTowerPopup", canvas);
             Transform t = tower.transform;
             Button[] buttons = Buttons(t, "OKBtn", "CancelBtn", "EndlessTipBtn", "Exit");
             GameObject tip = Hidden("EndlessTip", t);
-            Button close = B.Button("EndlessTipCloseBtn", tip.transform);
+            Button close = Build.Button("EndlessTipCloseBtn", tip.transform);
             tower.texts = new[]
             {
-                B.Text("Title", t), B.Text("Label", buttons[1].transform), B.Text("Label", buttons[0].transform), B.Text("Text3", t),
-                B.Text("Text4", t), B.Text("Label", buttons[2].transform), B.Text("Title", tip.transform), B.Text("Label", close.transform),
+                Build.Text("Title", t), Build.Text("Label", buttons[1].transform), Build.Text("Label", buttons[0].transform), Build.Text("Text3", t),
+                Build.Text("Text4", t), Build.Text("Label", buttons[2].transform), Build.Text("Title", tip.transform), Build.Text("Label", close.transform),
             };
-            tower.images = new[] { B.Image("Select", t) };
+            tower.images = new[] { Build.Image("Select", t) };
             tower.images[0].gameObject.SetActive(false);
-            tower.pics = B.Sprites("heroIcon", HeroCount);
-            tower.scrollcontent = (RectTransform)B.UI("Heroes", t).transform;
-            tower.scrollslot = B.Prefab(HeroRow());
-            B.Set(tower, "endlessTip", tip);
+            tower.pics = Build.Sprites("heroIcon", HeroCount);
+            tower.scrollcontent = (RectTransform)Build.UI("Heroes", t).transform;
+            tower.scrollslot = Build.Prefab(HeroRow());
+            Build.Set(tower, "endlessTip", tip);
 
             EndlessHeroInfo info = Screen<EndlessHeroInfo>("EndlessHeroInfo", t, true);
             Transform body = Body(info);
-            info.images = new[] { B.Image("Portrait", body) };
-            info.texts = new[] { B.Text("Name", body), B.Text("Weapon", body), B.Text("Armor", body), B.Text("Attack", body), B.Text("Skill", body) };
-            info.pics = B.Sprites("heroIcon", HeroCount).Concat(B.Sprites("heroIllust", HeroCount)).ToArray();
-            B.Set(tower, "endlessHeroInfo", info);
+            info.images = new[] { Build.Image("Portrait", body) };
+            info.texts = new[] { Build.Text("Name", body), Build.Text("Weapon", body), Build.Text("Armor", body), Build.Text("Attack", body), Build.Text("Skill", body) };
+            info.pics = Build.Sprites("heroIcon", HeroCount).Concat(Build.Sprites("heroIllust", HeroCount)).ToArray();
+            Build.Set(tower, "endlessHeroInfo", info);
 
             EndlessScorePopup ranking = Screen<EndlessScorePopup>("EndlessScorePopup", canvas);
-            ranking.scrollcontent = (RectTransform)B.UI("Ranking", ranking.transform).transform;
-            ranking.scrollslot = B.Prefab(RecordRow());
+            ranking.scrollcontent = (RectTransform)Build.UI("Ranking", ranking.transform).transform;
+            ranking.scrollslot = Build.Prefab(RecordRow());
 
             ESCPopup esc = Screen<ESCPopup>("ESCPopup", canvas, true);
-            esc.texts = B.Texts(Body(esc), "Text", 3);
+            esc.texts = Build.Texts(Body(esc), "Text", 3);
             Buttons(Body(esc), "YesButton", "NoButton");
         }
 
@@ -65,56 +65,56 @@ namespace Host
             Transform canvas = Canvas();
             BattleParts p = BattleObjects(canvas);
 
-            EndlessPool scores = B.Add<EndlessPool>(Hidden("EndlessPool", canvas));
-            Text points = B.Text("Points", null);
-            B.Set(scores, "endlessScore", B.Prefab(points.gameObject.AddComponent<EndlessScore>()));
-            B.Set(points.GetComponent<EndlessScore>(), "text", points);
-            B.Set(scores, "ingameUi", canvas);
+            EndlessPool scores = Build.Add<EndlessPool>(Hidden("EndlessPool", canvas));
+            Text points = Build.Text("Points", null);
+            Build.Set(scores, "endlessScore", Build.Prefab(points.gameObject.AddComponent<EndlessScore>()));
+            Build.Set(points.GetComponent<EndlessScore>(), "text", points);
+            Build.Set(scores, "ingameUi", canvas);
 
-            GameObject rescueObj = B.Obj("EndlessRescue");
+            GameObject rescueObj = Build.Obj("EndlessRescue");
             rescueObj.SetActive(false);
-            RescuePool pool = B.Add<RescuePool>("RescuePool", rescueObj.transform);
+            RescuePool pool = Build.Add<RescuePool>("RescuePool", rescueObj.transform);
             pool.obj_Rescue = RescueTemplate();
             pool.obj_Npc = CaptiveTemplate();
             EndlessRescue rescue = rescueObj.AddComponent<EndlessRescue>();
             rescue.characterManager = p.characters;
-            B.Set(rescue, "unitManager", p.units);
-            B.Set(rescue, "tierSprites", B.Sprites("rescueTier", 12));
+            Build.Set(rescue, "unitManager", p.units);
+            Build.Set(rescue, "tierSprites", Build.Sprites("rescueTier", 12));
 
             EndlessGamePopup result = Screen<EndlessGamePopup>("EndlessGamePopup", canvas, true);
             Transform body = Body(result);
             result.texts = new[]
             {
-                B.Text("BestScore", body), B.Text("Score", body), B.Text("Distance", body), B.Text("Rank", body),
-                B.Text("Text4", body), B.Text("Text5", body), B.Text("Text6", body), B.Text("Text7", body), B.Text("Title", body),
+                Build.Text("BestScore", body), Build.Text("Score", body), Build.Text("Distance", body), Build.Text("Rank", body),
+                Build.Text("Text4", body), Build.Text("Text5", body), Build.Text("Text6", body), Build.Text("Text7", body), Build.Text("Title", body),
             };
             Buttons(body, "ReStartBtn", "DoneBtn");
-            result.scrollcontent = (RectTransform)B.UI("Ranking", body).transform;
-            result.scrollslot = B.Prefab(RecordRow());
+            result.scrollcontent = (RectTransform)Build.UI("Ranking", body).transform;
+            result.scrollslot = Build.Prefab(RecordRow());
 
             GameObject hud = Hidden("EndlessGameManager", canvas);
             EndlessGameManager game = hud.AddComponent<EndlessGameManager>();
             game.texts = new[]
             {
-                B.Text("Text0", hud.transform), B.Text("Text1", hud.transform), B.Text("Distance", hud.transform),
-                B.Text("Score", hud.transform), B.Text("BestScore", hud.transform), B.Text("Level", hud.transform),
+                Build.Text("Text0", hud.transform), Build.Text("Text1", hud.transform), Build.Text("Distance", hud.transform),
+                Build.Text("Score", hud.transform), Build.Text("BestScore", hud.transform), Build.Text("Level", hud.transform),
             };
-            game.images = new[] { B.Image("DistanceGauge", hud.transform) };
+            game.images = new[] { Build.Image("DistanceGauge", hud.transform) };
             GameObject best = Hidden("BestRecord", hud.transform);
-            B.Image("NewRecord", best.transform);
+            Build.Image("NewRecord", best.transform);
             ObjActiveOff lvUp = Off("LvUpEffect", 1f);
             lvUp.gameObject.SetActive(false);
-            B.Set(game, "endlessLvEffect", B.Prefab(lvUp.gameObject));
-            B.Set(game, "endlessRescue", rescue);
-            B.Set(game, "popup", result);
-            B.Set(game, "createEnemy", p.createEnemy);
-            B.Set(game, "fade", p.fade);
-            B.Set(game, "map", p.map);
-            B.Set(game, "characterManager", p.characters);
-            B.Set(game, "joyStick", p.joyStick.gameObject);
-            B.Set(game, "playController", p.controller);
-            B.Set(game, "cameraEffect", p.cameraEffect);
-            B.Set(game, "bestRecord", best);
+            Build.Set(game, "endlessLvEffect", Build.Prefab(lvUp.gameObject));
+            Build.Set(game, "endlessRescue", rescue);
+            Build.Set(game, "popup", result);
+            Build.Set(game, "createEnemy", p.createEnemy);
+            Build.Set(game, "fade", p.fade);
+            Build.Set(game, "map", p.map);
+            Build.Set(game, "characterManager", p.characters);
+            Build.Set(game, "joyStick", p.joyStick.gameObject);
+            Build.Set(game, "playController", p.controller);
+            Build.Set(game, "cameraEffect", p.cameraEffect);
+            Build.Set(game, "bestRecord", best);
 
             scores.gameObject.SetActive(true);
             rescueObj.SetActive(true);
@@ -124,11 +124,11 @@ namespace Host
         /// <summary>A hero of the choice list: the icon on the row's button, the lock on top (hidden).</summary>
         static GameObject HeroRow()
         {
-            EndlessTowerList row = B.AddUI<EndlessTowerList>("Hero");
+            EndlessTowerList row = Build.AddUI<EndlessTowerList>("Hero");
             Image icon = row.gameObject.AddComponent<Image>();
             Button b = row.gameObject.AddComponent<Button>();
             b.targetGraphic = icon;
-            Image lockImage = B.Image("Lock", row.transform);
+            Image lockImage = Build.Image("Lock", row.transform);
             lockImage.gameObject.SetActive(false);
             row.images = new[] { icon, lockImage };
             row.btns = new[] { b };
@@ -138,9 +138,9 @@ namespace Host
         /// <summary>A ranking row: avatar, name, score and rank.</summary>
         static GameObject RecordRow()
         {
-            SteamRecord row = B.AddUI<SteamRecord>("Record");
-            row.images = new[] { B.Image("Avatar", row.transform) };
-            row.texts = new[] { B.Text("Name", row.transform), B.Text("Score", row.transform), B.Text("Rank", row.transform) };
+            SteamRecord row = Build.AddUI<SteamRecord>("Record");
+            row.images = new[] { Build.Image("Avatar", row.transform) };
+            row.texts = new[] { Build.Text("Name", row.transform), Build.Text("Score", row.transform), Build.Text("Rank", row.transform) };
             return row.gameObject;
         }
     }

@@ -23,49 +23,49 @@ namespace Host
             // HUD: 0 distance, 1 gold, 3 goal (in the quest panel), 4 level, 5 the goal again (pause menu).
             GameObject achievement = Hidden("InGameAchievement", canvas);
             ui.InGameAchievement = achievement;
-            Text[] texts = B.Texts(canvas, "HudText", 6);
+            Text[] texts = Build.Texts(canvas, "HudText", 6);
             texts[3].transform.SetParent(achievement.transform, false);
             texts[5].transform.SetParent(Body(p.option), false);
             ui.texts = texts;
-            ui.images = B.Images(canvas, "HudImage", 4);
+            ui.images = Build.Images(canvas, "HudImage", 4);
             ui.images[2].transform.SetParent(achievement.transform, false);
             ui.bossShow = Hidden("BossShow", achievement.transform);
             ui.images[1].transform.SetParent(ui.bossShow.transform, false);
-            ui.pics = B.Sprites("boss", 28);
+            ui.pics = Build.Sprites("boss", 28);
 
-            MainGameManager game = B.Add<MainGameManager>("MainGameManager");
+            MainGameManager game = Build.Add<MainGameManager>("MainGameManager");
             game.inGameUI = ui;
             game.map = p.map;
             game.createEnemy = p.createEnemy;
             game.fade = p.fade;
-            game.resultImage = B.Image("Result", canvas);
+            game.resultImage = Build.Image("Result", canvas);
             game.resultImage.gameObject.SetActive(false);
-            game.gameResultSprite = new[] { B.Sprite("win"), B.Sprite("lose") };
+            game.gameResultSprite = new[] { Build.Sprite("win"), Build.Sprite("lose") };
 
             InGameUnitPopup roster = Screen<InGameUnitPopup>("InGameUnitPopup", canvas);
             InGameUnitInfoSlot[] slots = new InGameUnitInfoSlot[10];
             for (int i = 0; i < 10; i++)
             {
                 slots[i] = Screen<InGameUnitInfoSlot>("Slot" + i, roster.transform);
-                slots[i].images = B.Images(slots[i].transform, "Image", 3);
+                slots[i].images = Build.Images(slots[i].transform, "Image", 3);
                 slots[i].images[2].gameObject.SetActive(false);
-                slots[i].texts = new[] { B.Text("Skill", slots[i].transform) };
-                B.Set(slots[i], "_grayScale", slots[i].gameObject.AddComponent<_2dxFX_GrayScale>());
+                slots[i].texts = new[] { Build.Text("Skill", slots[i].transform) };
+                Build.Set(slots[i], "_grayScale", slots[i].gameObject.AddComponent<_2dxFX_GrayScale>());
                 slots[i].gameObject.SetActive(false);
             }
-            B.Set(roster, "slots", slots);
-            B.Set(roster, "bgImages", B.Sprites("tierFrame", 6));
-            roster.pics = B.Sprites("unitPicture", UnitCount);
-            B.Set(p.characters, "unitPopup", roster);
+            Build.Set(roster, "slots", slots);
+            Build.Set(roster, "bgImages", Build.Sprites("tierFrame", 6));
+            roster.pics = Build.Sprites("unitPicture", UnitCount);
+            Build.Set(p.characters, "unitPopup", roster);
 
             RescueManager rescue = RescueObject(p);
 
             Tutorial lesson = Screen<Tutorial>("Tutorial", canvas);
-            lesson.texts = new[] { B.Text("Prompt", lesson.transform) };
-            lesson.images = new[] { B.Image("RescueMark", lesson.transform) };
+            lesson.texts = new[] { Build.Text("Prompt", lesson.transform) };
+            lesson.images = new[] { Build.Image("RescueMark", lesson.transform) };
             lesson.images[0].gameObject.SetActive(false);
-            lesson.tutorialBg = B.UI("TutorialBg", lesson.transform, typeof(Image));
-            lesson.tutorialKeyImage = B.UI("TutorialKey", lesson.transform, typeof(Image), typeof(Animator));
+            lesson.tutorialBg = Build.UI("TutorialBg", lesson.transform, typeof(Image));
+            lesson.tutorialKeyImage = Build.UI("TutorialKey", lesson.transform, typeof(Image), typeof(Animator));
             lesson.rescueManager = rescue;
             lesson.gameUI = ui;
             lesson.joyStick = p.joyStick;
@@ -73,9 +73,9 @@ namespace Host
 
             SpeedMult cheats = Screen<SpeedMult>("SpeedMult", canvas);
             cheats.cheat = Hidden("Cheat", cheats.transform);
-            cheats.texts = new[] { B.Text("Ratio", cheats.cheat.transform) };
-            cheats.inputs = new[] { B.Input("EnemyCode", cheats.cheat.transform), B.Input("UnitCode", cheats.cheat.transform), B.Input("UnitTier", cheats.cheat.transform) };
-            B.Toggle("2xSpeedMode", cheats.cheat.transform);
+            cheats.texts = new[] { Build.Text("Ratio", cheats.cheat.transform) };
+            cheats.inputs = new[] { Build.Input("EnemyCode", cheats.cheat.transform), Build.Input("UnitCode", cheats.cheat.transform), Build.Input("UnitTier", cheats.cheat.transform) };
+            Build.Toggle("2xSpeedMode", cheats.cheat.transform);
             Buttons(cheats.cheat.transform, "SetEnemyUnit", "SetUnitCol", "Exe");
             cheats.createEnemy = p.createEnemy;
             cheats.characterManager = p.characters;
@@ -84,11 +84,11 @@ namespace Host
         /// <summary>Stranded soldiers and mission captives: RescueManager with its RescuePool as child 0.</summary>
         static RescueManager RescueObject(BattleParts p)
         {
-            RescueManager rescue = B.Add<RescueManager>("RescueManager");
+            RescueManager rescue = Build.Add<RescueManager>("RescueManager");
             rescue.characterManager = p.characters;
-            rescue.animatorOverrideControllers = B.Animators("captive", 8);
-            B.Set(rescue, "tierSprites", B.Sprites("rescueTier", 6));
-            RescuePool pool = B.Add<RescuePool>("RescuePool", rescue.transform);
+            rescue.animatorOverrideControllers = Build.Animators("captive", 8);
+            Build.Set(rescue, "tierSprites", Build.Sprites("rescueTier", 6));
+            RescuePool pool = Build.Add<RescuePool>("RescuePool", rescue.transform);
 
             pool.obj_Rescue = RescueTemplate();
             pool.obj_Npc = CaptiveTemplate();

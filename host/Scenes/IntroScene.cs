@@ -14,20 +14,20 @@ namespace Host
 
         static void IntroScene()
         {
-            B.Basics();
-            Transform canvas = B.UI("Canvas", null, typeof(Canvas)).transform;
+            Build.Basics();
+            Transform canvas = Build.UI("Canvas", null, typeof(Canvas)).transform;
 
             // The logo fades out over a second, then turns itself off.
-            Image logo = B.Image("Logo", canvas);
+            Image logo = Build.Image("Logo", canvas);
             AutoNextFade fade = logo.gameObject.AddComponent<AutoNextFade>();
-            B.Set(fade, "fadeTime", 1f);
-            B.Set(fade, "fadeImages", new[] { B.Sprite("logo") });
+            Build.Set(fade, "fadeTime", 1f);
+            Build.Set(fade, "fadeImages", new[] { Build.Sprite("logo") });
 
-            IntroManager intro = B.Add<IntroManager>("IntroManager");
-            B.Set(intro, "fadeLogo", logo.gameObject);
-            B.Set(intro, "heroAnimators", B.Animators("hero", HeroCount * 6));
-            B.Set(intro, "normalAnimators", B.Animators("soldier", SoldierCount * 6));
-            B.Set(intro, "recourceSprites", new[]
+            IntroManager intro = Build.Add<IntroManager>("IntroManager");
+            Build.Set(intro, "fadeLogo", logo.gameObject);
+            Build.Set(intro, "heroAnimators", Build.Animators("hero", HeroCount * 6));
+            Build.Set(intro, "normalAnimators", Build.Animators("soldier", SoldierCount * 6));
+            Build.Set(intro, "recourceSprites", new[]
             {
                 SpriteTable("heroIllust", UnitCount),
                 SpriteTable("npcIllust", 8),
@@ -38,39 +38,39 @@ namespace Host
                 SpriteTable("quest", 3),
             });
 
-            CreateXML xml = B.Add<CreateXML>("CreateXML");
-            B.Set(xml, "XMLData", (XMLDATANUMBER[])Enum.GetValues(typeof(XMLDATANUMBER)));
+            CreateXML xml = Build.Add<CreateXML>("CreateXML");
+            Build.Set(xml, "XMLData", (XMLDATANUMBER[])Enum.GetValues(typeof(XMLDATANUMBER)));
 
             SoundSystemObject();
         }
 
         static SpriteScriptableObject SpriteTable(string prefix, int count)
         {
-            SpriteScriptableObject so = B.Asset<SpriteScriptableObject>(prefix);
-            so.sprites = new List<Sprite>(B.Sprites(prefix, count));
+            SpriteScriptableObject so = Build.Asset<SpriteScriptableObject>(prefix);
+            so.sprites = new List<Sprite>(Build.Sprites(prefix, count));
             return so;
         }
 
         static void SoundSystemObject()
         {
-            GameObject go = B.Obj("SoundSystem");
-            foreach (string n in new[] { "BGM", "Effect", "Voice" }) B.Obj(n, go.transform, typeof(AudioSource));
-            SoundPool pool = B.Add<SoundPool>("SoundPool", go.transform);
-            GameObject audio = B.Obj("Audio", null, typeof(AudioSource), typeof(AudioPlay));
-            pool.obj_audio = B.Prefab(audio).GetComponent<AudioPlay>();
+            GameObject go = Build.Obj("SoundSystem");
+            foreach (string n in new[] { "BGM", "Effect", "Voice" }) Build.Obj(n, go.transform, typeof(AudioSource));
+            SoundPool pool = Build.Add<SoundPool>("SoundPool", go.transform);
+            GameObject audio = Build.Obj("Audio", null, typeof(AudioSource), typeof(AudioPlay));
+            pool.obj_audio = Build.Prefab(audio).GetComponent<AudioPlay>();
             SoundSystem sound = go.AddComponent<SoundSystem>();
             sound.soundPool = pool;
             VoiceAssetScriptableObject voices = Voices();
-            B.Set(sound, "voiceSound", voices);
-            B.Set(sound, "inGamevoiceSound", voices);
+            Build.Set(sound, "voiceSound", voices);
+            Build.Set(sound, "inGamevoiceSound", voices);
         }
 
         /// <summary>One blank clip for every voice name the data can ask for: each hero sound name with a digit after it, and the NPC lines.</summary>
         static VoiceAssetScriptableObject Voices()
         {
-            VoiceAssetScriptableObject v = B.Asset<VoiceAssetScriptableObject>("voices");
+            VoiceAssetScriptableObject v = Build.Asset<VoiceAssetScriptableObject>("voices");
             v.voiceDic = new SoundStringDictionary();
-            foreach (Dictionary<string, string> row in B.Table("PlayerSoundDB"))
+            foreach (Dictionary<string, string> row in Build.Table("PlayerSoundDB"))
                 foreach (KeyValuePair<string, string> kv in row)
                 {
                     if (!kv.Key.StartsWith("SoundName_") || kv.Value == "x") continue;
@@ -82,10 +82,10 @@ namespace Host
 
         static void LoadingScene()
         {
-            B.Basics();
-            Transform canvas = B.UI("Canvas", null, typeof(Canvas)).transform;
-            SceneChange change = B.Add<SceneChange>("SceneChange", canvas);
-            change.bar = B.Image("Bar", canvas);
+            Build.Basics();
+            Transform canvas = Build.UI("Canvas", null, typeof(Canvas)).transform;
+            SceneChange change = Build.Add<SceneChange>("SceneChange", canvas);
+            change.bar = Build.Image("Bar", canvas);
         }
     }
 }

@@ -17,42 +17,42 @@ namespace Host
 
         static void OpeingMagicCube()
         {
-            B.Basics();
+            Build.Basics();
             Transform canvas = Canvas();
             OpeningManager opening = Screen<OpeningManager>("OpeningManager", canvas);
-            opening.texts = new[] { B.Text("Story", opening.transform) };
+            opening.texts = new[] { Build.Text("Story", opening.transform) };
             Buttons(opening.transform, "NextBtn");
             // The black cover the next button fades in, on top of the rest.
-            Image cover = B.Image("FadeOut", opening.transform);
+            Image cover = Build.Image("FadeOut", opening.transform);
             cover.color = new Color(0, 0, 0, 0);
             opening.images = new[] { cover };
             // The opening clip unfolds the letter, then lets the player go on.
-            Animator clip = B.Add<Animator>(opening.gameObject);
+            Animator clip = Build.Add<Animator>(opening.gameObject);
             clip.AddEvent("PlayOpeningSound", 0.5f);
             clip.AddEvent("NextScene", 4f);
         }
 
         static void EndingMagicCube()
         {
-            B.Basics();
+            Build.Basics();
             Transform canvas = Canvas();
             EndingManager ending = Screen<EndingManager>("EndingManager", canvas);
             GameObject letter = Hidden("Letter", ending.transform);
-            ending.texts = new[] { B.Text("Words", letter.transform) };
+            ending.texts = new[] { Build.Text("Words", letter.transform) };
             Buttons(letter.transform, "FinalBtn");
-            B.Set(ending, "letter", letter);
+            Build.Set(ending, "letter", letter);
             // The ending clip calls Ending when the last picture has been shown.
-            B.Add<Animator>(ending.gameObject).AddEvent("Ending", 3f);
+            Build.Add<Animator>(ending.gameObject).AddEvent("Ending", 3f);
         }
 
         static void CreditScene()
         {
-            B.Basics();
+            Build.Basics();
             Transform canvas = Canvas();
             CreditManager credits = Screen<CreditManager>("CreditManager", canvas);
-            RectTransform people = (RectTransform)B.UI("CreditPeople", credits.transform).transform;
-            B.Image("Names", people);
-            B.Set(credits, "creditPeople", people);
+            RectTransform people = (RectTransform)Build.UI("CreditPeople", credits.transform).transform;
+            Build.Image("Names", people);
+            Build.Set(credits, "creditPeople", people);
         }
     }
 }

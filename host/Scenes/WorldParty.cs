@@ -19,13 +19,13 @@ namespace Host
             Button[] btns = Buttons(body, "GamePlayButton", "BackButton", "CarriageBtn");
             m.texts = new[]
             {
-                B.Text("Label", btns[0].transform), B.Text("Label", btns[1].transform), B.Text("Label", btns[2].transform),
-                B.Text("Destination", body), B.Text("Talk", body), B.Text("Count", body), B.Text("FareLabel", btns[2].transform),
-                B.Text("Fare", btns[2].transform)
+                Build.Text("Label", btns[0].transform), Build.Text("Label", btns[1].transform), Build.Text("Label", btns[2].transform),
+                Build.Text("Destination", body), Build.Text("Talk", body), Build.Text("Count", body), Build.Text("FareLabel", btns[2].transform),
+                Build.Text("Fare", btns[2].transform)
             };
-            m.images = new[] { B.Image("Hero", body) };
+            m.images = new[] { Build.Image("Hero", body) };
             m.btns = btns;
-            m.pics = B.Sprites("party", 9);
+            m.pics = Build.Sprites("party", 9);
 
             MyUnitSlot row = ToggleRow<MyUnitSlot>("MyUnitSlot");
             row.gameObject.AddComponent<EventTrigger>();
@@ -36,9 +36,9 @@ namespace Host
             row.talkObj = talk.AddComponent<ObjActiveOff>();
             row.talkObj.offTime = 2f;
             GameObject info = Hidden("UnitInfo", row.transform);
-            row.texts = new[] { B.Text("Text", talk.transform), B.Text("Lv", row.transform), B.Text("Info", info.transform) };
-            B.Set(row, "unitInfo", info);
-            B.Set(m, "scrollRect", List(m, body, "Units", row.gameObject));
+            row.texts = new[] { Build.Text("Text", talk.transform), Build.Text("Lv", row.transform), Build.Text("Info", info.transform) };
+            Build.Set(row, "unitInfo", info);
+            Build.Set(m, "scrollRect", List(m, body, "Units", row.gameObject));
             return m;
         }
 
@@ -49,43 +49,43 @@ namespace Host
         static void CollectionObjects(World w)
         {
             CollectionPopup c = Screen<CollectionPopup>("CollectionPopup", w.canvas, true);
-            w.collectionButton = B.Button("CollectionBtn", c.transform);
+            w.collectionButton = Build.Button("CollectionBtn", c.transform);
             Transform body = Body(c);
-            Button done = B.Button("DoneBtn", body);
-            ToggleGroup kinds = B.AddUI<ToggleGroup>("Kinds", body);
-            Toggle heroes = B.Toggle("HeroToggle", kinds.transform, kinds, true);
-            Toggle monsters = B.Toggle("MonsterToggle", kinds.transform, kinds);
-            c.texts = new[] { B.Text("Title", body), B.Text("Label", done.transform), B.Text("Label", heroes.transform), B.Text("Label", monsters.transform) };
+            Button done = Build.Button("DoneBtn", body);
+            ToggleGroup kinds = Build.AddUI<ToggleGroup>("Kinds", body);
+            Toggle heroes = Build.Toggle("HeroToggle", kinds.transform, kinds, true);
+            Toggle monsters = Build.Toggle("MonsterToggle", kinds.transform, kinds);
+            c.texts = new[] { Build.Text("Title", body), Build.Text("Label", done.transform), Build.Text("Label", heroes.transform), Build.Text("Label", monsters.transform) };
 
             HeroCollectionPopup h = Screen<HeroCollectionPopup>("HeroCollection", body, true);
             h.popuppanel.SetActive(true);
             GameObject heroInfo = Hidden("HeroInfo", h.transform);
-            Button ok = B.Button("OkBtn", heroInfo.transform);
-            h.texts = new[] { B.Text("Label", ok.transform), B.Text("Name", heroInfo.transform), B.Text("Weapon", heroInfo.transform),
-                B.Text("Armor", heroInfo.transform), B.Text("Attack", heroInfo.transform), B.Text("Skill", heroInfo.transform) };
-            h.images = new[] { B.Image("Portrait", heroInfo.transform) };
-            h.pics = B.Sprites("heroCollection", 2 * HeroCount);
-            B.Set(h, "heroInfo", heroInfo);
-            Button heroRow = B.Button("HeroCollectionList", null);
+            Button ok = Build.Button("OkBtn", heroInfo.transform);
+            h.texts = new[] { Build.Text("Label", ok.transform), Build.Text("Name", heroInfo.transform), Build.Text("Weapon", heroInfo.transform),
+                Build.Text("Armor", heroInfo.transform), Build.Text("Attack", heroInfo.transform), Build.Text("Skill", heroInfo.transform) };
+            h.images = new[] { Build.Image("Portrait", heroInfo.transform) };
+            h.pics = Build.Sprites("heroCollection", 2 * HeroCount);
+            Build.Set(h, "heroInfo", heroInfo);
+            Button heroRow = Build.Button("HeroCollectionList", null);
             HeroCollectionList list = heroRow.gameObject.AddComponent<HeroCollectionList>();
-            list.images = new[] { B.Image("Icon", heroRow.transform), Hidden("Lock", heroRow.transform).AddComponent<Image>() };
+            list.images = new[] { Build.Image("Icon", heroRow.transform), Hidden("Lock", heroRow.transform).AddComponent<Image>() };
             list.btns = new[] { heroRow };
             List(h, Body(h), "HeroList", heroRow.gameObject);
 
             EnemyCollectionPopup e = Screen<EnemyCollectionPopup>("MonsterCollection", body, true);
-            e.pics = B.Sprites("monster", Singleton<DataManager>.instence.unitData.enemyStat.Length);
+            e.pics = Build.Sprites("monster", Singleton<DataManager>.instence.unitData.enemyStat.Length);
             List(e, Body(e), "MonsterList", MonsterRow(null).gameObject);
-            B.Set(c, "collections", new baseui[] { h, e });
+            Build.Set(c, "collections", new baseui[] { h, e });
             w.monsters = e;
         }
 
         /// <summary>A monster row: its picture, its name and its description ("?" until seen).</summary>
         static EnemyCollectionList MonsterRow(Transform parent)
         {
-            GameObject g = B.UI("EnemyCollectionList", parent);
+            GameObject g = Build.UI("EnemyCollectionList", parent);
             EnemyCollectionList row = g.AddComponent<EnemyCollectionList>();
-            row.images = new[] { B.Image("Icon", g.transform) };
-            row.texts = new[] { B.Text("Name", g.transform), B.Text("Info", g.transform) };
+            row.images = new[] { Build.Image("Icon", g.transform) };
+            row.texts = new[] { Build.Text("Name", g.transform), Build.Text("Info", g.transform) };
             return row;
         }
     }

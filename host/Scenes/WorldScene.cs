@@ -44,10 +44,10 @@ namespace Host
         static void WorldScene()
         {
             World w = new World();
-            w.camera = B.Obj("Main Camera", null, typeof(Camera), typeof(CameraFilterPack_3D_Snow), typeof(CameraFilterPack_Atmosphere_Rain_Pro_3D),
+            w.camera = Build.Obj("Main Camera", null, typeof(Camera), typeof(CameraFilterPack_3D_Snow), typeof(CameraFilterPack_Atmosphere_Rain_Pro_3D),
                 typeof(CameraFilterPack_Colors_Adjust_PreFilters));
             w.camera.tag = "MainCamera";
-            B.Obj("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
+            Build.Obj("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
             w.canvas = Canvas();
             ((RectTransform)w.canvas).sizeDelta = new Vector2(1920, 1080);
 
@@ -63,34 +63,34 @@ namespace Host
             w.training = TrainingObjects(w);
             Screen<WorldPopup>("WorldPopup", w.canvas, true).toggles = new[] { w.menu[4] };
             w.party = MyUnitPopupObject(w);
-            B.Set(w.manager, "myUnitPopup", w.party);
-            w.move = B.Add<WorldMove>("WorldMove");
+            Build.Set(w.manager, "myUnitPopup", w.party);
+            w.move = Build.Add<WorldMove>("WorldMove");
             w.move.rectTransform = w.map;
             w.move.rectTransform2 = (RectTransform)w.canvas.Find("MapBackground");
             w.user.worldMove = w.move;
             w.manager.worldMove = w.move;
             OptionPopupObject(w.canvas, true);
             TutorialObject(w);
-            CameraEffect weather = B.Add<CameraEffect>("CameraEffect");
+            CameraEffect weather = Build.Add<CameraEffect>("CameraEffect");
             weather.mainCamera = w.camera;
-            B.Add<SpeedGoods>("SpeedGoods");
+            Build.Add<SpeedGoods>("SpeedGoods");
         }
 
         /// <summary>The map layers, the hero marker and the pools of arrows and bubbles.</summary>
         static void WorldMap(World w)
         {
-            B.UI("MapBackground", w.canvas, typeof(Image));
-            w.map = (RectTransform)B.UI("WorldMap", w.canvas).transform;
+            Build.UI("MapBackground", w.canvas, typeof(Image));
+            w.map = (RectTransform)Build.UI("WorldMap", w.canvas).transform;
 
-            GameObject user = B.UI("UserUnit", w.map, typeof(Image));
+            GameObject user = Build.UI("UserUnit", w.map, typeof(Image));
             GameObject talk = Hidden("Talk", user.transform);
             talk.AddComponent<ObjActiveOff>().offTime = 2f;
             w.user = user.AddComponent<UserMove>();
-            w.user.texts = new[] { B.Text("Text", talk.transform) };
+            w.user.texts = new[] { Build.Text("Text", talk.transform) };
             w.user.speed = 400f;
 
-            Transform points = B.UI("Points", w.canvas).transform;
-            w.pool = B.Add<PointQuestPool>("PointQuestPool");
+            Transform points = Build.UI("Points", w.canvas).transform;
+            w.pool = Build.Add<PointQuestPool>("PointQuestPool");
             w.pool.pointZip = points;
             w.pool.worldMap = w.map;
             w.pool.pointObj = ArrowTemplate();
@@ -100,12 +100,12 @@ namespace Host
         /// <summary>An edge arrow: the arrow itself (child 0) and the hero's face (child 1).</summary>
         static PointQuest ArrowTemplate()
         {
-            GameObject g = B.UI("PointQuest");
-            B.UI("Notice", g.transform, typeof(Image));
-            B.Image("Unit", g.transform);
+            GameObject g = Build.UI("PointQuest");
+            Build.UI("Notice", g.transform, typeof(Image));
+            Build.Image("Unit", g.transform);
             PointQuest p = g.AddComponent<PointQuest>();
             p.centerToDisLength = new Vector3(860, 440, 0);
-            B.Prefab(g);
+            Build.Prefab(g);
             return p;
         }
 
@@ -116,17 +116,17 @@ namespace Host
         /// </summary>
         static QuestButton BubbleTemplate()
         {
-            GameObject g = B.UI("HeroBubble");
+            GameObject g = Build.UI("HeroBubble");
             QuestButton q = g.AddComponent<QuestButton>();
-            Button button = B.Button("Bubble", g.transform);
+            Button button = Build.Button("Bubble", g.transform);
             button.gameObject.AddComponent<BubbleName>().bubble = q;
             GameObject talk = Hidden("Talk", g.transform);
             talk.AddComponent<ObjActiveOff>().offTime = 2f;
             q.textUI = talk;
-            q.texts = new[] { B.Text("Text", talk.transform) };
-            q.images = new[] { button.GetComponent<Image>(), B.Image("Hero", button.transform) };
+            q.texts = new[] { Build.Text("Text", talk.transform) };
+            q.images = new[] { button.GetComponent<Image>(), Build.Image("Hero", button.transform) };
             q.btns = new[] { button };
-            B.Prefab(g);
+            Build.Prefab(g);
             return q;
         }
 
@@ -150,7 +150,7 @@ namespace Host
         /// </summary>
         static WorldPiece TileTemplate()
         {
-            GameObject g = B.UI("WorldPiece");
+            GameObject g = Build.UI("WorldPiece");
             string[] marks = { "Move", "Inn", "Dungeon", "Main", "Sub", "Event", "Path" };
             _2dxFX_GrayScale[] grays = new _2dxFX_GrayScale[3];
             foreach (string m in marks)
@@ -163,19 +163,19 @@ namespace Host
                     grays[System.Array.IndexOf(marks, m) - 3] = gray;
                 }
             }
-            Text life = B.Text("Life", g.transform);
+            Text life = Build.Text("Life", g.transform);
             GameObject info = Hidden("Info", g.transform);
             WorldPiece p = g.AddComponent<WorldPiece>();
-            p.texts = new[] { life, B.Text("Quest", info.transform), B.Text("Event", info.transform) };
+            p.texts = new[] { life, Build.Text("Quest", info.transform), Build.Text("Event", info.transform) };
             p.images = new[] { info.AddComponent<Image>(), Hidden("Bubble", g.transform).AddComponent<Image>() };
-            B.Set(p, "grayScales", grays);
-            B.Prefab(g);
+            Build.Set(p, "grayScales", grays);
+            Build.Prefab(g);
             return p;
         }
 
         static void WorldSystemObject(World w)
         {
-            WorldSystem s = B.Add<WorldSystem>("WorldSystem");
+            WorldSystem s = Build.Add<WorldSystem>("WorldSystem");
             s.worldPiece = TileTemplate();
             s.WorldMap = w.map;
             s.canvasSizeRect = (RectTransform)w.canvas;
@@ -184,8 +184,8 @@ namespace Host
             s.userMove = w.user;
             GameObject notMove = Hidden("NotMove", w.canvas);
             notMove.AddComponent<ObjActiveOff>().offTime = 1.5f;
-            B.Set(s, "notMoveObj", notMove);
-            B.Set(s, "notMoveText", B.Text("Text", notMove.transform));
+            Build.Set(s, "notMoveObj", notMove);
+            Build.Set(s, "notMoveText", Build.Text("Text", notMove.transform));
         }
 
         /// <summary>
@@ -197,48 +197,48 @@ namespace Host
         {
             WorldManager m = Screen<WorldManager>("WorldManager", w.canvas);
             Transform t = m.transform;
-            ToggleGroup group = B.AddUI<ToggleGroup>("Menu", t);
+            ToggleGroup group = Build.AddUI<ToggleGroup>("Menu", t);
             string[] names = { "Inn", "Training", "Blacksmith", "Pub", "World" };
             w.menu = new Toggle[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
-                w.menu[i] = B.Toggle(names[i], group.transform, group, i == 4);
-                B.Image("Icon", w.menu[i].transform);
+                w.menu[i] = Build.Toggle(names[i], group.transform, group, i == 4);
+                Build.Image("Icon", w.menu[i].transform);
             }
             w.menu[4].interactable = false;
             m.toggles = w.menu;
             w.manager = m;
 
-            Text[] texts = B.Texts(t, "Text", 17);
-            texts[0] = B.Text("Level", t);
-            texts[1] = B.Text("Gold", t);
-            texts[2] = B.Text("Label", w.menu[1].transform);
-            texts[3] = B.Text("Label", w.menu[2].transform);
-            texts[4] = B.Text("Label", w.menu[4].transform);
-            texts[5] = B.Text("Label", w.menu[3].transform);
-            texts[6] = B.Text("Label", w.menu[0].transform);
-            texts[9] = B.Text("Day", t);
+            Text[] texts = Build.Texts(t, "Text", 17);
+            texts[0] = Build.Text("Level", t);
+            texts[1] = Build.Text("Gold", t);
+            texts[2] = Build.Text("Label", w.menu[1].transform);
+            texts[3] = Build.Text("Label", w.menu[2].transform);
+            texts[4] = Build.Text("Label", w.menu[4].transform);
+            texts[5] = Build.Text("Label", w.menu[3].transform);
+            texts[6] = Build.Text("Label", w.menu[0].transform);
+            texts[9] = Build.Text("Day", t);
 
             Buttons(t, "Qust", "OptionBtn", "BackTittle", "DemoBtn");
-            texts[12] = B.Text("Label", t.Find("BackTittle"));
+            texts[12] = Build.Text("Label", t.Find("BackTittle"));
             GameObject questHelp = Hidden("HeroQuestPopup", t);
-            texts[10] = B.Text("Text", questHelp.transform);
+            texts[10] = Build.Text("Text", questHelp.transform);
             Buttons(questHelp.transform, "QuestHelp");
             GameObject endless = Hidden("EndlessOpenPopup", t);
-            texts[14] = B.Text("Text", endless.transform);
+            texts[14] = Build.Text("Text", endless.transform);
             Buttons(endless.transform, "EndlessCloseBtn");
             GameObject smithGuide = Hidden("UserSmithGuide", t);
-            texts[16] = B.Text("Text", smithGuide.transform);
+            texts[16] = Build.Text("Text", smithGuide.transform);
             Buttons(smithGuide.transform, "UserSmithGuideBtn");
             m.texts = texts;
 
             m.images = new[] { w.menu[0].GetComponent<Image>(), w.menu[0].transform.GetChild(0).GetComponent<Image>() };
-            m.pics = B.Sprites("menu", 10);
+            m.pics = Build.Sprites("menu", 10);
             m.guadeImages = new RectTransform[5];
             for (int i = 0; i < 5; i++) m.guadeImages[i] = (RectTransform)Hidden("Guide" + i, t).transform;
-            B.Set(m, "heroQuestPopup", questHelp);
-            B.Set(m, "endlessOpenPopup", endless);
-            B.Set(m, "userSmithGuide", smithGuide);
+            Build.Set(m, "heroQuestPopup", questHelp);
+            Build.Set(m, "endlessOpenPopup", endless);
+            Build.Set(m, "userSmithGuide", smithGuide);
 
             GameObject night = Hidden("NightEffect", w.canvas);
             night.AddComponent<Image>();
@@ -258,15 +258,15 @@ namespace Host
         {
             TutorialManager tm = Screen<TutorialManager>("TutorialManager", w.canvas, true);
             Transform body = Body(tm);
-            tm.texts = new[] { B.Text("Text", body) };
-            tm.images = new[] { B.Image("Highlight", body), B.Image("Hand", body), B.Image("Hint", body) };
-            B.Set(tm, "canvas", (RectTransform)w.canvas);
+            tm.texts = new[] { Build.Text("Text", body) };
+            tm.images = new[] { Build.Image("Highlight", body), Build.Image("Hand", body), Build.Image("Hint", body) };
+            Build.Set(tm, "canvas", (RectTransform)w.canvas);
             tm.tutoPozitionZip = new RectTransform[11];
-            for (int i = 0; i < 11; i++) tm.tutoPozitionZip[i] = (RectTransform)B.UI("Place" + i, tm.transform).transform;
+            for (int i = 0; i < 11; i++) tm.tutoPozitionZip[i] = (RectTransform)Build.UI("Place" + i, tm.transform).transform;
             Transform hud = w.manager.transform;
-            B.Set(tm, "etcBtn", new[] { hud.Find("Qust").GetComponent<Button>(), hud.Find("BackTittle").GetComponent<Button>(),
+            Build.Set(tm, "etcBtn", new[] { hud.Find("Qust").GetComponent<Button>(), hud.Find("BackTittle").GetComponent<Button>(),
                 hud.Find("DemoBtn").GetComponent<Button>(), w.collectionButton });
-            B.Set(tm, "dragTuto", Hidden("DragTuto", body));
+            Build.Set(tm, "dragTuto", Hidden("DragTuto", body));
             tm.worldManager = w.manager;
             tm.pubPopup = w.pub;
             tm.innPopup = w.inn;
@@ -276,7 +276,7 @@ namespace Host
             tm.myUnitPopup = w.party;
             tm.userMove = w.user;
             tm.resultPopup = w.result;
-            B.Set(w.manager, "tutorialManager", tm);
+            Build.Set(w.manager, "tutorialManager", tm);
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace Host
         {
             ResultPopup r = Screen<ResultPopup>("ResultPopup", w.canvas, true);
             Transform body = Body(r);
-            Transform page = B.UI("ResultPage", body).transform;
+            Transform page = Build.UI("ResultPage", body).transform;
             Transform[] objs = new Transform[7];
             string[] shown = { "Title", "Cards", "ExpBar", "Reward", "Buttons" };
             for (int i = 0; i < shown.Length; i++) objs[i] = Hidden(shown[i], page).transform;
@@ -296,31 +296,31 @@ namespace Host
             objs[6] = Hidden("TalkPage", body).transform;
             r.resultObjs = objs;
 
-            Text[] texts = B.Texts(body, "Text", 8);
-            texts[2] = B.Text("Talk", objs[6]);
-            texts[3] = B.Text("Amount", objs[3]);
+            Text[] texts = Build.Texts(body, "Text", 8);
+            texts[2] = Build.Text("Talk", objs[6]);
+            texts[3] = Build.Text("Amount", objs[3]);
             texts[3].gameObject.SetActive(false);
-            texts[4] = B.Text("Label", objs[0]);
-            Button done = B.Button("Done", objs[4]);
-            texts[5] = B.Text("Label", done.transform);
-            texts[7] = B.Text("Label", objs[3]);
+            texts[4] = Build.Text("Label", objs[0]);
+            Button done = Build.Button("Done", objs[4]);
+            texts[5] = Build.Text("Label", done.transform);
+            texts[7] = Build.Text("Label", objs[3]);
             GameObject fail = Hidden("FailGuide", page);
-            texts[6] = B.Text("Tip", fail.transform);
+            texts[6] = Build.Text("Tip", fail.transform);
             r.texts = texts;
-            Image reward = B.Image("RewardIcon", objs[3]);
+            Image reward = Build.Image("RewardIcon", objs[3]);
             reward.gameObject.SetActive(false);
-            Image frame = B.Image("RewardFrame", objs[3]);
+            Image frame = Build.Image("RewardFrame", objs[3]);
             frame.gameObject.SetActive(false);
-            r.images = new[] { B.Image("Image0", body), B.Image("Portrait", objs[6]), reward, frame, B.Image("Guide", fail.transform) };
-            r.pics = B.Sprites("result", 8);
-            r.btns = new[] { done, B.Button("TalkEvent", objs[6]) };
-            B.Set(r, "failGuide", fail);
-            B.Set(r, "enemyCollection", w.monsters);
-            B.Set(r, "enemyCollectionList", MonsterRow(fail.transform));
+            r.images = new[] { Build.Image("Image0", body), Build.Image("Portrait", objs[6]), reward, frame, Build.Image("Guide", fail.transform) };
+            r.pics = Build.Sprites("result", 8);
+            r.btns = new[] { done, Build.Button("TalkEvent", objs[6]) };
+            Build.Set(r, "failGuide", fail);
+            Build.Set(r, "enemyCollection", w.monsters);
+            Build.Set(r, "enemyCollectionList", MonsterRow(fail.transform));
 
             ResultBar bar = objs[2].gameObject.AddComponent<ResultBar>();
-            bar.images = new[] { B.Image("Fill", objs[2]) };
-            bar.texts = new[] { B.Text("Lv", objs[2]), B.Text("Exp", objs[2]) };
+            bar.images = new[] { Build.Image("Fill", objs[2]) };
+            bar.texts = new[] { Build.Text("Lv", objs[2]), Build.Text("Exp", objs[2]) };
             bar.resultEffect = Hidden("LvUpEffect", objs[2]);
             r.resultBar = bar;
             r.resultUnit = ResultUnitObject(null, true);
@@ -330,15 +330,15 @@ namespace Host
         /// <summary>A unit card: child 0 the level effect, child 1 the unit, child 2 the "+ exp" that hides itself.</summary>
         static ResultUnit ResultUnitObject(Transform parent, bool template)
         {
-            GameObject g = B.UI("ResultUnit", parent);
+            GameObject g = Build.UI("ResultUnit", parent);
             Hidden("LvEffect", g.transform);
-            Image unit = B.Image("Unit", g.transform);
+            Image unit = Build.Image("Unit", g.transform);
             GameObject exp = Hidden("Exp", g.transform);
             exp.AddComponent<ObjActiveOff>().offTime = 1f;
             exp.AddComponent<Text>();
             ResultUnit u = g.AddComponent<ResultUnit>();
             u.images = new[] { unit };
-            if (template) B.Prefab(g);
+            if (template) Build.Prefab(g);
             return u;
         }
 
@@ -347,8 +347,8 @@ namespace Host
         {
             GameObject g = Hidden("PartyLvUp", canvas);
             PartyLvUp p = g.AddComponent<PartyLvUp>();
-            p.images = new[] { B.Image("Title", g.transform) };
-            p.pics = B.Sprites("lvup", 2);
+            p.images = new[] { Build.Image("Title", g.transform) };
+            p.pics = Build.Sprites("lvup", 2);
             p.resultUnits = new ResultUnit[HeroCount];
             for (int i = 0; i < HeroCount; i++)
             {
