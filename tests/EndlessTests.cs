@@ -78,7 +78,7 @@ namespace Tests
 
             Do("click OKBtn");
             Assert.Equal("EndlessChoiceScene", Scene);
-            shown = Do("click Heroes/3");
+            Do("click Heroes/3");
             Assert.Equal(3, Game.unitNumber[0]);
             shown = Do("show");
             Assert.Contains("Panel/Name: " + Words.heroWord[3], shown);
