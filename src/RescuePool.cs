@@ -36,8 +36,7 @@ public class RescuePool : MonoBehaviour
     {
         for (int i = 0; i < num; i++)
         {
-            RescuePlayer _obj = Instantiate(obj_Rescue);
-            Push_Rescue(_obj);
+            Push_Rescue(Instantiate(obj_Rescue));
         }
     }
 
@@ -77,8 +76,7 @@ public class RescuePool : MonoBehaviour
     {
         for (int i = 0; i < num; i++)
         {
-            RescueNPC _obj = Instantiate(obj_Npc);
-            Push_NPC(_obj);
+            Push_NPC(Instantiate(obj_Npc));
         }
     }
 
