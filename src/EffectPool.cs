@@ -66,14 +66,12 @@ public class EffectPool : MonoBehaviour
 
     public void EffectDestroy_Create(int num)
     {
-        EffectBase _obj = Instantiate(effectManager.effectDestroy[num]);
-        Push_EffectDestroy(num, _obj);
+        Push_EffectDestroy(num, Instantiate(effectManager.effectDestroy[num]));
     }
 
     public void EffectDamage_Create(int num)
     {
-        EffectBase _obj = Instantiate(effectManager.effectDamage[num]);
-        Push_EffectDamage(num, _obj);
+        Push_EffectDamage(num, Instantiate(effectManager.effectDamage[num]));
     }
 
     EffectBase GetEffectDestroy_Create(int num)
@@ -159,8 +157,7 @@ public class EffectPool : MonoBehaviour
 
     public void EffectETC_Create(int num)
     {
-        ObjActiveOff _obj = Instantiate(effectManager.effectETC[num]);
-        Push_EffectETC(num, _obj);
+        Push_EffectETC(num, Instantiate(effectManager.effectETC[num]));
     }
 
     ObjActiveOff GetEffectETC_Create(int num)

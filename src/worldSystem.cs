@@ -132,8 +132,7 @@ public class WorldSystem : SingletonObj<WorldSystem>
 
         for (int i = 0; i < 20; i++)
         {
-            WorldFloor worldFloor = new WorldFloor();
-            pos_Case.Add(worldFloor);
+            pos_Case.Add(new WorldFloor());
         }
 
         for (int i = 0; i < 20; i++)
