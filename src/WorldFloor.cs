@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// This is serializable, so it can be saved with its floor number and list of integers.
+/// One floor (row) of the 20x20 world map: its number and the columns in it still free.
 /// </summary>
 [System.Serializable]
 public class WorldFloor
